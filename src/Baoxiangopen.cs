@@ -31,7 +31,7 @@ public class Baoxiangopen : MonoBehaviour
 		if (component != null)
 		{
 			// Only a sword owned by the player opens the chest.
-			if (component.Owner.ObjectType != global::ObjectType.Player)
+			if (component.Owner.ObjectType != IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER)
 			{
 				return;
 			}

@@ -620,7 +620,7 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
         {
             Sword myWeapon = attacker as Sword;
 
-            if (myWeapon.Owner != null && myWeapon.Owner.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_CHARACTER_PLAYER)
+            if (myWeapon.Owner != null && myWeapon.Owner.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER)
             {
                 if (myWeapon.tag == "SkillBullt") {
 					HandleDamage (attacker, hurttype,collision);
@@ -647,7 +647,7 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
         {
             Sword myWeapon = attacker as Sword;
 
-            if (myWeapon.Owner != null && myWeapon.Owner.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_CHARACTER_PLAYER)
+            if (myWeapon.Owner != null && myWeapon.Owner.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER)
             {
                 // Region hits pass a null collision, so PlayHitEffect must not rely on it.
                 HandleDamage(attacker, myWeapon._hurtType,null);
@@ -665,7 +665,7 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
 			
 			Sword myWeapon = attacker as Sword;
 
-			if (myWeapon.Owner != null && myWeapon.Owner.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_CHARACTER_PLAYER) {
+			if (myWeapon.Owner != null && myWeapon.Owner.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER) {
 				
 				PlayerLogicManager player = myWeapon.Owner as PlayerLogicManager;
 				player.HitEnemy();
@@ -993,7 +993,7 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
 	public void HitTaget (IObjectEW iobj)
 	{
 		//Hit any One.
-		if (iobj.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_CHARACTER_PLAYER) {
+		if (iobj.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER) {
 			_isInAttacking = false;
 			if (_modelRightHandInstance) {
 				_weapon.WeaponLayer = 12;

@@ -3548,7 +3548,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 	{
 		// The fade-in end starts a 5-second fade-out and registers this method again. The fade-out
 		// end unregisters it and hides the overlay.
-		if (ffg == CameraManager.EFadeFlag.FADE_IN)
+		if (ffg == CameraManager.EFadeFlag.FLAG_FADE_IN)
 		{
 			CameraManager.Instance().FadeOut(new Color(1.0f, 0, 0, 0.6f), 5f, 5f);
 			CameraManager.Instance().CameraFadeOver = FadeOver;

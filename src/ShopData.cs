@@ -2001,7 +2001,7 @@ public class ShopData : MonoBehaviour
             pd.StonePrice = (int)item.Value.GetField("StonePrice").n;
             pd.ID = (int)item.Value.GetField("ID").n;
             pd.CoinPrice = (int)item.Value.GetField("CoinPrice").n;
-            pd.PowerupType = item.Value.GetField("PowerupType").n;
+            pd.PowerupType = (int)item.Value.GetField("PowerupType").n;
             pd.BuyLimit = (int)item.Value.GetField("BuyLimit").n;
             pd.DesRow1 = item.Value.GetField("DesRow1").str;
             pd.DesRow2 = item.Value.GetField("DesRow2").str;

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-public class Sword : Attacker {
+public class Sword : WeaponBase {
+	public MoveThis Component;
+	bool HasMoveComponent { get { return Component; } }
 	
 	/// <summary>
 	/// Per frame update.
@@ -11,5 +13,27 @@ public class Sword : Attacker {
 		{
 			Component.Move();
 		}
+	}
+	/// <summary>
+	/// Hits only go across sides: player-owned blades hit skeletons, skeleton-owned blades hit the
+	/// player. No owner means no hits.
+	/// </summary>
+	public override bool CanCollisionWith (IObjectEW.OBJECT_TYPE_EW objType)
+	{
+		if(Owner) {
+			if(IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER == Owner.ObjectType) {
+			if(IObjectEW.OBJECT_TYPE_EW.OBJ_ENEMY_SKELETON == objType) 
+				return true;
+			}
+			else {
+				if(Owner.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_ENEMY_SKELETON)
+				{
+					if(objType == IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER)
+						return true;
+				}
+			}
+		}
+		
+		return false;
 	}
 }

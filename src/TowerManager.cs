@@ -25,7 +25,7 @@ public class TowerManager : MonoBehaviour
 		public void OnCollisionEnter (Collision collision)
 		{
 				// The colliding object is assumed to carry a Sword with an Owner.
-				if ((collision.gameObject.GetComponent<Sword> ().Owner.ObjectType) == OBJECT_TYPE.PLAYER) {
+				if ((collision.gameObject.GetComponent<Sword> ().Owner.ObjectType) == IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER) {
 						//取出碰到塔的物件
 						towerHP++;
 						GameObject InstBJ = Instantiate (towerBj, this.transform.position - this.transform.up, Quaternion.identity)as GameObject;

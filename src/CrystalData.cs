@@ -1,0 +1,6 @@
+// One PlayerCrystal row.
+public class CrystalData
+{
+	public int CrystalID;
+	public int Equipped;
+}

@@ -1,0 +1,5 @@
+// One PlayerSkin row.
+public class SkinData
+{
+	public int SkinID;
+}

@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the example does, on a fresh data folder, and drives it with the example's commands.
+public class GameSession : IDisposable
+{
+	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	public GameSession()
+	{
+		Host.Quiet = true;
+		Play.Start(DataPath);
+	}
+
+	// A new engine session on the same data folder.
+	public void Restart()
+	{
+		Play.Start(DataPath);
+	}
+
+	public string Do(params string[] lines)
+	{
+		return string.Concat(lines.Select(Play.Do));
+	}
+
+	public string Screen()
+	{
+		return Play.Screen();
+	}
+
+	public void Dispose()
+	{
+		Host.Reset(DataPath);
+		try { Directory.Delete(DataPath, true); } catch (IOException) { }
+	}
+}
