@@ -25,12 +25,13 @@ public static class Play
 	{
 		string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0 || a[0].StartsWith("#")) return "";
+		string output = "";
 		switch (a[0])
 		{
 			case "load": Application.LoadLevel(a[1]); Host.Frame(Step); break;
 			case "wait": Host.Run(F(a[1]), Step); break;
-			case "tap": return Tap(a[1]);
-			case "hold": return Hold(a[1], F(a[2]));
+			case "tap": output = Tap(a[1]); break;
+			case "hold": output = Hold(a[1], F(a[2])); break;
 			case "touch": Touch(a); break;
 			case "key": Host.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true)); Host.Frame(Step); break;
 			case "pause": Host.Pause(true); break;
@@ -39,8 +40,13 @@ public static class Play
 			case "quit": Host.Quit(); Ended = true; return "bye\n";
 			default: return "unknown command: " + a[0] + "\n";
 		}
-		if (Host.QuitRequested) { Ended = true; return "the game quit\n"; }
-		return "";
+		if (Host.QuitRequested && !Ended)
+		{
+			Host.Quit();
+			Ended = true;
+			output += "the game quit\n";
+		}
+		return output;
 	}
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -75,7 +81,7 @@ public static class Play
 		if (b) b.HostInput(POINTER_INFO.INPUT_EVENT.TAP);
 		if (b) b.HostInput(POINTER_INFO.INPUT_EVENT.RELEASE);
 		Host.Frame(Step);
-		return Host.QuitRequested ? Do("") + "the game quit\n" : "";
+		return "";
 	}
 
 	static string Hold(string spec, float seconds)

@@ -36,6 +36,7 @@ public class ApplicationMgr : MonoBehaviour {
 			}
 			// Freezes time-scaled motion while the exit dialog is open.
 			Time.timeScale=0;
+			isTooltipShow=true;
 		}
 	}
 }

@@ -14,6 +14,10 @@ public class GameSession : IDisposable
 	public GameSession()
 	{
 		Host.Quiet = true;
+		// One game process per session: the statics a real start begins with.
+		foreach (var f in typeof(Soomla.Store.StoreEvents).GetFields()) f.SetValue(null, null);
+		ApplicationMgr.isTooltipShow = false;
+		Umeng.Analytics.Records.Clear();
 		Play.Start(DataPath);
 	}
 

@@ -6,6 +6,8 @@ public static partial class Scenes
 	public static void Register()
 	{
 		RegisterStart();
+		RegisterShop();
+		RegisterBattle();
 	}
 
 	static void RegisterStart()
