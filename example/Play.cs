@@ -28,7 +28,7 @@ public static class Play
 		string output = "";
 		switch (a[0])
 		{
-			case "load": Application.LoadLevel(a[1]); Host.Frame(Step); break;
+			case "load": Host.LoadLevel(a[1]); Host.Frame(Step); break;
 			case "wait": Host.Run(F(a[1]), Step); break;
 			case "tap": output = Tap(a[1]); break;
 			case "hold": output = Hold(a[1], F(a[2])); break;
