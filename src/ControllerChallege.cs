@@ -119,8 +119,8 @@ public class ControllerChallege : MonoBehaviour {
     }
 
     /// <summary>
-    /// Enables floor buttons unlocked in the current "Scene" gate and marks the highest one. Pass
-    /// true when rebinding, so the old tap handler is removed before it is added again.
+    /// Enables floor buttons unlocked in the current "Scene" gate and marks the highest one. The tap
+    /// handler is removed before it is added again, so a rebind never stacks it.
     /// </summary>
     public void FloorBind(bool set)
     {
@@ -151,10 +151,7 @@ public class ControllerChallege : MonoBehaviour {
             if (listgate.Contains(j + 1))
             {
                 floor.controlIsEnabled = true;
-                if (set)
-                {
-                    floor.RemoveInputDelegate(RequestFloor);
-                }
+                floor.RemoveInputDelegate(RequestFloor);
                 floor.AddInputDelegate(RequestFloor);
                 // The loop runs in order, so gate and lastfloor end on the highest unlocked floor.
                 gate = j + 1;

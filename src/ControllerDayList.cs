@@ -13,7 +13,7 @@ public class ControllerDayList : MonoBehaviour
 
     void Start()
     {
-        // The track only appears on the first visit of a day that directly follows the last login.
+        // The track only appears on the first visit of a day after the last login.
         if (!IsToDay())
         {
             DayGive.SetActive(false);
@@ -51,7 +51,7 @@ public class ControllerDayList : MonoBehaviour
 
     /// <summary>
     /// Returns true only when the stored login day is yesterday, and then adds one to the streak. A
-    /// gap of more days resets the count to 1. Always saves today as the login day.
+    /// gap of more days starts a new run on day 1, also shown. Always saves today as the login day.
     /// </summary>
     private bool IsToDay()
     {
@@ -76,7 +76,10 @@ public class ControllerDayList : MonoBehaviour
 
         if (DateTime.Parse(today).ToShortDateString() != PlayerPrefs.GetString("loginday"))
         {
+            this.today = 1;
             PlayerPrefs.SetInt("daycount", 1);
+            PlayerPrefs.SetString("loginday", today);
+            return true;
         }
         
         PlayerPrefs.SetString("loginday", today);

@@ -145,7 +145,8 @@ public class ControllerFloor : MonoBehaviour {
             list.AddItem(newitem);
         }
 
-        // Each call starts another repeating scroll.
+        // The previous repeating scroll is stopped, so only one runs.
+        CancelInvoke();
         InvokeRepeating("ScrollRecomm", 1, 3);
     }
 

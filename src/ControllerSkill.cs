@@ -40,7 +40,7 @@ public class ControllerSkill : MonoBehaviour {
 		int Count = 0;
 		// Each row holds up to two items, one at y = 140 and one at y = -70. Count walks through
 		// the skills and the inner loop stops when it reaches the end.
-		for (int i = 0; i < ImgStr.Length; i++)
+		for (int i = 0; i < (ImgStr.Length + 1) / 2; i++)
 		{
             // For blades, indexes 0 and 2 are swapped before and after each use, so the first slot
             // shows skill 2 and the third shows skill 0.

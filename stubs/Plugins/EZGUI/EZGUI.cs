@@ -45,11 +45,12 @@ public class UIButton : MonoBehaviour, IUIObject, IEZDragDrop
 	public void SetControlState(CONTROL_STATE s) { controlState = s; }
 	public void AddInputDelegate(EZInputDelegate del) { inputDelegate += del; }
 	public void RemoveInputDelegate(EZInputDelegate del) { inputDelegate -= del; }
+	internal virtual void Tapped() { }
 
 	public void HostInput(POINTER_INFO.INPUT_EVENT evt)
 	{
 		if (!controlIsEnabled || !gameObject.activeInHierarchy) return;
-		if (evt == POINTER_INFO.INPUT_EVENT.TAP) UIManager.instance.FocusGameObject = gameObject;
+		if (evt == POINTER_INFO.INPUT_EVENT.TAP) { UIManager.instance.FocusGameObject = gameObject; Tapped(); }
 		POINTER_INFO ptr = new POINTER_INFO { evt = evt, targetObj = this };
 		EZInputDelegate d = inputDelegate;
 		if (d != null) d(ref ptr);
@@ -105,7 +106,8 @@ public class UIScrollList : MonoBehaviour
 	public void SetSelectedItem(int index) { SelectedIndex = index; }
 }
 
-public class UIPanelTab : MonoBehaviour
+// A tab is a control: a tap brings in its panel through the panel manager, then calls its method.
+public class UIPanelTab : UIButton
 {
 	public GameObject panel;
 	public UIPanelManager panelManager;
@@ -123,6 +125,7 @@ public class UIPanelTab : MonoBehaviour
 	}
 	public void Start() { if (panel != null) panel.SetActive(value); }
 	public void SetState(int s) { State = s; }
+	internal override void Tapped() { if (panelManager != null) panelManager.Dismiss(); Value = true; }
 }
 
 public class UIPanelManager : MonoBehaviour
