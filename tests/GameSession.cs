@@ -16,14 +16,16 @@ public class GameSession : IDisposable
 		Host.Quiet = true;
 		// One game process per session: the statics a real start begins with.
 		foreach (var f in typeof(Soomla.Store.StoreEvents).GetFields()) f.SetValue(null, null);
+		Soomla.Store.StoreInventory.TakeItem("no_ads", Soomla.Store.StoreInventory.GetItemBalance("no_ads"));
 		ApplicationMgr.isTooltipShow = false;
 		Umeng.Analytics.Records.Clear();
 		Play.Start(DataPath);
 	}
 
-	// A new engine session on the same data folder.
+	// The application closes and starts again on the same data folder.
 	public void Restart()
 	{
+		Host.Quit();
 		Play.Start(DataPath);
 	}
 

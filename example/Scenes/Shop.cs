@@ -127,7 +127,9 @@ public static partial class Scenes
 			// ShopUI: the shop's frame, level, money, try-on tip, preview models and sounds.
 			GameObject ui = Build.Obj("ShopUI");
 			ShopInit shop = ui.AddComponent<ShopInit>();
-			ui.AddComponent<StartupGameCenter>();
+			StartupGameCenter center = ui.AddComponent<StartupGameCenter>();
+			Build.Button("ShowAchievements", ui.transform, center, "ShowAchievements");
+			Build.Button("ShowLeaderboard", ui.transform, center, "ShowLeaderboard");
 			ScreenFix fix = ui.AddComponent<ScreenFix>();
 			Transform u = ui.transform;
 			fix.ShopFrame = Build.Button("ShopFrame", u);

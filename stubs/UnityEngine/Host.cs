@@ -61,7 +61,12 @@ namespace UnityEngine
 		public static void SetMouse(Vector3 position, bool down, bool up) { Input.mouse = position; Input.nextDown = down; Input.nextUp = up; }
 
 		public static void Pause(bool paused) { foreach (MonoBehaviour m in Live(false)) Send(m, "OnApplicationPause", paused); }
-		public static void Quit() { foreach (MonoBehaviour m in Live(false)) Send(m, "OnApplicationQuit"); }
+		// The application closes: OnApplicationQuit, then every object is destroyed (OnDestroy).
+		public static void Quit()
+		{
+			foreach (MonoBehaviour m in Live(false)) Send(m, "OnApplicationQuit");
+			foreach (GameObject g in objects.ToArray()) if (!g.dead && g.transform.parent_ == null) DestroyNow(g);
+		}
 
 		public static void Run(float seconds, float dt = 1f / 30f)
 		{
