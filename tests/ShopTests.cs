@@ -10,7 +10,7 @@ public class ShopTests
 	static GameSession Shop(params string[] lines)
 	{
 		var g = new GameSession();
-		g.Do("load Shop", "wait 0.1");
+		g.Do("load Shop");
 		g.Do(lines);
 		return g;
 	}
@@ -110,14 +110,14 @@ public class ShopTests
 	{
 		using var g = new GameSession();
 		PlayerPrefs.SetInt("GoShop", 2);
-		g.Do("load Shop", "wait 0.1");
+		g.Do("load Shop");
 		Assert.Contains("Panel3/SwordSkills/", g.Screen());
 		Assert.DoesNotContain("Panel2/", g.Screen());
 		PlayerPrefs.SetInt("GoShop", 3);
-		g.Do("load Shop", "wait 0.1");
+		g.Do("load Shop");
 		Assert.Contains("[PanelList/Panel5/Floor3]", g.Screen());
 		Assert.Contains("[PanelList/Panel5/Floor4] (disabled)", g.Screen());
-		g.Do("load Shop", "wait 0.1");
+		g.Do("load Shop");
 		Assert.Contains("Panel2/WeaponsList/", g.Screen());
 	}
 
@@ -142,7 +142,7 @@ public class ShopTests
 	{
 		using var g = new GameSession();
 		Data.BuyStone(20);
-		g.Do("load Shop", "wait 0.1", "tap PowerUps", "tap 1/Item/BtnBuy", "tap 4/Item/BtnBuy");
+		g.Do("load Shop", "tap PowerUps", "tap 1/Item/BtnBuy", "tap 4/Item/BtnBuy");
 		Assert.Contains("LblHealthBar: 3", g.Screen());
 		Assert.Contains(Row + "1/LblCount: Own:3", g.Screen());
 		Assert.Contains(Row + "4/Item/BtnBuy/LblBuy: Use", g.Screen());
@@ -166,7 +166,7 @@ public class ShopTests
 	{
 		using var g = new GameSession();
 		Data.BuyStone(100);
-		g.Do("load Shop", "wait 0.1", "tap Tab3");
+		g.Do("load Shop", "tap Tab3");
 		foreach (string list in new[] { "SwordSkills", "BladeSkills", "GloveSkills" })
 			Assert.Equal(2, Find<UIScrollList>("PanelList/Panel3/" + list).Count);
 		g.Do("tap 1/Item/BtnBuy", "tap 1/Item/BtnBuy", "tap 1/Item/BtnBuy");
@@ -178,7 +178,7 @@ public class ShopTests
 		Assert.Equal(0, Data.GetStone());
 		g.Do("tap 11/Item/BtnBuy");
 		Assert.Contains("Tip/TipText: Not enough Gems, Buy more?", g.Screen());
-		g.Do("load Shop", "wait 0.1", "tap Tab3");
+		g.Do("load Shop", "tap Tab3");
 		Assert.Contains("SwordSkills/" + Row + "1/LblCount: Max", g.Screen());
 		Assert.Contains("SwordSkills/" + Row + "11/LblCount: 1", g.Screen());
 	}
@@ -214,7 +214,7 @@ public class ShopTests
 		PlayerPrefs.SetInt("daycount", 5);
 		PlayerPrefs.SetString("loginday", Day(-3));
 		PlayerPrefs.SetInt("FreeCoin", 3);
-		g.Do("load Shop", "wait 0.1");
+		g.Do("load Shop");
 		Assert.True(Find<UIScrollList>("ClickEvent/Today/DayList").GetItem(0).transform.Find("DayItem(Clone)/Mark").gameObject.activeSelf);
 		g.Do("tap Today/Get", "tap FreeCoin/Rate");
 		Assert.DoesNotContain("Today", g.Screen());
@@ -232,7 +232,7 @@ public class ShopTests
 		PlayerPrefs.SetInt("Scene", 2);
 		PlayerPrefs.SetInt("Gate", 10);
 		GameGlobal.SetNextGate();
-		g.Do("load Shop", "wait 0.1", "tap Tab4");
+		g.Do("load Shop", "tap Tab4");
 		var rows = Find<UIScrollList>("PanelList/Panel4/AchievementList").GetComponentsInChildren<AchievementItem>();
 		Assert.Equal(10, rows.Length);
 		Assert.Equal(new[] { "Gun Expert 2", "Weapon Expert 2" }, rows.Skip(5).Take(2).Select(r => r.TxtName.Text + " " + r.NowCount.Text));
@@ -253,7 +253,7 @@ public class ShopTests
 		Assert.DoesNotContain("FirstGun/Text", g.Screen());
 		g.Do("tap Tab3");
 		Assert.Contains("FirstSkill/Text", g.Screen());
-		g.Do("load Shop", "wait 0.1", "tap Tab2", "tap Guns", "tap Crystal");
+		g.Do("load Shop", "tap Tab2", "tap Guns", "tap Crystal");
 		Assert.DoesNotContain("/First", g.Screen());
 		g.Do("tap Tab3");
 		Assert.DoesNotContain("/First", g.Screen());
@@ -285,7 +285,7 @@ public class ShopTests
 		Assert.Contains("LblSound: Sound : OFF", g.Screen());
 		Assert.False(Data.IsMusicOn() || Data.IsSoundOn());
 		g.Restart();
-		g.Do("load Shop", "wait 0.1");
+		g.Do("load Shop");
 		Assert.Contains("LblMusic: Music : OFF", g.Screen());
 		Assert.False(GameObject.Find("ClickEvent").GetComponent<ClickOnMe>().BackMusic.activeSelf);
 		g.Do("tap Music");
@@ -302,9 +302,9 @@ public class ShopTests
 		{
 			PlayerPrefs.SetInt("daycount", count);
 			PlayerPrefs.SetString("loginday", Day(-1));
-			g.Do("load Shop", "wait 0.1");
+			g.Do("load Shop");
 			Assert.Contains("Today/Text: Daily reward", g.Screen());
-			g.Do("tap Today/Get", "load Shop", "wait 0.1");
+			g.Do("tap Today/Get", "load Shop");
 			Assert.DoesNotContain("Today", g.Screen());
 			Assert.Equal(new[] { coins, gems, count + 1 }, new[] { Data.GetCoin(), Data.GetStone(), PlayerPrefs.GetInt("daycount") });
 		}

@@ -4,10 +4,10 @@ using UnityEngine;
 // The "Shop" scene and its prefabs.
 public static partial class Scenes
 {
-	static GameObject Prefab(string path) { return (GameObject)Resources.Load(path); }
+	static GameObject Asset(string path) { return (GameObject)Resources.Load(path); }
 
 	// An object shown later by the game (inactive), with an optional text label.
-	static GameObject Panel(string name, Transform parent, string text = null, bool active = false)
+	static GameObject Popup(string name, Transform parent, string text = null, bool active = false)
 	{
 		GameObject go = Build.Obj(name, parent, active);
 		if (text != null) Build.Label("Text", go.transform, text);
@@ -15,12 +15,12 @@ public static partial class Scenes
 	}
 
 	// Sets the named public fields of c to objects made under parent.
-	static void Fields(Component c, Transform parent, string names, Func<string, Transform, object> make)
+	static void MakeFields(Component c, Transform parent, string names, Func<string, Transform, object> make)
 	{
 		foreach (string n in names.Split(' ')) c.GetType().GetField(n).SetValue(c, make(n, parent));
 	}
 
-	static UIScrollList List(string name, Transform parent) { return Build.Add<UIScrollList>(name, parent); }
+	static UIScrollList ScrollList(string name, Transform parent) { return Build.Add<UIScrollList>(name, parent); }
 
 	// A shop row: BuyItemEvent on the root, the list item child with the buy button, its pictures and labels.
 	static GameObject ItemPrefab(string name, string method, string buy = "Buy")
@@ -32,8 +32,8 @@ public static partial class Scenes
 		e.LblBuy = Build.Label("LblBuy", e.btnBuy.transform, buy);
 		e.eq = Build.Button("ImgEqu", row);
 		e.own = Build.Button("ImgOwned", row);
-		Fields(e, root.transform, "ItemPic ImgMoney ImgStone ImgNew ImgLock btnSkillMax", (n, p) => Build.Button(n, p));
-		Fields(e, root.transform, "ItemName ItemDes ItemPrice LblTitle LblCount LblMaxCount LblDamage LblDamageNum", (n, p) => Build.Label(n, p));
+		MakeFields(e, root.transform, "ItemPic ImgMoney ImgStone ImgNew ImgLock btnSkillMax", (n, p) => Build.Button(n, p));
+		MakeFields(e, root.transform, "ItemName ItemDes ItemPrice LblTitle LblCount LblMaxCount LblDamage LblDamageNum", (n, p) => Build.Label(n, p));
 		e.ItemPic.gameObject.AddComponent<Renderer>();
 		if (name == "MoneyItem") (e.bonusPic = Build.Button("bonusPic", root.transform)).gameObject.AddComponent<Renderer>();
 		e.UpgradeShine = Build.Obj("UpgradeShine", root.transform, false);
@@ -70,22 +70,22 @@ public static partial class Scenes
 			d.Img = new UIButton[4];
 			for (int i = 0; i < 4; i++) (d.Img[i] = Build.Button("Img" + (i + 1), go.transform)).gameObject.SetActive(false);
 			d.BtnGo = Build.Button("BtnGo", go.transform);
-			d.ComingSoon = Panel("ComingSoon", go.transform, "Coming soon");
+			d.ComingSoon = Popup("ComingSoon", go.transform, "Coming soon");
 			return go;
 		});
 		Host.RegisterPrefab("Shop/DayItem", () =>
 		{
 			GameObject go = Build.Obj("DayItem");
 			go.AddComponent<Renderer>();
-			Panel("Mark", go.transform, "Today");
+			Popup("Mark", go.transform, "Today");
 			return go;
 		});
 		Host.RegisterPrefab("Shop/AchievementItem", () =>
 		{
 			GameObject go = Build.Obj("AchievementItem");
 			AchievementItem a = go.AddComponent<AchievementItem>();
-			Fields(a, go.transform, "TxtName Target NowCount TargetCount Points", (n, p) => Build.Label(n, p));
-			a.IsGotIt = Panel("IsGotIt", go.transform, "Got it");
+			MakeFields(a, go.transform, "TxtName Target NowCount TargetCount Points", (n, p) => Build.Label(n, p));
+			a.IsGotIt = Popup("IsGotIt", go.transform, "Got it");
 			return go;
 		});
 		Host.RegisterPrefab("UpBoost", () =>
@@ -98,7 +98,7 @@ public static partial class Scenes
 	}
 
 	// A preview model: the hunter with its animation, hands and default weapon and gun; drag to rotate.
-	static ChangeWeapon Model(string code, Transform parent)
+	static ChangeWeapon HunterModel(string code, Transform parent)
 	{
 		ChangeWeapon cw = Build.Add<ChangeWeapon>("Model_" + code, parent);
 		cw.gameObject.AddComponent<RotateMan>();
@@ -137,50 +137,50 @@ public static partial class Scenes
 			shop.Level = Build.Label("Level", fix.Levelbg.transform);
 			shop.Money = Build.Add<MoneyBar>("MoneyBar", u);
 			fix.MoneyBar = shop.Money.gameObject;
-			Fields(shop.Money, shop.Money.transform, "CoinNum StoneNum", (n, p) => Build.Label(n, p));
-			Fields(shop, u, "SoundWeapnOn SoundGunOn SoundBuy SoundTap SoundShopTap SoundBoost", (n, p) => Build.Sound(n, p));
+			MakeFields(shop.Money, shop.Money.transform, "CoinNum StoneNum", (n, p) => Build.Label(n, p));
+			MakeFields(shop, u, "SoundWeapnOn SoundGunOn SoundBuy SoundTap SoundShopTap SoundBoost", (n, p) => Build.Sound(n, p));
 			shop.Skin = new Material { name = "Skin" };
-			shop.AppleTip = Panel("AppleTip", u, "Waiting for the store...");
-			shop.UpBoost = Prefab("UpBoost");
+			shop.AppleTip = Popup("AppleTip", u, "Waiting for the store...");
+			shop.UpBoost = Asset("UpBoost");
 			shop.TryTip = Build.Button("TryTip", u);
 			shop.TryTip.gameObject.SetActive(false);
 			Build.Label("TipText", shop.TryTip.transform);
 			Build.Button("TryOn", shop.TryTip.transform, shop, "TryOn");
 			Build.Button("Close", shop.TryTip.transform, shop, "HideTryTip");
 			shop.PlayerManager = Build.Add<ShowPlayerManage>("PlayerManager", u);
-			shop.PlayerManager.Weapons = Array.ConvertAll(new[] { "sword", "long", "double" }, m => Model(m, shop.PlayerManager.transform));
+			shop.PlayerManager.Weapons = Array.ConvertAll(new[] { "sword", "long", "double" }, m => HunterModel(m, shop.PlayerManager.transform));
 
 			// ClickEvent: tabs, settings, bar counts, tips, tutorials, daily reward and rating reward.
 			GameObject ce = Build.Obj("ClickEvent");
 			ClickOnMe click = ce.AddComponent<ClickOnMe>();
 			Transform c = ce.transform;
 			string[] fields = { "BuyWeaponItemPrefab", "BuyItemPrefab", "BuyConsumableItemPrefab", "BuyOnceConsumableItemPrefab", "MoenyItemBuyClickPrefab", "BuyCrystalItemPrefab" };
-			for (int i = 0; i < fields.Length; i++) typeof(ClickOnMe).GetField(fields[i]).SetValue(click, Prefab("Shop/" + ItemPrefabs[i, 0]));
+			for (int i = 0; i < fields.Length; i++) typeof(ClickOnMe).GetField(fields[i]).SetValue(click, Asset("Shop/" + ItemPrefabs[i, 0]));
 			click.BackMusic = Build.Sound("BackMusic", c).gameObject;
 			click.BackSound = Build.Sound("BackSound", c).gameObject;
 			click.LblMusic = Build.Label("LblMusic", Build.Button("Music", c, click, "Music").transform, "Music : ON");
 			click.LblSound = Build.Label("LblSound", Build.Button("Sound", c, click, "Sound").transform, "Sound : ON");
-			Fields(click, Build.Obj("Bars", c).transform, "LblHealthBar LblEnergyBar LblPowerBar", (n, p) => Build.Label(n, p));
-			Fields(click, c, "healthboost energyboost powerboost", (n, p) => Panel(n, p));
+			MakeFields(click, Build.Obj("Bars", c).transform, "LblHealthBar LblEnergyBar LblPowerBar", (n, p) => Build.Label(n, p));
+			MakeFields(click, c, "healthboost energyboost powerboost", (n, p) => Popup(n, p));
 			click.Tip = Build.Button("Tip", c);
 			click.Tip.gameObject.SetActive(false);
 			Build.Label("TipText", click.Tip.transform);
 			Build.Button("Yes", click.Tip.transform, click, "TipBuyYes");
 			Build.Button("No", click.Tip.transform, click, "TipBuyNo");
-			click.FreeCoin = Panel("FreeCoin", c, "Rate us and get 20 gems");
+			click.FreeCoin = Popup("FreeCoin", c, "Rate us and get 20 gems");
 			Build.Button("Rate", click.FreeCoin.transform, click, "GetFreeCoin");
 			Build.Button("Later", click.FreeCoin.transform, click, "LaterGetFree");
-			Fields(click, c, "FirstShop FirstSkill FirstGun FirstAccessory", (n, p) =>
+			MakeFields(click, c, "FirstShop FirstSkill FirstGun FirstAccessory", (n, p) =>
 			{
-				GameObject t = Panel(n, p, "Tutorial: " + n);
+				GameObject t = Popup(n, p, "Tutorial: " + n);
 				Build.Button("OK", t.transform, click, "HideFirst");
 				return t;
 			});
-			click.Today = Panel("Today", c, "Daily reward");
+			click.Today = Popup("Today", c, "Daily reward");
 			Build.Button("Get", click.Today.transform, click, "HideToday");
 
 			GameObject info = Build.Obj("PlayerInfo");
-			Fields(info.AddComponent<PlayerInfo>(), info.transform, "Exp Hp Damage Sp", (n, p) => Build.Label(n, p));
+			MakeFields(info.AddComponent<PlayerInfo>(), info.transform, "Exp Hp Damage Sp", (n, p) => Build.Label(n, p));
 
 			// PanelList: Panel1 maps, Panel2 shop items, Panel3 skills, Panel4 achievements, Panel5 floors.
 			UIPanelManager manager = Build.Add<UIPanelManager>("PanelList", null);
@@ -194,7 +194,7 @@ public static partial class Scenes
 				click.ShopTabButtons[i] = Build.Add<UIPanelTab>(tabs[i], panels[1]);
 				click.ShopTabButtons[i].scriptWithMethodToInvoke = click;
 				click.ShopTabButtons[i].methodToInvoke = tabs[i];
-				click.Tab[i] = List(tabs[i] + "List", panels[1]);
+				click.Tab[i] = ScrollList(tabs[i] + "List", panels[1]);
 			}
 			GameObject tabList = Build.Obj("TabList");
 			for (int i = 0; i < 5; i++)
@@ -214,29 +214,29 @@ public static partial class Scenes
 			click.Controller = ctl;
 			ControllerChallege gates = ctl.AddComponent<ControllerChallege>();
 			gates.ClickEvent = click;
-			gates.ChallegeItem = Prefab("Shop/ChallegeItem");
-			gates.ChallegeList = List("ChallegeList", panels[0]);
+			gates.ChallegeItem = Asset("Shop/ChallegeItem");
+			gates.ChallegeList = ScrollList("ChallegeList", panels[0]);
 			gates.floors = new GameObject[10];
 			for (int i = 0; i < 10; i++) gates.floors[i] = Build.Button("Floor" + (i + 1), panels[4]).gameObject;
-			gates.effect = Panel("Effect", panels[4], "Next floor");
+			gates.effect = Popup("Effect", panels[4], "Next floor");
 			ControllerSkill skills = ctl.AddComponent<ControllerSkill>();
-			skills.listSword = List("SwordSkills", panels[2]);
-			skills.listBlade = List("BladeSkills", panels[2]);
-			skills.listGlove = List("GloveSkills", panels[2]);
-			skills.itemPrefab = Prefab("Shop/SkillItem");
-			skills.Tip = Panel("UpgradeTip", panels[2], "Upgrade this skill?");
+			skills.listSword = ScrollList("SwordSkills", panels[2]);
+			skills.listBlade = ScrollList("BladeSkills", panels[2]);
+			skills.listGlove = ScrollList("GloveSkills", panels[2]);
+			skills.itemPrefab = Asset("Shop/SkillItem");
+			skills.Tip = Popup("UpgradeTip", panels[2], "Upgrade this skill?");
 			Build.Button("Yes", skills.Tip.transform, gates, "UpgradeSkill");
 			Build.Button("No", skills.Tip.transform, gates, "TipUpgradeNo");
 			ControllerFloor floor = ctl.AddComponent<ControllerFloor>();
-			floor.list = List("GateList", panels[4]);
-			floor.itemPrefab = Prefab("Shop/FloorItem");
+			floor.list = ScrollList("GateList", panels[4]);
+			floor.itemPrefab = Asset("Shop/FloorItem");
 			ControllerDayList days = ctl.AddComponent<ControllerDayList>();
-			days.itemPrefab = Prefab("Shop/DayItem");
-			days.list = List("DayList", click.Today.transform);
+			days.itemPrefab = Asset("Shop/DayItem");
+			days.list = ScrollList("DayList", click.Today.transform);
 			days.DayGive = click.Today;
 			ControllerAchievementList achievements = ctl.AddComponent<ControllerAchievementList>();
-			achievements.itemPrefab = Prefab("Shop/AchievementItem");
-			achievements.list = List("AchievementList", panels[3]);
+			achievements.itemPrefab = Asset("Shop/AchievementItem");
+			achievements.list = ScrollList("AchievementList", panels[3]);
 
 			// Free coins for an ad, with its countdown.
 			GameObject free = Build.Obj("FreeCoins");
@@ -245,11 +245,11 @@ public static partial class Scenes
 			fcm.freeCoinNum = 500;
 			Build.Button("GetFreeCoins", free.transform, fcm, "GetFreeCoins");
 			clock.clockerObj = Build.Obj("Clock", free.transform);
-			Fields(clock, clock.clockerObj.transform, "lblMinute lblSecond", (n, p) => Build.Label(n, p));
-			clock.freeText = Panel("FreeText", free.transform, "Free!", true);
-			fcm.freeCoinTip = Panel("FreeCoinTip", free.transform, "No free coins yet");
+			MakeFields(clock, clock.clockerObj.transform, "lblMinute lblSecond", (n, p) => Build.Label(n, p));
+			clock.freeText = Popup("FreeText", free.transform, "Free!", true);
+			fcm.freeCoinTip = Popup("FreeCoinTip", free.transform, "No free coins yet");
 			Build.Button("Close", fcm.freeCoinTip.transform, fcm, "CloseFreeCoinTip");
-			fcm.getFreeCoinTip = Panel("GetFreeCoinTip", free.transform, "You got free coins");
+			fcm.getFreeCoinTip = Popup("GetFreeCoinTip", free.transform, "You got free coins");
 			Build.Button("Close", fcm.getFreeCoinTip.transform, fcm, "CloseGetFreeCoinTip");
 		});
 	}
