@@ -40,7 +40,7 @@ public class DataTests
 		Assert.NotSame(s, ShopData.Instance);
 		s = ShopData.Instance;
 		var p = ShopData.TJO.PlayerDictionary["1"];
-		Assert.Equal("1*1*Hunter*0*3*2000*50*1*11*1*2*2*2*0*0*0*1*1*0", Row(p));
+		Assert.Equal("1*1*Hunter*0*3*2000*200*1*11*1*2*2*2*0*0*0*1*1*0", Row(p));
 		Assert.Equal("Hunter", p.GetField("NickName").str);
 		Assert.Equal(2000, s.GetCoin());
 		Assert.Equal(3, s.GetLevel());

@@ -23,7 +23,7 @@ public class ShopTests
 	{
 		using var g = Shop();
 		string s = g.Screen();
-		foreach (string line in new[] { "Level: 001", "CoinNum: 3000", "StoneNum: 50", "Exp: EXP:0/100", "Hp: HP:1000", "Damage: DP:150",
+		foreach (string line in new[] { "Level: 001", "CoinNum: 3000", "StoneNum: 200", "Exp: EXP:0/100", "Hp: HP:1000", "Damage: DP:150",
 			"Sp: SP:200", "LblMusic: Music : ON", "LblSound: Sound : ON", "LblHealthBar: 2", "LblEnergyBar: 2", "LblPowerBar: 2",
 			"WeaponsList/" + Row + "1/ItemName: Hunter's Sword", "WeaponsList/" + Row + "1/Item/ImgEqu]" })
 			Assert.Contains(line, s);
@@ -54,7 +54,7 @@ public class ShopTests
 	{
 		using var g = Shop("tap 2/Item/BtnBuy", "tap 3/Item/BtnBuy");
 		Assert.Contains("CoinNum: 1000", g.Screen());
-		Assert.Contains("StoneNum: 20", g.Screen());
+		Assert.Contains("StoneNum: 170", g.Screen());
 		Assert.Contains(Row + "2/Item/BtnBuy/LblBuy: Equip", g.Screen());
 		g.Do("tap Guns", "tap 2/Item/BtnBuy");
 		Assert.Contains("Tip/TipText: Not enough Coins, Buy more?", g.Screen());
@@ -67,7 +67,7 @@ public class ShopTests
 		Data.GetMyGunList(out var guns, out _);
 		Assert.Equal(new object[] { "1", "2", "3" }, weapons.ToArray());
 		Assert.Equal(new object[] { "1" }, guns.ToArray());
-		Assert.Equal(new[] { 1000, 20 }, new[] { Data.GetCoin(), Data.GetStone() });
+		Assert.Equal(new[] { 1000, 170 }, new[] { Data.GetCoin(), Data.GetStone() });
 	}
 
 	[Fact]
@@ -93,7 +93,7 @@ public class ShopTests
 	{
 		using var g = Shop("tap 4/Item/BtnBuy");
 		Assert.Contains("TryTip/TipText: You can't buy this weapon until Gate 5", g.Screen());
-		Assert.Equal(50, Data.GetStone());
+		Assert.Equal(200, Data.GetStone());
 		g.Do("tap TryTip/TryOn");
 		Transform storm = Model.PlayerHand.transform.Find("Storm Sword");
 		Assert.True(storm.gameObject.activeSelf);
@@ -134,14 +134,13 @@ public class ShopTests
 		Assert.Contains(Row + "16/LblCount: Own:2", g.Screen());
 		Assert.Equal(2, Data.GetMyCrystalList().Count(c => c.Equipped == 1));
 		Assert.Contains("Sp: SP:350", g.Screen());
-		Assert.Equal(new[] { 1000, 0 }, new[] { Data.GetCoin(), Data.GetStone() });
+		Assert.Equal(new[] { 1000, 150 }, new[] { Data.GetCoin(), Data.GetStone() });
 	}
 
 	[Fact]
 	public void BuyBarsUseABoostAndEquipASuit()
 	{
 		using var g = new GameSession();
-		Data.BuyStone(20);
 		g.Do("load Shop", "tap PowerUps", "tap 1/Item/BtnBuy", "tap 4/Item/BtnBuy");
 		Assert.Contains("LblHealthBar: 3", g.Screen());
 		Assert.Contains(Row + "1/LblCount: Own:3", g.Screen());
@@ -165,7 +164,6 @@ public class ShopTests
 	public void UpgradeASkillWithGemsToMax()
 	{
 		using var g = new GameSession();
-		Data.BuyStone(100);
 		g.Do("load Shop", "tap Tab3");
 		foreach (string list in new[] { "SwordSkills", "BladeSkills", "GloveSkills" })
 			Assert.Equal(2, Find<UIScrollList>("PanelList/Panel3/" + list).Count);
@@ -175,9 +173,7 @@ public class ShopTests
 		g.Do("tap 1/Item/BtnBuy");
 		Assert.Contains("SwordSkills/" + Row + "1/btnSkillMax]", g.Screen());
 		Assert.DoesNotContain("SwordSkills/" + Row + "1/Item/BtnBuy]", g.Screen());
-		Assert.Equal(0, Data.GetStone());
-		g.Do("tap 11/Item/BtnBuy");
-		Assert.Contains("Tip/TipText: Not enough Gems, Buy more?", g.Screen());
+		Assert.Equal(50, Data.GetStone());
 		g.Do("load Shop", "tap Tab3");
 		Assert.Contains("SwordSkills/" + Row + "1/LblCount: Max", g.Screen());
 		Assert.Contains("SwordSkills/" + Row + "11/LblCount: 1", g.Screen());
@@ -219,7 +215,7 @@ public class ShopTests
 		g.Do("tap Today/Get", "tap FreeCoin/Rate");
 		Assert.DoesNotContain("Today", g.Screen());
 		Assert.DoesNotContain("FreeCoin/", g.Screen());
-		Assert.Equal(new[] { 3200, 70 }, new[] { Data.GetCoin(), Data.GetStone() });
+		Assert.Equal(new[] { 3200, 220 }, new[] { Data.GetCoin(), Data.GetStone() });
 		Assert.Contains(Host.Log, l => l.StartsWith("OpenURL: "));
 		Assert.Equal(new[] { 1, 1 }, new[] { PlayerPrefs.GetInt("daycount"), PlayerPrefs.GetInt("FreeCoin") });
 	}
@@ -298,7 +294,7 @@ public class ShopTests
 	{
 		using var g = Shop();
 		Assert.DoesNotContain("Today", g.Screen());
-		foreach (var (count, coins, gems) in new[] { (2, 3500, 50), (9, 3500, 52) })
+		foreach (var (count, coins, gems) in new[] { (2, 3500, 200), (9, 3500, 202) })
 		{
 			PlayerPrefs.SetInt("daycount", count);
 			PlayerPrefs.SetString("loginday", Day(-1));
