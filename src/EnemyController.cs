@@ -451,7 +451,7 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
         // still lower the live enemy count below.
         if (_hitPoint <= 0)
         {
-			SceneManager.EnemyKillCount++;
+			ShopData.Instance.SaveKilledEmeny(++SceneManager.EnemyKillCount);
         }
 		emt._curentEnemyCount--;
         // resetNumbers runs only when the count is exactly zero. If the count is decremented twice
@@ -474,9 +474,8 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
     {
         _player = null;
 
-		// This counts a kill and lowers the live enemy count with no hit point check, unlike
-		// OnDied. If an enemy goes through ReturnToPool and is destroyed later, both paths run.
-		SceneManager.EnemyKillCount++;
+		// This lowers the live enemy count with no hit point check, unlike OnDied, and counts no
+		// kill. If an enemy goes through ReturnToPool and is destroyed later, both paths run.
 		emt._curentEnemyCount--;
 		if (emt._curentEnemyCount == 0)
 		{

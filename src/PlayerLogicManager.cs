@@ -500,6 +500,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 				lv++;
 				hud.LevelText.Text = lv.ToString();
 				ShopData.Instance.SetLevel(lv);
+				pd = ShopData.Instance.GetPlayerInfo();
 				// Nine exp segments are assumed here and in changeExpValue below.
 				for (int i = 0; i < 9; i++)
 				{
@@ -513,7 +514,6 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 				// The old threshold must be subtracted before _expPointMax is replaced; swapping
 				// these two lines would subtract the next level's threshold instead.
 				_expPoint -= _expPointMax;
-				// pd is read after ShopData.SetLevel has already been given the new level.
 				_expPointMax = pd.UpgradEXP;
 				_hitPoint = _hitPointMax = pd.HP;
 				// This assigns through the setter, so the HUD and skill buttons are refreshed

@@ -144,6 +144,7 @@ public class SceneManager : MonoBehaviour
     void Awake()
     {
         AllEnemys.Clear();
+        EnemyKillCount = ShopData.Instance.GetKilledCount();
         cameraInScene = GameObject.FindGameObjectWithTag("CameraInScene").GetComponent<FollowTransform>();
         //按照 跳转过来的 传递的scene 与 gate 的值, 确定出要读取那个 地图, 以及 地图的 合理的摆放位置
         mapinfo = ShopData.Instance.GetCurrentMapInfo();

@@ -98,17 +98,7 @@ namespace UnityEngine
 			smoothDeltaTime = frameCount == 1 ? deltaTime : smoothDeltaTime * 0.8f + deltaTime * 0.2f;
 			time += deltaTime; levelTime += deltaTime; realTime += dt;
 			Input.NextFrame();
-			for (int pass = 0; pass < 10; pass++)
-			{
-				bool any = false;
-				foreach (MonoBehaviour m in Live(true))
-				{
-					if (m.started || !Runs(m)) continue;
-					m.started = any = true;
-					if (Send(m, "Start") is System.Collections.IEnumerator e) m.StartCoroutine(e);
-				}
-				if (!any) break;
-			}
+			StartNew();
 			foreach (MonoBehaviour m in Live(true)) if (m.started && Runs(m)) Send(m, "Update");
 			foreach (Coroutine c in coroutines.ToArray())
 			{
@@ -126,6 +116,7 @@ namespace UnityEngine
 			}
 			foreach (NavMeshAgent a in Live<NavMeshAgent>()) a.Step();
 			foreach (Animation a in Live<Animation>()) a.Step();
+			StartNew(); // behaviours made this frame start before their first collision
 			Physics.Step();
 			foreach (MonoBehaviour m in Live(true)) if (m.started && Runs(m)) Send(m, "LateUpdate");
 			foreach (MonoBehaviour m in Live(true)) if (m.started && Runs(m)) Send(m, "OnGUI");
@@ -138,6 +129,21 @@ namespace UnityEngine
 			objects.RemoveAll(g => g.dead);
 			Input.EndFrame();
 			if (pendingLevel != null) LoadLevel(pendingLevel);
+		}
+
+		static void StartNew()
+		{
+			for (int pass = 0; pass < 10; pass++)
+			{
+				bool any = false;
+				foreach (MonoBehaviour m in Live(true))
+				{
+					if (m.started || !Runs(m)) continue;
+					m.started = any = true;
+					if (Send(m, "Start") is System.Collections.IEnumerator e) m.StartCoroutine(e);
+				}
+				if (!any) break;
+			}
 		}
 
 		static bool Runs(MonoBehaviour m) { return !m.dead && m.enabled && m.go.activeInHierarchy; }

@@ -1,0 +1,213 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Issue 9: the fight scene (jobs 22, 23, 28, 30, 32), driven as the example does: the floor is picked in
+// the shop's gate list, the gun pad is held to fire.
+public class BattleTests
+{
+	static PlayerLogicManager P { get { return PlayerLogicManager.Instance(); } }
+
+	static void Fight(GameSession g, int map, int floor, params string[] inShop)
+	{
+		g.Do("load Shop", "wait 0.5", "tap Tab1", "tap BtnGo#" + map);
+		g.Do(inShop);
+		g.Do("tap Floor" + floor, "wait 0.5");
+		Assert.Equal("HunterSpace", Application.loadedLevelName);
+	}
+
+	static EnemyController[] Enemies()
+	{
+		return Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyController>()).Where(e => e != null).ToArray();
+	}
+
+	static T Field<T>(object o, string name)
+	{
+		return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+	}
+
+	// Repeats a command until done, closing any tutorial window that pauses play.
+	static void Repeat(GameSession g, string command, Func<bool> done, int times = 30)
+	{
+		for (int i = 0; i < times && !done(); i++)
+		{
+			g.Do(command);
+			string tip = g.Screen().Split('\n').FirstOrDefault(l => l.EndsWith("/pic/close]"));
+			if (tip != null) g.Do("tap " + tip.Trim().Trim('[', ']'));
+		}
+		Assert.True(done());
+	}
+
+	static void Shoot(GameSession g, Func<bool> done) { Repeat(g, "hold skillpad31(Clone) 2", done); }
+
+	static bool Won() { return GameObject.Find("Victory(Clone)") != null; }
+
+	[Fact]
+	public void Job22_TheFloorIsBuiltForTheEquippedGear()
+	{
+		using var g = new GameSession();
+		Fight(g, 1, 2, "tap 2/Item/BtnBuy", "tap 1/Item/BtnBuy");
+		string s = g.Screen();
+		ShopData d = ShopData.Instance;
+		foreach (string l in new[] { "NewHUD/Level: 1", "NewHUD/Coins: " + d.GetCoin(), "NewHUD/Gems: " + d.GetStone(), "HealthBar/Count: 2", "[Control/rightPad12(Clone)]", "[Control/skillpad52(Clone)]" })
+			Assert.Contains(l, s);
+		Assert.NotNull(GameObject.Find("Map1(Clone)"));
+		Assert.Equal("Player_Long(Clone)", P.name);
+		Assert.True(P.HANDLONG && P.GUNISSHORT && !P.HANDSWORD);
+		Assert.Equal(d.GetHealthValue(1) + 400, P._hitPointMax);
+		Assert.Equal(200, P.EnergyPoint);
+		Assert.Equal("Hunter's Blade", P.weaponInHandName);
+		Assert.Equal("Laser Cast", P.gunInHandName);
+		Assert.Equal("Charge Blade", P.Skill1.Name);
+		Assert.Single(Enemies());
+		Assert.Equal(25f, SceneManager.Instance().sceneCamera.fieldOfView);
+		g.Do("tap GameSetting", "tap GameSet/Camera", "tap GameSet/Resume", "load HunterSpace", "wait 0.5");
+		Assert.Equal(15f, SceneManager.Instance().sceneCamera.fieldOfView);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void Job23_WavesFollowOneAnotherWithPooledSpidersAndTheDoor()
+	{
+		using var g = new GameSession();
+		Fight(g, 1, 3);
+		EnemyController first = Enemies().Single();
+		Assert.Equal(new Vector3(5, 0, 8), first.transform.position);
+		Shoot(g, () => !first.gameObject.activeSelf);
+		Assert.Equal("SceneManager", first.transform.parent.name);
+		Assert.Empty(Enemies());
+		g.Do("wait 1.5");
+		Assert.Same(first, Enemies().Single());
+		Assert.Equal(500, first.HitPoint);
+		DoorInScene door = GameObject.Find("Map1(Clone)/S1G3W56").GetComponent<DoorInScene>();
+		FollowTransform cam = GameObject.Find("CameraPivot").GetComponent<FollowTransform>();
+		Shoot(g, () => door.state == EnemyStatic.DoorState.OPEN);
+		Assert.Same(door.transform, cam.targetTransform);
+		Assert.Empty(Enemies());
+		g.Do("wait 3");
+		Assert.True(door == null);
+		Assert.Same(P.transform, cam.targetTransform);
+		Assert.Empty(Enemies());
+		g.Do("wait 1.5");
+		Assert.Same(first, Enemies().Single());
+		Shoot(g, Won);
+		Assert.Equal(6, ShopData.Instance.GetKilledCount());
+	}
+
+	[Fact]
+	public void Job28_SpidersChaseAndExplodeTheBossCastsAndSummons()
+	{
+		using var g = new GameSession();
+		Fight(g, 1, 1, "tap 2/Item/BtnBuy", "tap 1/Item/BtnBuy");
+		Shoot(g, () => Enemies().Length == 0);
+		g.Do("wait 1");
+		EnemyController spider = Enemies().Single();
+		Vector3 from = spider.transform.position;
+		g.Do("wait 0.5");
+		Assert.True((spider.transform.position - P.transform.position).magnitude < (from - P.transform.position).magnitude);
+		g.Do("wait 3");
+		Assert.False(spider.gameObject.activeSelf);
+		Assert.Equal(P._hitPointMax - 20, P.HitPoint);
+		Assert.Equal(1, P.beHitCounter);
+		Assert.Equal(30, P.ExpPoint);
+		Assert.Equal(2, ShopData.Instance.GetKilledCount());
+		Shoot(g, () => Enemies().Any(e => e._myType == EnemyStatic.EnemyType.BOSS));
+		EnemyController boss = Enemies().Single(e => e._myType == EnemyStatic.EnemyType.BOSS);
+		Assert.Equal(3000, boss._hitPointMax);
+		Assert.Same(boss.transform, GameObject.Find("CameraPivot").GetComponent<FollowTransform>().targetTransform);
+		// Below half health the boss summons once its 30 s skill timer is out: the hunter stops firing
+		// there and drinks a potion every other step to stand the poison that long.
+		bool pool = false, slam = false;
+		int step = 0;
+		Func<bool> watch = () =>
+		{
+			pool |= GameObject.Find("PoisonPool(Clone)");
+			slam |= GameObject.Find("ZibaoSlam(Clone)");
+			if (++step % 2 == 0) g.Do("tap HealthBar");
+			return false;
+		};
+		Repeat(g, "hold skillpad31(Clone) 1.5", () => watch() || boss.HitPoint < 1500);
+		Repeat(g, "wait 1.5", () => watch() || Enemies().Length > 1);
+		Assert.True(pool && slam);
+		Assert.True(boss.HitPoint < 1500);
+		Assert.Equal(4, Enemies().Count(e => e._hitPointMax == 1125));
+		Assert.Equal(5, SceneManager.Instance()._curentEnemyCount);
+		Assert.True(P.HitPoint < P._hitPointMax);
+	}
+
+	[Fact]
+	public void Job30_KillsPayExpCoinsAndTheLevelUp()
+	{
+		using var g = new GameSession();
+		Fight(g, 1, 3);
+		int coins = ShopData.Instance.GetCoin();
+		Shoot(g, () => ShopData.Instance.GetKilledCount() == 1);
+		Assert.Contains("EXP(Clone): +30Exp", g.Screen());
+		Assert.Equal(30, P.ExpPoint);
+		DropObject drop = GameObject.Find("DropMoney(Clone)").GetComponentInChildren<DropObject>();
+		Assert.Contains(drop.CoinNum, new[] { 10, 15 });
+		g.Do("touch 200 150 200 250 1.6", "touch 200 150 300 150 0.8", "wait 0.2");
+		Assert.True(drop == null);
+		Assert.Equal(coins + drop.CoinNum, ShopData.Instance.GetCoin());
+		Assert.Contains("NewHUD/Coins: " + (coins + drop.CoinNum), g.Screen());
+		Shoot(g, () => ShopData.Instance.GetLevel() == 2);
+		Assert.Equal(ShopData.Instance.GetHealthValue(2), P._hitPointMax);
+		Assert.Contains("NewHUD/Level: 2", g.Screen());
+		Assert.Contains("level_Up(Clone): Level up!", g.Screen());
+		Shoot(g, Won);
+		Assert.Equal(6, ShopData.Instance.GetKilledCount());
+		Assert.Equal(1, ShopData.Instance.GetAchievementList().Single(a => a.ID == 3).IsGotIt);
+	}
+
+	[Fact]
+	public void Job32_VictoryGradesPaysAndNextOpensTheUnlockedFloor()
+	{
+		using var g = new GameSession();
+		Fight(g, 1, 3);
+		int coins = ShopData.Instance.GetCoin();
+		Shoot(g, Won);
+		g.Do("wait 2");
+		string s = g.Screen();
+		int hits = P.beHitCounter, pay = (hits <= 1 ? 10 : hits <= 3 ? 8 : 6) * (50 + 3);
+		Assert.Contains("Victory(Clone)/Coins: " + pay, s);
+		Assert.Contains("Grade " + (hits <= 1 ? "S" : hits <= 3 ? "A" : "B"), s);
+		Assert.Contains("NewHUD/Coins: " + ShopData.Instance.GetCoin(), s);
+		Assert.Equal(coins + pay, ShopData.Instance.GetCoin());
+		Assert.DoesNotContain("Surprise", s);
+		int open = ShopData.Instance.GetMaxGate();
+		g.Do("tap Next", "wait 0.5");
+		Assert.Equal(open + 1, ShopData.Instance.GetMaxGate());
+		Assert.Equal(4, PlayerPrefs.GetInt("Gate"));
+		Assert.Equal("HunterSpace", Application.loadedLevelName);
+		Assert.NotNull(PlayerLogicManager.Instance());
+	}
+
+	// The reward box is offered only after a death (reachable here only by setting the counter, the
+	// revive states being unused); Skills opens the shop's skills; replaying a lower floor unlocks
+	// nothing; leaving the fight counts no more kills.
+	[Fact]
+	public void VictoryBoxSkillsButtonAndWhatLeavingKeeps()
+	{
+		using var g = new GameSession();
+		Fight(g, 1, 2);
+		P.deadCounter = 1;
+		Shoot(g, Won);
+		g.Do("wait 2");
+		Assert.Contains("[Victory(Clone)/Surprise/Box]", g.Screen());
+		ShopData d = ShopData.Instance;
+		int gems = d.GetStone(), bars = d.GetHealthBarNum() + d.GetEnergyBarNum() + d.GetPowerBarNum(), open = d.GetMaxGate(), kills = d.GetKilledCount();
+		g.Do("tap Box");
+		Assert.Contains("Victory(Clone)/Surprise/Reward: ", g.Screen());
+		Assert.True(d.GetStone() > gems || d.GetHealthBarNum() + d.GetEnergyBarNum() + d.GetPowerBarNum() == bars + 1);
+		Assert.Contains("[Victory(Clone)/Surprise/Box] (disabled)", g.Screen());
+		g.Do("tap Skills", "wait 0.5");
+		Assert.Equal("Shop", Application.loadedLevelName);
+		Assert.True(GameObject.Find("PanelList/Panel3"));
+		Assert.Equal(open, d.GetMaxGate());
+		Assert.Equal(kills, d.GetKilledCount());
+		Assert.Equal(kills, SceneManager.EnemyKillCount);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+	}
+}
