@@ -55,6 +55,23 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void TheFightsCoinPanelBuysThroughTheSameStore()
+	{
+		using var g = Shop("tap Tab1", "tap BtnGo", "tap Floor2", "wait 0.5", "tap AddCoins");
+		Assert.Equal(0f, Time.timeScale);
+		g.Do("tap Coins15000", "pause");
+		Assert.Contains("AppleTip/Text", g.Screen());
+		g.Do("resume");
+		Assert.DoesNotContain("AppleTip/Text", g.Screen());
+		Assert.Equal(3000, ShopData.Instance.GetCoin());
+
+		SoomlaStore.PayNextPurchaseForTest();
+		g.Do("tap Coins15000", "tap TakeCoin/Cancel");
+		Assert.Contains("NewHUD/Coins: 18000", g.Screen());
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void AnAdPaysFreeCoinsOnceThenTheCountdownHoldsAcrossARestart()
 	{
 		using var g = Shop("tap GetFreeCoins", "wait 1.5");
