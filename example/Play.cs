@@ -78,6 +78,7 @@ public static class Play
 		UIButton b = Find(spec);
 		if (b == null) return "no control " + spec + "\n";
 		b.HostInput(POINTER_INFO.INPUT_EVENT.PRESS);
+		Host.Frame(Step);
 		if (b) b.HostInput(POINTER_INFO.INPUT_EVENT.TAP);
 		if (b) b.HostInput(POINTER_INFO.INPUT_EVENT.RELEASE);
 		Host.Frame(Step);
@@ -89,6 +90,7 @@ public static class Play
 		UIButton b = Find(spec);
 		if (b == null) return "no control " + spec + "\n";
 		b.HostInput(POINTER_INFO.INPUT_EVENT.PRESS);
+		Host.Frame(Step);
 		for (float t = 0; t < seconds && b; t += Step)
 		{
 			b.HostInput(POINTER_INFO.INPUT_EVENT.NO_CHANGE);

@@ -38,8 +38,9 @@ public class AnimationController : MonoBehaviour {
 			animationTarget.Play(clip);
 	}
 
+	// A skill state has only skill clips: (STATE_ATTACK_SKILL, ACTION_IDLE) is not the idle loop.
 	public bool AniIsPlaying (PlayerLogicManager.LState state, PlayerLogicManager.LAction action) {
-		return animationTarget.IsPlaying(ClipName(state, action));
+		return (!state.ToString().Contains("SKILL") || action.ToString().Contains("SKILL")) && animationTarget.IsPlaying(ClipName(state, action));
 	}
 
 	/// <summary>

@@ -10,9 +10,13 @@ public static class GameGlobal {
 		return Application.loadedLevelName;
 	}
 
-	// ClickOnMe writes "FirstOpen" = 1 on the first shop visit.
+	static int firstOpen = -1;
+
+	// Whether this run is the game's first: "FirstOpen" as it was when the run began (ClickOnMe
+	// sets it on the first shop visit, before every fight).
 	public static bool IsFirstOpen () {
-		return PlayerPrefs.GetInt("FirstOpen") != 1;
+		if (firstOpen < 0) firstOpen = PlayerPrefs.GetInt("FirstOpen");
+		return firstOpen != 1;
 	}
 
 	public static void GoFight () {

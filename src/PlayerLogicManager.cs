@@ -1814,14 +1814,15 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 				}
 				break;
 			}
-		// This also turns _canShoot off, so automatic fire stops until something sets it again.
-		// Update returns to the hand's idle state when the clip ends.
+		// This also turns _canShoot and SHOOTING off, so automatic fire stops until something sets
+		// them again. Update returns to the hand's idle state when the clip ends.
 		case LState.STATE_XUANYUN:
 			{
 					this._canMove = false;
 					this._canAttack = false;
 					this._canRotate = false;
 					this._canShoot = false;
+					this.SHOOTING = false;
 					animationController.SetAni(state, action);
 					
 					break;
@@ -2770,6 +2771,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 		// Every step opens the weapon hit window through StartAttackCollision before any effect is
 		// shown.
 		_isInAttacking = true;
+		_weapon.Damage = PlayerDamage;
 		StartAttackCollision();
 		switch (param)
 		{
@@ -2992,8 +2994,8 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 			{
 				GetTarget(6f);
 				_weapon._effectType = Attacker.EffectType.SWORD_ATTACK;
-				// This writes Damage on the shared _weapon. Later hits through _weapon use it
-				// until another branch assigns Damage again.
+				// This writes Damage on the shared _weapon; StartAttack puts PlayerDamage back
+				// for the ordinary hits.
 				_weapon.Damage =  PlayerDamage * Skill12.SkillDamage + Skill12.SkillDamageAdd;
 				AttackRegionSys.FireCapsuleDamage(5, ThisTransform.position, _weapon, Attacker.HurtType.POBATI, _allEnemy);
 				GameObject newGO = Instantiate(_skill16Effect, ThisTransform.position, ThisTransform.rotation) as GameObject;

@@ -27,9 +27,10 @@ public static partial class Scenes
 		GameObject pivot = Build.Obj("CameraPivot");
 		pivot.tag = "CameraInScene";
 		Transform offset = Build.Obj("CameraOffset", pivot.transform).transform;
+		Camera cam = Build.Add<Camera>("Camera", offset);
+		// The offset is placed once the camera is in it (a new child keeps its world place).
 		offset.localPosition = new Vector3(0, 14, -12);
 		offset.localRotation = Quaternion.Euler(50, 0, 0);
-		Camera cam = Build.Add<Camera>("Camera", offset);
 		cam.tag = "MainCamera";
 		Transform cub = Build.Obj("CameraCub", cam.transform).transform;
 		FollowTransform follow = pivot.AddComponent<FollowTransform>();
@@ -152,7 +153,7 @@ public static partial class Scenes
 	}
 
 	// A tutorial window: "pic" a hidden button holding "close", the icons and the texts (the second text
-	// hidden); other GameObject fields are hidden pointers in "Points"; other UIButton fields take the pads.
+	// hidden); other GameObject fields are hidden "pointer" labels in "Points"; other UIButton fields take the pads.
 	static T Tutorial<T>(Transform parent, params GameObject[] pads) where T : MonoBehaviour
 	{
 		GameObject w = Build.Obj(typeof(T).Name, parent);
@@ -163,7 +164,12 @@ public static partial class Scenes
 		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			if (f.Name == "pic") f.SetValue(t, pic.gameObject);
-			else if (f.FieldType == typeof(GameObject)) f.SetValue(t, Build.Obj(f.Name, points, false));
+			else if (f.FieldType == typeof(GameObject))
+			{
+				GameObject p = Build.Label(f.Name, points, "pointer").gameObject;
+				p.SetActive(false);
+				f.SetValue(t, p);
+			}
 			else if (f.FieldType == typeof(SpriteText)) f.SetValue(t, Build.Label(f.Name, pic, typeof(T).Name + " " + f.Name));
 			else if (f.Name == "close" || f.Name.StartsWith("icon")) f.SetValue(t, Build.Button(f.Name, pic));
 			else if (f.FieldType == typeof(UIButton)) f.SetValue(t, pads[k++ % pads.Length].GetComponent<UIButton>());

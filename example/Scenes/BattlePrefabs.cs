@@ -23,7 +23,7 @@ public static partial class Scenes
 				Host.RegisterPrefab("Weapon/" + n, () => { GameObject w = Build.Obj(n); Build.Obj("Model", w.transform); return w; });
 		foreach (string[] row in Table("Gun"))
 			foreach (string n in new[] { row[2], row[2] + "_left" })
-				Host.RegisterPrefab("Gun/" + n, () => Gun(n));
+				Host.RegisterPrefab("Gun/" + n, () => Gun(n, row[3] == "1"));
 		Host.RegisterPrefab("DropMoney", () =>
 		{
 			GameObject d = Build.Obj("DropMoney");
@@ -106,7 +106,7 @@ public static partial class Scenes
 			foreach (PlayerLogicManager.LAction act in Enum.GetValues(typeof(PlayerLogicManager.LAction)))
 			{
 				string c = AnimationController.ClipName(s, act);
-				if (anim[c] || act.ToString().EndsWith("_NEXT") || c.Contains("_") && (family == "" || !c.StartsWith(family))) continue;
+				if (anim[c] || c.EndsWith("attacknext") || c.EndsWith("shootnext") || c.Contains("_") && (family == "" || !c.StartsWith(family))) continue;
 				bool loop = c.EndsWith("idle") || c.EndsWith("run") || c.Contains("moveshoot");
 				Clips(anim, c.EndsWith("die") ? 2f : loop ? 1f : c.StartsWith("shoot") ? 0.3f : 0.6f, loop, c);
 			}
@@ -141,6 +141,11 @@ public static partial class Scenes
 		pl.gr = Build.Obj("Muzzle", r).transform;
 		pl.gl = Build.Obj("Muzzle", l).transform;
 		pl._bullt = Bullet("Laser Cast Bullet");
+		// The skill effects whose Sword the skill's damage is written on: the sword's three charge
+		// slashes, the long blade's charged slam, the glove's beam and bolt burst (the others stay blank).
+		foreach (string f in family == "" ? new[] { "_skill12Effect", "_skill13Effect", "_skill14Effect" } :
+			family == "longblade_" ? new[] { "_skill16Effect" } : new[] { "_skill21Effect", "_skill41Effect" })
+			typeof(PlayerLogicManager).GetField(f).SetValue(pl, SkillHit(f, f == "_skill16Effect" || f == "_skill41Effect" ? 0 : 12));
 		Blanks(pl, "Fx/");
 		return p;
 	}
@@ -172,10 +177,25 @@ public static partial class Scenes
 		return b;
 	}
 
-	static GameObject Gun(string name)
+	// A skill's hit: a bullet whose Sword (tag SkillBullt: it hits whatever it touches) spans 3 x 2 x 3
+	// in front, flying at speed (0 stays put) until Bullt puts it away after 1.5 s.
+	static GameObject SkillHit(string name, float speed)
+	{
+		GameObject b = Bullet(name);
+		b.GetComponent<Bullt>().BULLTSPEED = speed;
+		Transform s = b.transform.Find("Sword");
+		s.tag = "SkillBullt";
+		s.GetComponent<BoxCollider>().center = new Vector3(0, 1, 1.5f);
+		s.GetComponent<BoxCollider>().size = new Vector3(3, 2, 3);
+		return b;
+	}
+
+	// A gun; twin guns (type 1) sit in the hands turned over (0, 180, 180), so their muzzle turns back.
+	static GameObject Gun(string name, bool twin)
 	{
 		OpenFire f = Build.Add<OpenFire>(name);
 		f.Muzzle = new[] { Build.Obj("Muzzle", f.transform) };
+		if (twin) f.Muzzle[0].transform.localRotation = Quaternion.Euler(180, 0, 0);
 		f.FireObject = Fx("Fx/GunFire");
 		f.BulletObject = Bullet(name.Replace("_left", "") + " Bullet");
 		return f.gameObject;
@@ -264,6 +284,7 @@ public static partial class Scenes
 			door.men = new Material { name = d };
 			door.haizi = Build.Obj("Gate", door.transform).transform;
 		}
+		if (m.name == "Map2") Props(m.transform);
 		return m;
 	}
 

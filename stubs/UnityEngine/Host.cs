@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		internal static int session;
+		internal static int session, wakes;
 		internal static bool assetBuilding, building;
 		internal static double time, realTime, levelTime;
 		internal static float deltaTime, smoothDeltaTime, timeScale = 1f;
@@ -79,6 +79,8 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray())
 				if (!g.dead && g.transform.parent_ == null && !g.keep) DestroyNow(g);
 			objects.RemoveAll(g => g.dead);
+			// A new level loads its assets afresh (what the old level changed on them, e.g. clip events, goes).
+			Resources.cache.Clear();
 			level = name; levelTime = 0;
 			building = true;
 			try
@@ -136,7 +138,10 @@ namespace UnityEngine
 			for (int pass = 0; pass < 10; pass++)
 			{
 				bool any = false;
-				foreach (MonoBehaviour m in Live(true))
+				// In the order they woke: what a scene object's Awake makes starts before the objects woken after it.
+				List<MonoBehaviour> l = Live(true);
+				l.Sort((x, y) => x.woke.CompareTo(y.woke));
+				foreach (MonoBehaviour m in l)
 				{
 					if (m.started || !Runs(m)) continue;
 					m.started = any = true;
@@ -175,6 +180,7 @@ namespace UnityEngine
 		{
 			if (m.awoken) return;
 			m.awoken = true;
+			m.woke = ++wakes;
 			Send(m, "Awake");
 			if (m.enabled && !m.dead) Send(m, "OnEnable");
 		}
