@@ -17,23 +17,12 @@ public class BattleControlTests
 		var g = new GameSession();
 		g.Do("load Shop", "wait 0.5");
 		g.Do(shop);
-		g.Do("tap Tab1", "tap BtnGo", "tap Floor" + floor, "wait 0.5");
+		g.Fight(1, floor);
 		return g;
 	}
 
 	// The stick pushed up and a little right: the hunter walks up to the first spider at (5, 0, 8).
 	static void Walk(GameSession g) { g.Do("touch 200 150 240 250 1.3"); }
-
-	// Repeats a command until done, closing any tutorial window that pauses play.
-	static void Until(GameSession g, string command, Func<bool> done)
-	{
-		for (int i = 0; i < 80 && !done(); i++)
-		{
-			string tip = g.Screen().Split('\n').FirstOrDefault(l => l.EndsWith("/pic/close]"));
-			g.Do(tip != null ? "tap " + tip.Trim().Trim('[', ']') : command);
-		}
-		Assert.True(done());
-	}
 
 	[Fact]
 	public void Job24_TheStickMovesTurnsAndStopsTheHunterAndTheCameraFollows()
@@ -110,9 +99,9 @@ public class BattleControlTests
 			Assert.Equal(200 - skill.SkillCost, P.EnergyPoint);
 			Assert.Contains("[Control/skillpad" + pad + "(Clone)] (disabled)", g.Screen());
 			Assert.NotNull(GameObject.Find("Control/skillPad" + pad[0] + (pad[0] == '5' ? "/CD2(Clone)" : "/CD(Clone)")));
-			Until(g, "wait 0.1", () => s.HitPoint < 500 || Time.time > t + 3);
+			g.Until("wait 0.1", () => s.HitPoint < 500 || Time.time > t + 3);
 			Assert.Equal(hit == null ? 500 : Math.Max(0, 500 - hit()), s.HitPoint, 3);
-			Until(g, "wait 1", () => Time.time > t + skill.CD + 0.2f);
+			g.Until("wait 1", () => Time.time > t + skill.CD + 0.2f);
 			Assert.DoesNotContain("[Control/skillpad" + pad + "(Clone)] (disabled)", g.Screen());
 		}
 	}
@@ -123,15 +112,15 @@ public class BattleControlTests
 	public void Job29_TheHunterTakesHitsIsWarnedDiesAndLoses()
 	{
 		using var g = Fight(1, Blade);
-		Until(g, "hold skillpad31(Clone) 2", () => Spider != null && Spider._myType == EnemyStatic.EnemyType.BOSS);
+		g.Until("hold skillpad31(Clone) 2", () => Spider != null && Spider._myType == EnemyStatic.EnemyType.BOSS);
 		int hits = P.beHitCounter;
-		Until(g, "wait 0.5", () => P.HitPoint < P._hitPointMax * 0.9f);
+		g.Until("wait 0.5", () => P.HitPoint < P._hitPointMax * 0.9f);
 		Assert.True(P.beHitCounter > hits);
 		Assert.Equal((int)(11 * P.HitPoint / P._hitPointMax) + 1, Host.Objects.Count(o => o.activeSelf && o.transform.parent != null && o.transform.parent.name == "HP"));
-		Until(g, "wait 0.2", () => g.Screen().Contains("WhenFirstPlayerDieBefore/pic/close]"));
+		g.Until("wait 0.2", () => g.Screen().Contains("WhenFirstPlayerDieBefore/pic/close]"));
 		Assert.True(P.HitPoint < P._hitPointMax / 4);
 		Assert.Equal(0f, Time.timeScale);
-		Until(g, "wait 0.5", () => P.HitPoint == 0);
+		g.Until("wait 0.5", () => P.HitPoint == 0);
 		g.Do("wait 1.2");
 		Assert.Contains("Losing(Clone): You were defeated", g.Screen());
 		Assert.Equal(1, P.deadCounter);
@@ -153,8 +142,8 @@ public class BattleControlTests
 		Assert.Contains("EnergyBar/Count: 1", g.Screen());
 		g.Do("wait 5");
 		Assert.Equal(P._energyPointMax, P.EnergyPoint);
-		Until(g, "hold rightPad11(Clone) 1", () => s.HitPoint == 0);
-		Until(g, "wait 1", () => P.HitPoint < P._hitPointMax * 10 / 11);
+		g.Until("hold rightPad11(Clone) 1", () => s.HitPoint == 0);
+		g.Until("wait 1", () => P.HitPoint < P._hitPointMax * 10 / 11);
 		float hp = P.HitPoint;
 		g.Do("tap HealthBar", "wait 0.1");
 		Assert.Contains("HealthBar/Count: 2", g.Screen());
@@ -254,7 +243,7 @@ public class BattleControlTests
 			Assert.Equal(200 - P.Skill1.SkillCost, P.EnergyPoint);
 			g.Do("wait 0.7");
 			press();
-			Until(g, "wait 0.05", () => s.HitPoint < 500);
+			g.Until("wait 0.05", () => s.HitPoint < 500);
 			Assert.Equal(200 - P.Skill1.SkillCost, P.EnergyPoint);
 			Assert.True(pad.controlState == UIButton.CONTROL_STATE.DISABLED && GameObject.Find("Control/skillPad1/CD(Clone)"));
 			Assert.Equal(500 - Hit(P.Skill1), s.HitPoint, 3);

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 // Issue 11: the fight's tutorials (job 34) and Map2's props (job 35), driven as the example does.
 public class BattleMapTests
@@ -10,32 +11,10 @@ public class BattleMapTests
 	static PlayerLogicManager P { get { return PlayerLogicManager.Instance(); } }
 	static ShopData D { get { return ShopData.Instance; } }
 
-	static void Fight(GameSession g, int map, int floor)
-	{
-		g.Do("load Shop", "wait 0.5", "tap Tab1", "tap BtnGo#" + map, "tap Floor" + floor, "wait 0.5");
-	}
-
 	// The attack and skill pads on screen, in order.
 	static string Pads(GameSession g)
 	{
 		return string.Join(" ", Regex.Matches(g.Screen(), @"\[Control/(\w+)\(Clone\)\]").Select(m => m.Groups[1].Value));
-	}
-
-	static EnemyController[] Enemies()
-	{
-		return Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyController>()).Where(e => e && e.HitPoint > 0).ToArray();
-	}
-
-	// Repeats a command until done, closing any tutorial window that pauses play.
-	static void Until(GameSession g, string command, Func<bool> done)
-	{
-		for (int i = 0; i < 40 && !done(); i++)
-		{
-			g.Do(command);
-			Match m = Regex.Match(g.Screen(), @"\[(\S+/pic/close)\]");
-			if (m.Success) g.Do("tap " + m.Groups[1].Value);
-		}
-		Assert.True(done());
 	}
 
 	static DropObject[] Drops()
@@ -55,7 +34,7 @@ public class BattleMapTests
 	public void Job34_TheFirstFightRevealsThePadsStepByStep()
 	{
 		using var g = new GameSession();
-		Fight(g, 1, 1);
+		g.Fight(1, 1);
 		Assert.Contains("[Tutorials/WhenFirstGoFight/pic/close]", g.Screen());
 		Assert.Equal("", Pads(g));
 		Assert.DoesNotContain("GameSetting", g.Screen());
@@ -94,7 +73,7 @@ public class BattleMapTests
 	public void CameraAndLowEnergyWindowsShowOnce()
 	{
 		using var g = new GameSession();
-		Fight(g, 1, 2);
+		g.Fight(1, 2);
 		string[] skills = { "tap skillpad51(Clone)", "wait 3", "tap skillpad21(Clone)", "wait 2", "tap skillpad41(Clone)" };
 		g.Do("wait 3");
 		Assert.Contains("[Tutorials/WhenFirstCamera/pic/close]", g.Screen());
@@ -124,11 +103,11 @@ public class BattleMapTests
 	public void TheFirstRewardBoxPointsAndPaysGems()
 	{
 		using var g = new GameSession();
-		Fight(g, 1, 2);
+		g.Fight(1, 2);
 		for (int round = 0; round < 2; round++)
 		{
 			P.deadCounter = 1;
-			Until(g, "hold skillpad31(Clone) 2", () => GameObject.Find("Victory(Clone)"));
+			g.Until("hold skillpad31(Clone) 2", () => GameObject.Find("Victory(Clone)"));
 			g.Do("wait 2");
 			Assert.Equal(round == 0, GameObject.Find("Victory(Clone)/Surprise/point") != null);
 			int gems = D.GetStone();
@@ -152,7 +131,7 @@ public class BattleMapTests
 	public void TheSwampDrainsToTheLowHealthWindowAndItsSlowLingers()
 	{
 		using var g = new GameSession();
-		Fight(g, 2, 1);
+		g.Fight(2, 1);
 		g.Do("tap GameSetting", "tap GameSet/Sound", "tap GameSet/Music", "tap GameSet/Resume", "hold rightPad11(Clone) 0.6", "wait 0.5");
 		Assert.Null(GameObject.Find("Crates/Crate/Box"));
 		g.Do("touch 200 150 200 250 0.9", "touch 200 150 100 150 1.3");
@@ -181,7 +160,7 @@ public class BattleMapTests
 	public void Job35_ThePropsOnMap2()
 	{
 		using var g = new GameSession();
-		Fight(g, 2, 1);
+		g.Fight(2, 1);
 		g.Do("hold rightPad11(Clone) 0.6");
 		Assert.Null(GameObject.Find("Crates/Crate/Box"));
 		Assert.Null(GameObject.Find("Crates/CXxiangzione/Box"));

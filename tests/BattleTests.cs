@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
 // Issue 9: the fight scene (jobs 22, 23, 28, 30, 32), driven as the example does: the floor is picked in
 // the shop's gate list, the gun pad is held to fire.
@@ -10,37 +11,12 @@ public class BattleTests
 {
 	static PlayerLogicManager P { get { return PlayerLogicManager.Instance(); } }
 
-	static void Fight(GameSession g, int map, int floor, params string[] inShop)
-	{
-		g.Do("load Shop", "wait 0.5", "tap Tab1", "tap BtnGo#" + map);
-		g.Do(inShop);
-		g.Do("tap Floor" + floor, "wait 0.5");
-		Assert.Equal("HunterSpace", Application.loadedLevelName);
-	}
-
-	static EnemyController[] Enemies()
-	{
-		return Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyController>()).Where(e => e != null).ToArray();
-	}
-
 	static T Field<T>(object o, string name)
 	{
 		return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
 
-	// Repeats a command until done, closing any tutorial window that pauses play.
-	static void Repeat(GameSession g, string command, Func<bool> done, int times = 30)
-	{
-		for (int i = 0; i < times && !done(); i++)
-		{
-			g.Do(command);
-			string tip = g.Screen().Split('\n').FirstOrDefault(l => l.EndsWith("/pic/close]"));
-			if (tip != null) g.Do("tap " + tip.Trim().Trim('[', ']'));
-		}
-		Assert.True(done());
-	}
-
-	static void Shoot(GameSession g, Func<bool> done) { Repeat(g, "hold skillpad31(Clone) 2", done); }
+	static void Shoot(GameSession g, Func<bool> done) { g.Until("hold skillpad31(Clone) 2", done); }
 
 	static bool Won() { return GameObject.Find("Victory(Clone)") != null; }
 
@@ -48,7 +24,7 @@ public class BattleTests
 	public void Job22_TheFloorIsBuiltForTheEquippedGear()
 	{
 		using var g = new GameSession();
-		Fight(g, 1, 2, "tap 2/Item/BtnBuy", "tap 1/Item/BtnBuy");
+		g.Fight(1, 2, "tap 2/Item/BtnBuy", "tap 1/Item/BtnBuy");
 		string s = g.Screen();
 		ShopData d = ShopData.Instance;
 		foreach (string l in new[] { "NewHUD/Level: 1", "NewHUD/Coins: " + d.GetCoin(), "NewHUD/Gems: " + d.GetStone(), "HealthBar/Count: 2", "[Control/rightPad12(Clone)]", "[Control/skillpad52(Clone)]" })
@@ -72,7 +48,7 @@ public class BattleTests
 	public void Job23_WavesFollowOneAnotherWithPooledSpidersAndTheDoor()
 	{
 		using var g = new GameSession();
-		Fight(g, 1, 3);
+		g.Fight(1, 3);
 		EnemyController first = Enemies().Single();
 		Assert.Equal(new Vector3(5, 0, 8), first.transform.position);
 		Shoot(g, () => !first.gameObject.activeSelf);
@@ -100,7 +76,7 @@ public class BattleTests
 	public void Job28_SpidersChaseAndExplodeTheBossCastsAndSummons()
 	{
 		using var g = new GameSession();
-		Fight(g, 1, 1, "tap 2/Item/BtnBuy", "tap 1/Item/BtnBuy");
+		g.Fight(1, 1, "tap 2/Item/BtnBuy", "tap 1/Item/BtnBuy");
 		Shoot(g, () => Enemies().Length == 0);
 		g.Do("wait 1");
 		EnemyController spider = Enemies().Single();
@@ -128,8 +104,8 @@ public class BattleTests
 			if (++step % 2 == 0) g.Do("tap HealthBar");
 			return false;
 		};
-		Repeat(g, "hold skillpad31(Clone) 1.5", () => watch() || boss.HitPoint < 1500);
-		Repeat(g, "wait 1.5", () => watch() || Enemies().Length > 1);
+		g.Until("hold skillpad31(Clone) 1.5", () => watch() || boss.HitPoint < 1500);
+		g.Until("wait 1.5", () => watch() || Enemies().Length > 1);
 		Assert.True(pool && slam);
 		Assert.True(boss.HitPoint < 1500);
 		Assert.Equal(4, Enemies().Count(e => e._hitPointMax == 1125));
@@ -141,7 +117,7 @@ public class BattleTests
 	public void Job30_KillsPayExpCoinsAndTheLevelUp()
 	{
 		using var g = new GameSession();
-		Fight(g, 1, 3);
+		g.Fight(1, 3);
 		int coins = ShopData.Instance.GetCoin();
 		Shoot(g, () => ShopData.Instance.GetKilledCount() == 1);
 		Assert.Contains("EXP(Clone): +30Exp", g.Screen());
@@ -165,7 +141,7 @@ public class BattleTests
 	public void Job32_VictoryGradesPaysAndNextOpensTheUnlockedFloor()
 	{
 		using var g = new GameSession();
-		Fight(g, 1, 3);
+		g.Fight(1, 3);
 		int coins = ShopData.Instance.GetCoin();
 		Shoot(g, Won);
 		g.Do("wait 2");
@@ -191,7 +167,7 @@ public class BattleTests
 	public void VictoryBoxSkillsButtonAndWhatLeavingKeeps()
 	{
 		using var g = new GameSession();
-		Fight(g, 1, 2);
+		g.Fight(1, 2);
 		P.deadCounter = 1;
 		Shoot(g, Won);
 		g.Do("wait 2");

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,11 +15,17 @@ public class GameSession : IDisposable
 	public GameSession()
 	{
 		Host.Quiet = true;
-		// One game process per session: the statics a real start begins with.
-		foreach (var f in typeof(Soomla.Store.StoreEvents).GetFields()) f.SetValue(null, null);
 		Soomla.Store.StoreInventory.TakeItem("no_ads", Soomla.Store.StoreInventory.GetItemBalance("no_ads"));
-		ApplicationMgr.isTooltipShow = false;
 		Umeng.Analytics.Records.Clear();
+		Start();
+	}
+
+	// A new game process: the statics a real start begins with, then the example's start.
+	void Start()
+	{
+		foreach (var f in typeof(Soomla.Store.StoreEvents).GetFields()) f.SetValue(null, null);
+		typeof(GameGlobal).GetField("firstOpen", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1);
+		ApplicationMgr.isTooltipShow = false;
 		Play.Start(DataPath);
 	}
 
@@ -26,7 +33,7 @@ public class GameSession : IDisposable
 	public void Restart()
 	{
 		Host.Quit();
-		Play.Start(DataPath);
+		Start();
 	}
 
 	public string Do(params string[] lines)
@@ -37,6 +44,31 @@ public class GameSession : IDisposable
 	public string Screen()
 	{
 		return Play.Screen();
+	}
+
+	// Picks a floor in the shop's gate list; inGateList taps come once the map's floors are shown.
+	public void Fight(int map, int floor, params string[] inGateList)
+	{
+		Do("load Shop", "wait 0.5", "tap Tab1", "tap BtnGo#" + map);
+		Do(inGateList);
+		Do("tap Floor" + floor, "wait 0.5");
+	}
+
+	// The living enemies on the field.
+	public static EnemyController[] Enemies()
+	{
+		return Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyController>()).Where(e => e && e.HitPoint > 0).ToArray();
+	}
+
+	// Repeats a command until done, first closing any tutorial window that pauses play.
+	public void Until(string command, Func<bool> done)
+	{
+		for (int i = 0; i < 80 && !done(); i++)
+		{
+			string tip = Screen().Split('\n').FirstOrDefault(l => l.EndsWith("/pic/close]"));
+			Do(tip != null ? "tap " + tip.Trim().Trim('[', ']') : command);
+		}
+		Assert.True(done());
 	}
 
 	public void Dispose()
