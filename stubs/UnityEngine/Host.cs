@@ -54,11 +54,9 @@ namespace UnityEngine
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 		public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; }
 		public static void IgnoreLayerCollision(int a, int b) { Physics.ignored.Add((Math.Min(a, b), Math.Max(a, b))); }
-		public static void SetScreen(int width, int height) { Screen.w = width; Screen.h = height; }
 
 		public static void KeyDown(KeyCode key) { Input.nextKeys.Add(key); }
 		public static void SetTouches(params Touch[] touches) { Input.touches = (Touch[])touches.Clone(); }
-		public static void SetMouse(Vector3 position, bool down, bool up) { Input.mouse = position; Input.nextDown = down; Input.nextUp = up; }
 
 		public static void Pause(bool paused) { foreach (MonoBehaviour m in Live(false)) Send(m, "OnApplicationPause", paused); }
 		// The application closes: OnApplicationQuit, then every object is destroyed (OnDestroy).

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input (keys, mouse, touches set by the host) and Screen
+// Stand-in for the Unity engine: Input (keys and touches set by the host) and Screen
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,17 +22,16 @@ namespace UnityEngine
 	{
 		internal static HashSet<KeyCode> nextKeys = new HashSet<KeyCode>(), keys = new HashSet<KeyCode>();
 		internal static Touch[] touches = new Touch[0];
-		internal static Vector3 mouse;
-		internal static bool nextDown, nextUp, down, up;
 
-		internal static void NextFrame() { keys = nextKeys; nextKeys = new HashSet<KeyCode>(); down = nextDown; up = nextUp; nextDown = nextUp = false; }
-		internal static void EndFrame() { keys.Clear(); down = up = false; }
-		internal static void Clear() { NextFrame(); EndFrame(); touches = new Touch[0]; mouse = Vector3.zero; }
+		internal static void NextFrame() { keys = nextKeys; nextKeys = new HashSet<KeyCode>(); }
+		internal static void EndFrame() { keys.Clear(); }
+		internal static void Clear() { NextFrame(); EndFrame(); touches = new Touch[0]; }
 
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-		public static Vector3 mousePosition { get { return mouse; } }
+		// A phone: the host gives touches, and there is no mouse.
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 	}
