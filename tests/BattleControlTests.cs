@@ -227,8 +227,7 @@ public class BattleControlTests
 	}
 
 	// The sword's and the blade's pad 1: a press starts the charge (energy spent), a press in the held
-	// stage lets the finisher go (the slashes or the blade's two hits) and starts the pad's cooldown. The
-	// press must stay down for a frame: the example's tap and hold send the next event in the same frame.
+	// stage lets the finisher go (the slashes or the blade's two hits) and starts the pad's cooldown.
 	[Fact]
 	public void ChargeSkillsStartOnAPressAndEndOnTheNext()
 	{
@@ -237,12 +236,11 @@ public class BattleControlTests
 			using var g = Fight(3, shop);
 			Walk(g);
 			EnemyController s = Spider;
-			UIButton pad = Play.Find(shop == Sword ? "skillpad11(Clone)" : "skillpad12(Clone)");
-			Action press = () => { pad.HostInput(POINTER_INFO.INPUT_EVENT.PRESS); g.Do("wait 0.05"); pad.HostInput(POINTER_INFO.INPUT_EVENT.RELEASE); };
-			press();
+			string tap = shop == Sword ? "tap skillpad11(Clone)" : "tap skillpad12(Clone)";
+			UIButton pad = Play.Find(tap.Substring(4));
+			g.Do(tap);
 			Assert.Equal(200 - P.Skill1.SkillCost, P.EnergyPoint);
-			g.Do("wait 0.7");
-			press();
+			g.Do("wait 0.7", tap);
 			g.Until("wait 0.05", () => s.HitPoint < 500);
 			Assert.Equal(200 - P.Skill1.SkillCost, P.EnergyPoint);
 			Assert.True(pad.controlState == UIButton.CONTROL_STATE.DISABLED && GameObject.Find("Control/skillPad1/CD(Clone)"));
