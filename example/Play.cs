@@ -56,19 +56,12 @@ public static class Play
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	static bool Shown(GameObject go)
-	{
-		for (Transform t = go.transform; t != null; t = t.parent)
-			if (!t.gameObject.activeSelf) return false;
-		return true;
-	}
-
 	// A control by name or by the end of its path; "name#k" takes the k-th of several.
 	public static UIButton Find(string spec)
 	{
 		int k = 1, hash = spec.LastIndexOf('#');
 		if (hash > 0) { k = int.Parse(spec.Substring(hash + 1)); spec = spec.Substring(0, hash); }
-		var found = Host.Objects.Where(o => o != null && Shown(o) && o.GetComponent<UIButton>() != null)
+		var found = Host.Objects.Where(o => o.activeInHierarchy && o.GetComponent<UIButton>() != null)
 			.Where(o => { string p = PathOf(o.transform); return p == spec || p.EndsWith("/" + spec); }).ToList();
 		return found.Count >= k ? found[k - 1].GetComponent<UIButton>() : null;
 	}
@@ -129,7 +122,7 @@ public static class Play
 		var sb = new StringBuilder("scene " + Application.loadedLevelName + "\n");
 		foreach (GameObject o in Host.Objects.ToList())
 		{
-			if (o == null || !Shown(o)) continue;
+			if (!o.activeInHierarchy) continue;
 			SpriteText label = o.GetComponent<SpriteText>();
 			if (label != null && !string.IsNullOrEmpty(label.Text)) sb.Append("  " + PathOf(o.transform) + ": " + label.Text + "\n");
 			UIButton b = o.GetComponent<UIButton>();

@@ -108,7 +108,7 @@ public static partial class Scenes
 		GameObject combo = Build.Obj("Combos", hudo.transform);
 		combo.tag = "Combos";
 		combo.AddComponent<Combos>().under = Build.Add<PackedSprite>("under", combo.transform);
-		combo.GetComponent<Combos>().attackEEfect = Fx("Fx/attackEEfect");
+		combo.GetComponent<Combos>().attackEEfect = Asset("Fx/attackEEfect");
 		BloodBarManager bars = Build.Obj("BloodBarManager").AddComponent<BloodBarManager>();
 		bars.bars = new GameObject[3];
 		for (int i = 0; i < 3; i++) bars.bars[i] = Resources.Load("Others/EnemyBar" + i) as GameObject;
@@ -126,13 +126,12 @@ public static partial class Scenes
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			object v = f.GetValue(c);
-			if (f.FieldType == typeof(GameObject) && (GameObject)v == null) f.SetValue(c, Fx(prefix + f.Name));
+			if (f.FieldType == typeof(GameObject) && (GameObject)v == null) f.SetValue(c, Asset(prefix + f.Name));
 			else if (f.FieldType == typeof(AudioClip) && (AudioClip)v == null) f.SetValue(c, Clip(f.Name));
 			else if (f.FieldType == typeof(AudioClip[]) && v == null) f.SetValue(c, new[] { Clip(f.Name + 1), Clip(f.Name + 2), Clip(f.Name + 3) });
 		}
 	}
 
-	static GameObject Fx(string path) { return Resources.Load(path) as GameObject; }
 	static AudioClip Clip(string name) { return Resources.Load("Sound/" + name, typeof(AudioClip)) as AudioClip; }
 
 	static Transform[] Blocks(string name, Transform parent, int n)

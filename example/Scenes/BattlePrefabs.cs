@@ -196,7 +196,7 @@ public static partial class Scenes
 		OpenFire f = Build.Add<OpenFire>(name);
 		f.Muzzle = new[] { Build.Obj("Muzzle", f.transform) };
 		if (twin) f.Muzzle[0].transform.localRotation = Quaternion.Euler(180, 0, 0);
-		f.FireObject = Fx("Fx/GunFire");
+		f.FireObject = Asset("Fx/GunFire");
 		f.BulletObject = Bullet(name.Replace("_left", "") + " Bullet");
 		return f.gameObject;
 	}
@@ -228,10 +228,10 @@ public static partial class Scenes
 		z.spwanbomb.localPosition = new Vector3(0, 1, 1);
 		z.specalEnemy = Build.Obj("special", e.transform);
 		z._dropPrefab = Resources.Load("DropMoney") as GameObject;
-		z.skillEffect11 = Fx("Others/ZibaoBomb");
-		z.tiaoqi = Fx("Others/ZibaoRing");
-		z.tiaoqizadi = Fx("Others/ZibaoSlam");
-		z.zibao = Fx("Others/ZibaoBlast");
+		z.skillEffect11 = Asset("Others/ZibaoBomb");
+		z.tiaoqi = Asset("Others/ZibaoRing");
+		z.tiaoqizadi = Asset("Others/ZibaoSlam");
+		z.zibao = Asset("Others/ZibaoBlast");
 		Blanks(z, "Fx/");
 		Blanks(e.AddComponent<SoundEffect>(), "Fx/");
 		return e;
@@ -244,7 +244,7 @@ public static partial class Scenes
 		Host.RegisterPrefab("Others/ZibaoBomb", () =>
 		{
 			ZibaozhizhuBomb b = Build.Add<ZibaozhizhuBomb>("ZibaoBomb");
-			b.bombLuodi = Fx("Others/PoisonPool");
+			b.bombLuodi = Asset("Others/PoisonPool");
 			return b.gameObject;
 		});
 		Host.RegisterPrefab("Others/PoisonPool", () => Build.Add<JuxingzhizhuPoison_be>("PoisonPool").gameObject);

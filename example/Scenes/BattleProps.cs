@@ -33,7 +33,7 @@ public static partial class Scenes
 			c.localPosition = new Vector3(0.4f, 0, n == "Crate" ? 1.2f : 1.8f);
 			BoxBroke b = Prop<BoxBroke>("Box", c, 0, 0, new Vector3(1, 2, 1), n == "Crate" ? "crate" : "egg");
 			b.ttarggt = Anim(c, "Take 001");
-			b.jinbi = Fx("DropMoney");
+			b.jinbi = Asset("DropMoney");
 		}
 		Transform chest = Build.Obj("Chest", map).transform;
 		chest.localPosition = new Vector3(0.4f, 0, 3.4f);
@@ -44,12 +44,12 @@ public static partial class Scenes
 		t.transform.localPosition = new Vector3(0.4f, 0, 5.6f);
 		t.gameObject.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
 		t.animationTarget = Anim(t.transform, "Charge1_attack", "Charge2_attack", "Charge3_attack");
-		t.towerSkill3 = Fx("Others/TowerBlades");
+		t.towerSkill3 = Asset("Others/TowerBlades");
 		Blanks(t, "Fx/");
 
 		Prop<SoundTrigger>("Music", map, -2, 4.4f, new Vector3(1, 2, 3), "")._clipName = "BG3";
 		zhaozehezi swamp = Prop<zhaozehezi>("Swamp", map, -4.5f, 4.4f, new Vector3(3, 2, 3), "swamp");
-		swamp.jiashu = Fx("Others/Slowed");
+		swamp.jiashu = Asset("Others/Slowed");
 		Prop<Huifuyichangzhuangtai>("Cure", map, -7, 4.4f, new Vector3(1, 2, 3), "cure").hz = swamp;
 		GameObject fence = Build.Label("Fence", map, "fence").gameObject;
 		fence.transform.localPosition = new Vector3(-9, 0, 4.4f);

@@ -4,7 +4,7 @@ using UnityEngine;
 // The "Shop" scene and its prefabs.
 public static partial class Scenes
 {
-	static GameObject Asset(string path) { return (GameObject)Resources.Load(path); }
+	static GameObject Asset(string path) { return Resources.Load(path) as GameObject; }
 
 	// An object shown later by the game (inactive), with an optional text label.
 	static GameObject Popup(string name, Transform parent, string text = null, bool active = false)

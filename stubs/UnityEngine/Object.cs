@@ -45,8 +45,7 @@ namespace UnityEngine
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null) { Object c = original.CloneAsset(); c.name = original.name + "(Clone)"; return c; }
 			var map = new Dictionary<Object, Object>();
-			var made = new List<GameObject>();
-			GameObject copy = CopyTree(src, null, map, made);
+			GameObject copy = CopyTree(src, null, map);
 			copy.name = src.name + "(Clone)";
 			copy.transform.localPosition = pos ?? src.transform.position;
 			copy.transform.localRotation = pos != null ? rot : src.transform.rotation;
@@ -57,7 +56,7 @@ namespace UnityEngine
 			return original is GameObject ? copy : map[original];
 		}
 
-		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<GameObject> made)
+		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
 			var g = new GameObject(src.name);
 			g.tag = src.tag; g.layer = src.layer; g.active_ = src.active_;
@@ -72,7 +71,7 @@ namespace UnityEngine
 				n.go = g; g.components.Add(n); map[c] = n;
 				if (n is Behaviour b) b.enabled_ = ((Behaviour)c).enabled_;
 			}
-			foreach (Transform ch in st.children.ToArray()) CopyTree(ch.gameObject, t, map, made);
+			foreach (Transform ch in st.children.ToArray()) CopyTree(ch.gameObject, t, map);
 			return g;
 		}
 
