@@ -278,10 +278,12 @@ public class ClickOnMe : MonoBehaviour
 		if (UIManager.instance.FocusGameObject != null) {
 			SelectedTab = UIManager.instance.FocusGameObject.name;
 			SetTab(SelectedTab);
-			// A return to Tab1 after the floor view re-runs GoGame. The flag is cleared after any
-			// tab click.
-			if(SelectedTab5 && SelectedTab == "Tab1")
+			// A return to Tab1 after the floor view re-runs GoGame, from the floor view's Tab5 so that
+			// GoPanel does not skip it. The flag is cleared after any tab click.
+			if(SelectedTab5 && SelectedTab == "Tab1") {
+				SetTab("Tab5");
 				GoGame();
+			}
 			SelectedTab5 = false;
 		}
 		if (SelectedTab == "Tab3" && ShopData.Instance.IsFirstOpen(TutorialName.FirstSkill))
@@ -522,10 +524,9 @@ public class ClickOnMe : MonoBehaviour
 		int i_name = 0;
 		bool BtnHide_owned = false;
 
-		// Each container holds two items, so the outer loop runs once per name but stops adding
-		// useful rows once i_name reaches the end. For five names it fills three containers (2, 2,
-		// 1), and the remaining iterations each add an empty container.
-		for(int row = 0; row < namelist.Length; row++) {
+		// Each container holds two items, so the outer loop runs once per pair of names. For five
+		// names it fills three containers (2, 2, 1).
+		for(int row = 0; row < (namelist.Length + 1) / 2; row++) {
 			GameObject container = new GameObject("BtnContainer");
 			container.AddComponent("UIListItemContainer");
 			
@@ -705,7 +706,7 @@ public class ClickOnMe : MonoBehaviour
 		List<SkinData> mySkinList = ShopData.Instance.GetMySkinList();
 		List<BoostData> myBoostList = ShopData.Instance.GetMyBoostList();
 
-		for(int row = 0; row < powerupList.Count; row++) {
+		for(int row = 0; row < (powerupList.Count + 1) / 2; row++) {
 			GameObject container = new GameObject("BtnContainer");
 			container.AddComponent("UIListItemContainer");
 			
@@ -865,7 +866,7 @@ public class ClickOnMe : MonoBehaviour
 		int mySkinAmount = ShopData.Instance.GetAccessorySlotCount();
 		int equippedSkinID = ShopInit.Instance.GetSkinOnBody();
 
-		for(int row = 0; row < accessoryList.Count; row++) {
+		for(int row = 0; row < (accessoryList.Count + 1) / 2; row++) {
 			GameObject container = new GameObject("BtnContainer");
 			container.AddComponent("UIListItemContainer");
 			
