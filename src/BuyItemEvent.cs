@@ -352,10 +352,10 @@ public class BuyItemEvent : MonoBehaviour
 			if (Buied)
 			{
 				LblBuy.Text = "Use";
+				// The preference key uses the list row's name three levels up; "no" means bought but
+				// not yet used.
+				PlayerPrefs.SetString("hasused" + LblBuy.transform.parent.parent.parent.name, "no");
 			}
-			// The preference key uses the list row's name three levels up; "no" means bought but
-			// not yet used.
-			PlayerPrefs.SetString("hasused" + LblBuy.transform.parent.parent.parent.name, "no");
 			Debug.Log(LblBuy.transform.parent.parent.parent.name);
 		}
 		else if (LblBuy.Text == "Use")
