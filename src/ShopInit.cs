@@ -674,14 +674,14 @@ public class ShopInit : MonoBehaviour
                 AutoHp h6 = UpBoost.GetComponent<AutoHp>();
                 h6.Max = 20;
                 h6.Bar = p.Sp;
-                GameObject go6 = Instantiate(UpBoost, new Vector3(-416, -156, 0), Quaternion.identity) as GameObject;
+                GameObject go6 = Instantiate(UpBoost, new Vector3(-416, -191, 0), Quaternion.identity) as GameObject;
 
                 break;
             case "5":
                 AutoHp h5 = UpBoost.GetComponent<AutoHp>();
                 h5.Max = 50;
                 h5.Bar = p.Damage;
-                GameObject go5 = Instantiate(UpBoost, new Vector3(-416, -191, 0), Quaternion.identity) as GameObject;
+                GameObject go5 = Instantiate(UpBoost, new Vector3(-416, -156, 0), Quaternion.identity) as GameObject;
 
                 break;
         }
