@@ -1218,8 +1218,6 @@ public class ShopData : MonoBehaviour
         }
         else
         {
-            // This branch changes the level in memory but does not write the file, so the change
-            // is only saved the next time something else writes PlayerGun.
             ng++;
             foreach (var item in TJO.PlayerGunDictionary)
             {
@@ -1228,6 +1226,7 @@ public class ShopData : MonoBehaviour
                     item.Value.SetField("GunLevel", new JSONObject(ng));
                 }
             }
+            QueryUpdateDoc("PlayerGun", TJO.PlayerGunDictionary);
         }
     }
 
