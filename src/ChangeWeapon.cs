@@ -97,14 +97,17 @@ public class ChangeWeapon : MonoBehaviour
 		case "long":
 			Player.animation.Play("longblade_show");
 			Player.animation.PlayQueued("blade_show");
-			// Each call adds one more event to the shared clip, so repeated calls stack duplicate
-			// Blade_Show callbacks at the clip end.
-			animationEvent_Blade = new AnimationEvent();
-			// The event fires when the queued clip ends and calls Blade_Show on this object's
-			// scripts.
-			animationEvent_Blade.time = Player.animation["blade_show"].clip.length;
-			animationEvent_Blade.functionName = "Blade_Show";
-			Player.animation["blade_show"].clip.AddEvent(animationEvent_Blade);
+			// The event is added to the shared clip on the first call only, so repeated calls do not
+			// stack duplicate Blade_Show callbacks at the clip end.
+			if (animationEvent_Blade == null)
+			{
+				animationEvent_Blade = new AnimationEvent();
+				// The event fires when the queued clip ends and calls Blade_Show on this object's
+				// scripts.
+				animationEvent_Blade.time = Player.animation["blade_show"].clip.length;
+				animationEvent_Blade.functionName = "Blade_Show";
+				Player.animation["blade_show"].clip.AddEvent(animationEvent_Blade);
+			}
 			break;
 		case "sword":
 			Player.animation.Play("sword_show");
@@ -112,10 +115,13 @@ public class ChangeWeapon : MonoBehaviour
 		case "double":
 			Player.animation.Play("twohands_show");
 			Player.animation.PlayQueued("twohands_idle_show");
-			animationEvent_Glove = new AnimationEvent();
-			animationEvent_Glove.time = Player.animation["twohands_idle_show"].clip.length;
-			animationEvent_Glove.functionName = "Twohands_Show";
-			Player.animation["twohands_idle_show"].clip.AddEvent(animationEvent_Glove);
+			if (animationEvent_Glove == null)
+			{
+				animationEvent_Glove = new AnimationEvent();
+				animationEvent_Glove.time = Player.animation["twohands_idle_show"].clip.length;
+				animationEvent_Glove.functionName = "Twohands_Show";
+				Player.animation["twohands_idle_show"].clip.AddEvent(animationEvent_Glove);
+			}
 			break;
 		}
 	}
