@@ -37,7 +37,7 @@ public class ControllerFloor : MonoBehaviour {
                 index = 0;
             }
         }
-        else if (hascrystal && index == 2)
+        else if (hascrystal && index > 0)
         {
                 list.ScrollToItem(index, 3f);
             index = 0;
