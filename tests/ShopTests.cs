@@ -50,6 +50,17 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void EachListRowHoldsTwoItems()
+	{
+		using var g = Shop();
+		foreach (var (tab, rows) in new[] { ("Weapons", 2), ("Guns", 2), ("Bank", 5), ("PowerUps", 6), ("Crystal", 6) })
+		{
+			g.Do("tap " + tab);
+			Assert.Equal(rows, Find<UIScrollList>("PanelList/Panel2/" + tab + "List").Count);
+		}
+	}
+
+	[Fact]
 	public void BuyWithCoinsOrGemsAndTheNotEnoughTipLeadsToTheBank()
 	{
 		using var g = Shop("tap 2/Item/BtnBuy", "tap 3/Item/BtnBuy");
@@ -158,6 +169,35 @@ public class ShopTests
 		Assert.Contains("Hp: HP:1450", g.Screen());
 		Assert.Contains("Sp: SP:300", g.Screen());
 		Assert.Contains(Row + "11/Item/BtnBuy/LblBuy: Equip", g.Screen());
+	}
+
+	[Fact]
+	public void AFailedBoostPurchaseIsNotSavedAsBought()
+	{
+		using var g = Shop("tap 2/Item/BtnBuy", "tap PowerUps", "tap 4/Item/BtnBuy", "tap 4/Item/BtnBuy", "tap 4/Item/BtnBuy");
+		Assert.Equal(0, Data.GetCoin());
+		g.Do("load Shop", "tap PowerUps");
+		Assert.Contains(Row + "4/Item/BtnBuy/LblBuy: Buy\n", g.Screen());
+	}
+
+	[Fact]
+	public void BoostIndicatorsSitBesideTheirRows()
+	{
+		using var g = Shop("tap PowerUps", "tap 5/Item/BtnBuy", "tap 5/Item/BtnBuy", "tap 6/Item/BtnBuy", "tap 6/Item/BtnBuy");
+		PlayerInfo info = Find<PlayerInfo>("PlayerInfo");
+		AutoHp[] shown = Host.Objects.Where(o => o.name == "UpBoost(Clone)").Select(o => o.GetComponent<AutoHp>()).ToArray();
+		Assert.Equal(new[] { -156f, -191f }, new[] { info.Damage, info.Sp }.Select(l => shown.Single(a => a.Bar == l).transform.position.y));
+	}
+
+	[Fact]
+	public void AGunBoughtAgainKeepsItsLevelAfterARestart()
+	{
+		using var g = Shop("tap Tab1", "tap BtnGo", "tap Tab2", "tap Guns", "tap 2/Item/BtnBuy", "tap Tab5", "tap GateContainer/2/Item/BtnBuy#2");
+		Data.GetMyGunList(out _, out var levels);
+		Assert.Equal(new object[] { "1", "2" }, levels.ToArray());
+		g.Restart();
+		Data.GetMyGunList(out _, out levels);
+		Assert.Equal(new object[] { "1", "2" }, levels.ToArray());
 	}
 
 	[Fact]
