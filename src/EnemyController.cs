@@ -475,11 +475,14 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
         _player = null;
 
 		// This lowers the live enemy count with no hit point check, unlike OnDied, and counts no
-		// kill. If an enemy goes through ReturnToPool and is destroyed later, both paths run.
-		emt._curentEnemyCount--;
-		if (emt._curentEnemyCount == 0)
+		// kill. An enemy already back in the pool was counted off there by ReturnToPool.
+		if (gameObject.activeSelf)
 		{
-			emt.resetNumbers();
+			emt._curentEnemyCount--;
+			if (emt._curentEnemyCount == 0)
+			{
+				emt.resetNumbers();
+			}
 		}
 		if (bloodBar != null)
 		{
