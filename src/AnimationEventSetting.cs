@@ -11,6 +11,7 @@ public class AnimationEventSetting : MonoBehaviour {
     public TextAsset _eventData;
 
     private IAnimationEventReceiver _eventReceiver;
+    private static ArrayList _clipsWithEvents = new ArrayList();
 
 	// Use this for initialization
 	public void Start () {
@@ -33,6 +34,7 @@ public class AnimationEventSetting : MonoBehaviour {
         }
 
         ArrayList eventList = new ArrayList();
+        ArrayList clipsSet = new ArrayList();
         this.ParseUserProperties(ref eventList, text);
         // Steps four tokens at a time; a trailing group of fewer than four tokens is ignored.
         for (int index = 0; index < eventList.Count; index+=4) {
@@ -44,8 +46,11 @@ public class AnimationEventSetting : MonoBehaviour {
                 string funcParam = (string)eventList[index+3];
 
                 AnimationClip clip = FindClipWithName(this.gameObject, animClipName);
-                if (clip == null) {
+                if (clip == null || _clipsWithEvents.Contains(clip)) {
                     continue;
+                }
+                if (!clipsSet.Contains(clip)) {
+                    clipsSet.Add(clip);
                 }
                 // Converts a frame number to seconds, e.g. frame 15 at 30 fps gives 0.5 s.
                 float t = curFrame / clip.frameRate;
@@ -69,6 +74,7 @@ public class AnimationEventSetting : MonoBehaviour {
                 }
             }
         }
+        _clipsWithEvents.AddRange(clipsSet);
 	}
 	//---------------------
 	// Internal Functions
