@@ -489,6 +489,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 				if (FullScreenEffect)
 				{
 					FullScreenEffect = false;
+					soundEffect.StopDieing();
 				}
 				
 				soundEffect.PlaySound("upgrade");
@@ -633,7 +634,11 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 			_hitPoint = value;
 			if (_hitPoint <= 0)
 			{
-				FullScreenEffect = false;
+				if (FullScreenEffect)
+				{
+					FullScreenEffect = false;
+					soundEffect.StopDieing();
+				}
 				_hitPoint = 0;
 			}
 			else if (_hitPoint > 0 && _hitPoint < 0.25f * _hitPointMax)
@@ -660,6 +665,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 				if (FullScreenEffect)
 				{
 					FullScreenEffect = false;
+					soundEffect.StopDieing();
 				}
 				_hitPoint = _hitPointMax;
 			}
@@ -688,6 +694,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 	/*Action Handling*/
 	private float TimeCounter = 0f;
 	private float timePoint = 1f;
+	private float energyTimePoint = 1f;
 	
 	/*Instance*/
 	private static PlayerLogicManager _instance = null;
@@ -1651,7 +1658,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 			{
 					this._canBeBreak = false;
 					attackOffset = Mathf.Abs(_attackNodeTransform.localPosition.z);
-					if (!animationController.AniIsPlaying(LState.STATE_ATTACK_SKILL, playerAction))
+					if (!animationController.AniIsPlaying(LState.STATE_ATTACK_D_SKILL, playerAction))
 					{
 						switch (action)
 						{
@@ -1966,8 +1973,8 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 			{
 				if(jiansuEffects)
 					Destroy(jiansuEffects);
-				speed = 5f;
-				shootspeed = 5f;
+				speed = 6f;
+				shootspeed = 4f;
 				jiansutime = 10.0f;
 				canjiansu = false;
 			}
@@ -1983,11 +1990,11 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 		}
 		if(hasRecoveryEnergycrystal)
 		{
-			timePoint -= Time.deltaTime;
-			if (timePoint < 0)
+			energyTimePoint -= Time.deltaTime;
+			if (energyTimePoint < 0)
 			{
 				EnergyPoint += RecoveryEnergyNum;
-				timePoint = 1.0f;
+				energyTimePoint = 1.0f;
 			}
 		}
 		// Re-triggers the red pulse on every 30th frame, which is twice per second at 60 fps, as
@@ -3995,7 +4002,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 		}
 		
 		/*Fire Move*/
-		if (movement.sqrMagnitude > 0 && _canShoot)
+		if (movement.sqrMagnitude > 0 && _canShoot && playerState == LState.STATE_SHOOT)
 		{
 			this._canMove = true;
 			movement *= shootspeed;
