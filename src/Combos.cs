@@ -20,7 +20,7 @@ public class Combos : MonoBehaviour {
 	float disTime=2.0f;
 	
 	
-	int comboCount=1;
+	int comboCount=0;
     GameObject[] coms=new GameObject[10];
 	GameObject comNum1;
 	GameObject comNum2;
@@ -275,7 +275,7 @@ public class Combos : MonoBehaviour {
 			{
 				Destroy(comNum1.gameObject);
 			}
-			comNum1=GameObject.Instantiate(coms[comboCount]) as GameObject;
+			comNum1=GameObject.Instantiate(coms[comboCount%10]) as GameObject;
 			comNum1.transform.parent=transform;
 			comNum1.transform.localPosition=new Vector3(0,30,0);
 			comNum1.transform.localRotation=new Quaternion(0,0,0,1);

@@ -73,6 +73,9 @@ public class EZBloodBar : MonoBehaviour
 		// current is set too, so LateUpdate has no gap left to ease.
 		current = target = toTarget;
 		ReCalUp();
+		tmpSize = _centerSize;
+		tmpSize.x *= current;
+		_center.SetSize(tmpSize.x,tmpSize.y);
 	}
 	
 	public void ReCalUp(){

@@ -956,6 +956,10 @@ public class SceneManager : MonoBehaviour
                 else
                 {
                     energyNum.Text = (int.Parse(energyNum.Text) - 1).ToString();
+                    if (int.Parse(energyNum.Text) < 10)
+                    {
+                        AssignSingleNum("energy");
+                    }
                     ShopData.Instance.ConsumeOnceEnergyBar();
                     _energyEffect = Instantiate(energyEffect, FirstPlayer.transform.position, Quaternion.identity) as GameObject;
                     _energyEffect.transform.parent = FirstPlayer.transform;
@@ -1017,6 +1021,10 @@ public class SceneManager : MonoBehaviour
                 else
                 {
                     attackNum.Text = (int.Parse(attackNum.Text) - 1).ToString();
+                    if (int.Parse(attackNum.Text) < 10)
+                    {
+                        AssignSingleNum("attack");
+                    }
                     ShopData.Instance.ConsumeOncePowerBar();
                     GameObject attack = Instantiate(attackEffect, FirstPlayer.transform.position, Quaternion.identity) as GameObject;
                     attack.transform.parent = FirstPlayer.transform;
@@ -1103,6 +1111,10 @@ public class SceneManager : MonoBehaviour
                 else
                 {
                     bloodNum.Text = (int.Parse(bloodNum.Text) - 1).ToString();
+                    if (int.Parse(bloodNum.Text) < 10)
+                    {
+                        AssignSingleNum("blood");
+                    }
                     ShopData.Instance.ConsumeOnceHealthBar();
                     _bloodEffect = Instantiate(bloodEffect, FirstPlayer.transform.position, Quaternion.identity) as GameObject;
                     _bloodEffect.transform.parent = FirstPlayer.transform;
