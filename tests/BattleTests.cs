@@ -186,4 +186,93 @@ public class BattleTests
 		Assert.Equal(kills, SceneManager.EnemyKillCount);
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
+
+	// Another object on the hunter's clips adds no second set of events to the shared clips.
+	[Fact]
+	public void SharedClipsGetTheirEventsOnce()
+	{
+		using var g = new GameSession();
+		g.Fight(1, 3);
+		Animation anim = P.GetComponent<AnimationController>().animationTarget;
+		Func<int> events = () => anim.Cast<AnimationState>().Sum(a => Field<System.Collections.IList>(a.clip, "events").Count);
+		int before = events();
+		((GameObject)UnityEngine.Object.Instantiate(anim.gameObject)).transform.parent = P.transform;
+		g.Do("wait 0.1");
+		Assert.Equal(before, events());
+	}
+
+	// A spider back in the pool when the fight is left is counted off once.
+	[Fact]
+	public void LeavingWithAPooledSpiderCountsItOffOnce()
+	{
+		using var g = new GameSession();
+		g.Fight(1, 3);
+		EnemyController first = Enemies().Single();
+		SceneManager scene = SceneManager.Instance();
+		Shoot(g, () => !first.gameObject.activeSelf);
+		g.Do("load Shop");
+		Assert.Equal(0, scene._curentEnemyCount);
+	}
+
+	// The glove takes no second skill, nor its energy, while its skill's closing clip still plays.
+	[Fact]
+	public void TheGloveTakesNoSkillWhileItsSkillPlays()
+	{
+		using var g = new GameSession();
+		g.Do("load Shop", "wait 0.5", "tap 3/Item/BtnBuy", "tap 3/Item/BtnBuy");
+		g.Fight(1, 3);
+		g.Do("tap skillpad23(Clone)");
+		g.Until("wait 0.03", () => P._canAttack);
+		float energy = P.EnergyPoint;
+		g.Do("tap skillpad43(Clone)");
+		Assert.Equal(energy, P.EnergyPoint);
+	}
+
+	// With the gun pad held, the stick pushed during the long blade's swing keeps the swing's step.
+	[Fact]
+	public void TheStickWhileShootingKeepsTheLongBladesSwing()
+	{
+		using var g = new GameSession();
+		g.Do("load Shop", "wait 0.5", "tap 2/Item/BtnBuy", "tap 2/Item/BtnBuy");
+		g.Fight(1, 3);
+		g.Do("hold rightPad12(Clone) 0.1");
+		Play.Find("skillpad31(Clone)").HostInput(POINTER_INFO.INPUT_EVENT.PRESS);
+		g.Do("touch 200 150 200 250 0.2");
+		Assert.Equal(PlayerLogicManager.LAction.ACTION_ATTACK_0, Field<PlayerLogicManager.LAction>(P, "playerAction"));
+	}
+
+	// Both recovery crystals give their own amount each second; a slow wears off to the hunter's speeds.
+	[Fact]
+	public void RecoveryCrystalsKeepTheirOwnTimersAndASlowWearsOff()
+	{
+		using var g = new GameSession();
+		g.Fight(1, 3);
+		P.hasRecoveryHealthcrystal = P.hasRecoveryEnergycrystal = true;
+		P.HitPoint = P._hitPointMax - 50;
+		P.EnergyPoint = 100;
+		typeof(PlayerLogicManager).GetField("canjiansu", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(P, true);
+		P.jiansutime = 0.1f;
+		g.Do("wait 3.2");
+		Assert.Equal(P._hitPointMax - 50 + 3 * 2, P.HitPoint);
+		Assert.Equal(100 + 3 * 5, P.EnergyPoint);
+		Assert.Equal(6f, P.speed);
+		Assert.Equal(4f, P.shootspeed);
+	}
+
+	// The low-health warning sound stops when health leaves the low band for full or for zero.
+	[Fact]
+	public void TheLowHealthWarningStopsAtFullAndAtZero()
+	{
+		using var g = new GameSession();
+		g.Fight(1, 3);
+		AudioClip dying = P.GetComponent<SoundEffect>().dieing;
+		Func<bool> warns = () => SoundManager.Instance.GetComponentsInChildren<AudioSource>().Any(a => a.clip == dying && a.isPlaying);
+		foreach (float to in new[] { P._hitPointMax, 0 })
+		{
+			P.HitPoint = P._hitPointMax / 5;
+			Assert.True(warns());
+			P.HitPoint = to;
+			Assert.False(warns());
+		}
+	}
 }
