@@ -64,7 +64,8 @@ public class WhenFirstGoFight : MonoBehaviour {
 			point.transform.parent.gameObject.SetActive(true);
 			close.transform.parent.gameObject.SetActive(false);
 
-			// Assumes swordbtn was found in Start.
+			// The sword pad may have been made after Start.
+			swordbtn=(pugong).transform.parent.Find("rightPad11(Clone)");
 			swordbtn.gameObject.SetActive (true);
 			swordbtn.GetComponent<UIButton>().AddInputDelegate (HidePointEvent);
 
