@@ -24,8 +24,9 @@ public class TowerManager : MonoBehaviour
 
 		public void OnCollisionEnter (Collision collision)
 		{
-				// The colliding object is assumed to carry a Sword with an Owner.
-				if ((collision.gameObject.GetComponent<Sword> ().Owner.ObjectType) == IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER) {
+				// Only a Sword the player owns charges the tower; other bodies and ownerless blades are ignored.
+				Sword sword = collision.gameObject.GetComponent<Sword> ();
+				if (sword && sword.Owner && (sword.Owner.ObjectType) == IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER) {
 						//取出碰到塔的物件
 						towerHP++;
 						GameObject InstBJ = Instantiate (towerBj, this.transform.position - this.transform.up, Quaternion.identity)as GameObject;
