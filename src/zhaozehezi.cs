@@ -9,6 +9,7 @@ public class zhaozehezi : MonoBehaviour {
 	public GameObject jiashu;
 	public GameObject jiansueffect;
 	private float tt;
+	private bool fullspeed=true;
 	void Start () {
 	}
 	
@@ -25,13 +26,15 @@ public class zhaozehezi : MonoBehaviour {
 				tt=0;
 			}
 		}
-		// Speed follows whether the slow effect exists, written every frame, which overrides other
-		// speed changes.
+		// Speed is 2.5 while the slow effect exists and is put back to 5 once when it goes (and on
+		// the first frame), so an idle zone leaves other speed changes alone.
 		if (jiansueffect!=null) {
 			pll.shootspeed=2.5f;
 			pll.speed=2.5f;
+			fullspeed=true;
 		}
-		else{
+		else if(fullspeed){
+			fullspeed=false;
 			pll.speed=5;
 			pll.shootspeed=5;
 		}
@@ -57,7 +60,9 @@ public class zhaozehezi : MonoBehaviour {
 	public void OnTriggerEnter(Collider other){
 		if (other.gameObject.tag=="Player") {
 			tt=0;
-			// Uses pll without a null check, so it must have been set by an Update first.
+			if (pll == null) {
+				pll=PlayerLogicManager.Instance();
+			}
 			if(!jiansueffect){
 				jiansueffect = Instantiate(jiashu,pll.ThisTransform.position,Quaternion.identity) as GameObject;
 				jiansueffect.transform.parent = pll.ThisTransform;
