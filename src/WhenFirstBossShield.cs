@@ -39,13 +39,15 @@ public class WhenFirstBossShield : MonoBehaviour {
 	private void CloseEvent(ref POINTER_INFO ptr)
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.PRESS) {
+			close.RemoveInputDelegate(CloseEvent);
+			pic.GetComponent<UIButton>().RemoveInputDelegate (CloseEvent);
 			close.transform.parent.gameObject.SetActive(false);
 			point.SetActive(true);
 			gunskill.transform.parent.Find("skillpad31(Clone)").GetComponent<UIButton>().AddInputDelegate (HidePointEvent);
 			ControlManager.Instance().SetEndTutorial(tutorialName);
 			ControlManager.Instance().ResumeGame();
 
-			// Scene 1, gate 1 only: re-shows 20 seconds later unless a "Victory" object exists.
+			// Scene 1, gate 1 only: re-shows 20 seconds later unless the "Victory" screen is up.
 			if(PlayerPrefs.GetInt("Gate")==1&&PlayerPrefs.GetInt("Scene")==1){
 				StartCoroutine(ShowAgain());
 			}
@@ -56,7 +58,7 @@ public class WhenFirstBossShield : MonoBehaviour {
 	/// </summary>
 	IEnumerator ShowAgain(){		//when boss beated, boss shiels may evtents may appear again
 		yield return new WaitForSeconds ((float)20);
-		if (GameObject.Find ("Victory") == null) {
+		if (GameObject.Find ("Victory(Clone)") == null) {
 			Show ();		
 		}
 	}
