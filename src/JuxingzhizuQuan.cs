@@ -9,6 +9,6 @@ public class JuxingzhizuQuan : MonoBehaviour {
 	void Update () {
 		Vector3 dis=PlayerLogicManager.Instance().ThisTransform.position-this.transform.position;
 		dis.Normalize();
-		this.transform.Translate(dis*4f*Time.deltaTime);
+		this.transform.position+=dis*4f*Time.deltaTime;
 	}
 }
