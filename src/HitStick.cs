@@ -63,7 +63,8 @@ public class HitStick : MonoBehaviour {
 			return;
 		}
 		
-		// Each touch overwrites isPress, so the last touch index decides the result.
+		// The button is pressed while any touch is held on it; touches elsewhere leave it alone.
+		isPress = false;
 		for(int i=0; i<count; ++i)
 		{	
 			Touch touch = Input.GetTouch(i);
@@ -71,14 +72,12 @@ public class HitStick : MonoBehaviour {
 			
 			if(gui.HitTest(touch.position))
 			{
-				isPress = true;
-				// Lifting a finger on the button clears the press and restores the inset.
+				// Lifting a finger on the button restores the inset without pressing it.
 				if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
 					Reset();
-					isPress = false;
+				}else{
+					isPress = true;
 				}
-			}else{
-				isPress = false ;	
 			}		
 		}
     }
