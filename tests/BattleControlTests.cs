@@ -249,4 +249,29 @@ public class BattleControlTests
 			Assert.Equal(0, s.HitPoint);
 		}
 	}
+
+	// Mend: a button held by one finger stays pressed while a later finger touches elsewhere.
+	[Fact]
+	public void AHeldButtonStaysPressedBesideAnotherFinger()
+	{
+		using var g = new GameSession();
+		GameObject o = new GameObject("HitButton");
+		o.AddComponent<GUITexture>().pixelInset = new Rect(800, 40, 100, 100);
+		HitStick stick = o.AddComponent<HitStick>();
+		Host.SetTouches(new Touch(0, new Vector2(850, 90), Vector2.zero, TouchPhase.Stationary), new Touch(1, new Vector2(200, 150), Vector2.zero, TouchPhase.Stationary));
+		g.Do("wait 0.1");
+		Host.SetTouches();
+		Assert.True(stick.isPress);
+	}
+
+	// Mend: the boss's landing ring creeps straight at the hunter whichever way it faces.
+	[Fact]
+	public void TheLandingRingCreepsAtTheHunterWhateverItsFacing()
+	{
+		using var g = Fight(3);
+		GameObject ring = UnityEngine.Object.Instantiate(Resources.Load("Others/ZibaoRing"), new Vector3(0, 0, -6), Quaternion.Euler(0, 90, 0)) as GameObject;
+		g.Do("wait 0.5");
+		Assert.Equal(0f, ring.transform.position.x, 3);
+		Assert.Equal(-4f, ring.transform.position.z, 1);
+	}
 }

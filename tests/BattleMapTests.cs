@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -191,5 +192,74 @@ public class BattleMapTests
 		Assert.Equal(1000f, Enemies().Single()._idleDistance);
 		g.Do("wait 1");
 		Assert.Equal(30f, GameObject.Find("CameraPivot").transform.localEulerAngles.y, 3);
+	}
+
+	static int Handlers(UIButton b)
+	{
+		Delegate d = (Delegate)typeof(UIButton).GetField("inputDelegate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
+		return d == null ? 0 : d.GetInvocationList().Length;
+	}
+
+	// Mend: the sword pad made after the first-fight window's Start (which then found none) is found
+	// when the window closes: play resumes and pressing the pad ends the step.
+	[Fact]
+	public void TheFirstFightWindowClosesWhenTheSwordPadCameLate()
+	{
+		using var g = new GameSession();
+		g.Fight(1, 1);
+		WhenFirstGoFight w = GameObject.Find("Tutorials/WhenFirstGoFight").GetComponent<WhenFirstGoFight>();
+		typeof(WhenFirstGoFight).GetField("swordbtn", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(w, null);
+		g.Do("tap WhenFirstGoFight/pic/close");
+		Assert.Equal(1f, Time.timeScale);
+		g.Do("tap rightPad11(Clone)");
+		Assert.False(D.IsFirst(TutorialName.WhenFirstGoFight));
+	}
+
+	// Mends: on floor 1-1 the boss shield window (ControlManager.WhenFirstBossShield) drops its close
+	// handlers when closed, so it comes back 20 s later with one; once the Victory screen is up (as
+	// SceneManager puts it up) it stays away.
+	[Fact]
+	public void TheBossShieldWindowComesBackAloneAndNotOverVictory()
+	{
+		using var g = new GameSession();
+		g.Fight(1, 1);
+		g.Do("tap WhenFirstGoFight/pic/close");
+		ControlManager.Instance().WhenFirstBossShield();
+		UIButton close = Play.Find("WhenFirstBossShield/pic/close");
+		g.Do("tap WhenFirstBossShield/pic/close", "wait 20.1");
+		Assert.Contains("[Tutorials/WhenFirstBossShield/pic/close]", g.Screen());
+		Assert.Equal(1, Handlers(close));
+		g.Do("tap WhenFirstBossShield/pic/close");
+		UnityEngine.Object.Instantiate(Resources.Load("Others/Victory"), new Vector3(0, 0, 50), Quaternion.identity);
+		g.Do("wait 21");
+		Assert.DoesNotContain("WhenFirstBossShield/pic/close]", g.Screen());
+	}
+
+	// Mend: the hunter walking into the tower's body is no blade of his and is ignored.
+	[Fact]
+	public void WalkingIntoTheTowerIsIgnored()
+	{
+		using var g = new GameSession();
+		g.Fight(2, 1);
+		g.Do("touch 200 150 200 250 1.5");
+		Assert.InRange(P.transform.position.z, 6.6f, 9);
+		Assert.DoesNotContain(Host.Log, l => l.Contains("TowerManager"));
+	}
+
+	// Mends: a second swamp far off leaves the slow of the first alone, and a swamp entered before its
+	// first frame (one made during play) slows at once.
+	[Fact]
+	public void ASecondSwampKeepsTheSlowAndOneMadeInPlaySlowsAtOnce()
+	{
+		using var g = new GameSession();
+		g.Fight(2, 1);
+		GameObject swamp = GameObject.Find("Map2(Clone)/Swamp");
+		UnityEngine.Object.Instantiate(swamp, new Vector3(20, 0, -20), Quaternion.identity);
+		g.Do("touch 200 150 200 250 0.9", "touch 200 150 100 150 1.3");
+		Assert.Equal(2.5f, P.speed);
+		zhaozehezi made = new GameObject("Swamp").AddComponent<zhaozehezi>();
+		made.jiashu = swamp.GetComponent<zhaozehezi>().jiashu;
+		made.OnTriggerEnter(P.GetComponent<CharacterController>());
+		Assert.NotNull(made.jiansueffect);
 	}
 }
