@@ -21,7 +21,7 @@ public class AutoDrop : MonoBehaviour {
 		// Needs a CharacterController on this object. It moves down only while airborne and stops
 		// once grounded.
 		if (!controller.isGrounded ) {
-			controller.Move (speed);
+			controller.Move (speed * Time.deltaTime);
 		}
 	}
 }

@@ -36,6 +36,7 @@ public class DoorInScene : MonoBehaviour {
                 GameObject can = GameObject.FindWithTag("CameraInScene");
                 can.GetComponent<FollowTransform>().targetTransform = PlayerLogicManager.Instance().ThisTransform;
                 Destroy(this.gameObject);
+                return;
             }
             // The alpha drops 0.015 per frame, so the fade speed depends on the frame rate, unlike
             // the stayTimes timer.

@@ -111,7 +111,7 @@ public class WhenPlayerUpgrade2Level : MonoBehaviour {
 			}
 			tipxu2=true;
 			close.RemoveInputDelegate (HideEvent);
-			pic.GetComponent<UIButton> ().RemoveInputDelegate (HideEvent);
+			pic.GetComponent<UIButton> ().RemoveInputDelegate (HideXu2Event);
 			pic.SetActive(false);
 			ControlManager.Instance().ResumeGame();
 			disablebtn=false;
@@ -126,7 +126,7 @@ public class WhenPlayerUpgrade2Level : MonoBehaviour {
 			if(firsttip){return;}
 			firsttip=true;
 			close.RemoveInputDelegate (HideEvent);
-			pic.GetComponent<UIButton> ().RemoveInputDelegate (HideEvent);
+			pic.GetComponent<UIButton> ().RemoveInputDelegate (HideXu2Event);
 			pic.SetActive(false);
 			ControlManager.Instance().ResumeGame();
 			disablebtn=false;

@@ -49,6 +49,12 @@ public class ZibaozhizuAction : EnemyController {
 			zibaoTimeb=0.6f;
 			zibaoTimec=4;
 			canZIBAO=false;
+			// A jump cut short by death is undone: its landing marker goes, and the layer leaves 13
+			// so the DIE step below still fires its once-only trigger.
+			if(TiaoQI){
+				Destroy(TiaoQI);
+			}
+			gameObject.layer=9;
 			ChangeState(EnemyStatic.EState.DIE, ACTION_DIE);
 		}
 		if (_timeCounter > 0) {
