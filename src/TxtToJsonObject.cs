@@ -307,8 +307,8 @@ public class TxtToJsonObject : MonoBehaviour {
             // The file is named after the TextAsset's name, which must equal the FileName entry so
             // the reader finds it.
             FileInfo t = new FileInfo(path + "/" + TxtFileAsset[i].name);
-            // The loop stops at the first file that already exists, so later tables are only
-            // created while every earlier one was missing; existing files are never overwritten.
+            // A file that already exists is skipped, so only missing tables are created and
+            // existing files are never overwritten.
             if (!t.Exists)
             {
                 file = t.CreateText();           
@@ -317,7 +317,7 @@ public class TxtToJsonObject : MonoBehaviour {
                 file.Dispose();
             }            
             else
-                break;
+                continue;
         }
     }
 
@@ -482,9 +482,9 @@ public class TxtToJsonObject : MonoBehaviour {
                 // The last field ends the line with "\r\n" and the rest with '*'; for example
                 // fields 1, 5, 0 give "1*5*0\r\n".
                 if (i == obj.list.Count - 1)
-                    temp += obj[i].ToString() + "\r\n";//行末  
+                    temp += (obj[i].str ?? obj[i].ToString()) + "\r\n";//行末  
                 else
-                    temp += obj[i].ToString() + "*";
+                    temp += (obj[i].str ?? obj[i].ToString()) + "*";
             }
         }       
         return temp;

@@ -51,6 +51,19 @@ public class DataTests
 	}
 
 	[Fact]
+	public void AMissingTableIsStoredAgainWhileEarlierOnesExist()
+	{
+		using var g = new GameSession();
+		Assert.NotNull(ShopData.Instance);
+		int rows = ShopData.TJO.TutorialDictionary.Count, powerups = ShopData.TJO.PlayerPowerupDictionary.Count;
+		File.Delete(Path.Combine(g.DataPath, "Tutorial"));
+		g.Restart();
+		Assert.NotNull(ShopData.Instance);
+		Assert.True(File.Exists(Path.Combine(g.DataPath, "Tutorial")));
+		Assert.Equal(new[] { rows, powerups }, new[] { ShopData.TJO.TutorialDictionary.Count, ShopData.TJO.PlayerPowerupDictionary.Count });
+	}
+
+	[Fact]
 	public void MoneyAboveTheBalanceIsRefusedAndPacksCreditTheirBankPrice()
 	{
 		using var g = new GameSession();
