@@ -16,10 +16,10 @@ public class UmengManager : MonoBehaviour
 
     #region 系统生命周期，可以根据实际需要添加处理程序
     //应用程序生命周期，App的暂停和启用 
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
         //进入程序没按HOME键，只失去焦点了，进行到else里面执行开启分析服务方法。
-        if (isPause)
+        if (pauseStatus)
         {
             //记录友盟分析中的Session数据 
             Umeng.Analytics.onPause();
@@ -28,8 +28,8 @@ public class UmengManager : MonoBehaviour
         {
             Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
         }
-        //pasue与resume是成对出现的，只有两种状态切换，一个取反即可。
-        isPause = !isPause;
+        // The engine's flag says which of the two it is; it also sends false once at startup.
+        isPause = pauseStatus;
     }
 
     /**

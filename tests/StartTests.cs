@@ -38,4 +38,12 @@ public class StartTests
 		Soomla.Store.StoreInventory.BuyItem("3000coins");
 		Assert.Equal(new[] { "onResume", "onPause", "onResume", "event purchase 3000coins" }, Umeng.Analytics.Records);
 	}
+
+	[Fact]
+	public void AnalyticsFollowsThePauseFlagAfterTheStartupResume()
+	{
+		using var g = new GameSession();
+		g.Do("wait 2", "resume", "pause", "resume");
+		Assert.Equal(new[] { "onResume", "onResume", "onPause", "onResume" }, Umeng.Analytics.Records);
+	}
 }
