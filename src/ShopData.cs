@@ -190,9 +190,8 @@ public class ShopData : MonoBehaviour
         TJO.PlayerDictionary["1"].SetField("KillCount", new JSONObject(killcount));
         QueryUpdateDoc("Player", TJO.PlayerDictionary);
         // Each threshold is checked on every save, so the same achievement gets marked and written
-        // again on each later kill. The first one fires only above 1, so a single kill does not
-        // count.
-        if (killcount > 1)
+        // again on each later kill.
+        if (killcount >= 1)
         {
             AchievementFirstblood();
         }
@@ -853,16 +852,16 @@ public class ShopData : MonoBehaviour
 
     private float expuptime;
     /// <summary>
-    /// Experience is kept in _tmpexp and written at most once every 20 seconds of level time.
+    /// Experience is kept in _tmpexp and written at most once every 20 seconds of game time.
     /// Anything left unsaved is written by SyncBag when this object is destroyed.
     /// </summary>
     public void SetExp(int exp)
     {
         // A value of 0 means no timer has started yet. If the first call comes at the very start
-        // of a level, the timer stays 0 and starts again on the next call.
+        // of the game, the timer stays 0 and starts again on the next call.
         if (expuptime == 0)
         {
-            expuptime = Time.timeSinceLevelLoad;
+            expuptime = Time.time;
         }
 
         // Zero or negative values are not kept in _tmpexp, but the timed write below saves exp
@@ -872,9 +871,9 @@ public class ShopData : MonoBehaviour
             _tmpexp = exp;
         }
 
-        if (Time.timeSinceLevelLoad - expuptime > 20)
+        if (Time.time - expuptime > 20)
         {
-            expuptime = Time.timeSinceLevelLoad;
+            expuptime = Time.time;
             TJO.PlayerDictionary["1"].SetField("Exp", new JSONObject(exp));
             QueryUpdateDoc("Player", TJO.PlayerDictionary);
         }

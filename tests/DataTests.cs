@@ -64,6 +64,20 @@ public class DataTests
 	}
 
 	[Fact]
+	public void TheFirstKillEarnsFirstBloodAndExpIsStillSavedAfterASceneLoad()
+	{
+		using var g = new GameSession();
+		ShopData s = ShopData.Instance;
+		s.SaveKilledEmeny(1);
+		Assert.Equal(1, s.GetAchievementList().Single(a => a.ID == 3).IsGotIt);
+		g.Do("load Loading", "wait 25");
+		s.SetExp(5);
+		g.Do("load Loading", "wait 21");
+		s.SetExp(20);
+		Assert.Equal(20, s.GetPlayerInfo().EXP);
+	}
+
+	[Fact]
 	public void MoneyAboveTheBalanceIsRefusedAndPacksCreditTheirBankPrice()
 	{
 		using var g = new GameSession();
