@@ -19,7 +19,11 @@ public class SlowBuildingMoving : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// Once building2 passes the left edge it jumps back to positionx.
+		// Once a building passes the left edge it jumps back to positionx.
+		if(buiding1.transform.localPosition.x < left)
+		{
+			buiding1.transform.localPosition = new Vector3(positionx, -148.08f, 350f);
+		}
 		if(buiding2.transform.localPosition.x < left)
 		{
 			buiding2.transform.localPosition = new Vector3(positionx, -148.08f, 350f);

@@ -46,4 +46,20 @@ public class StartTests
 		g.Do("wait 2", "resume", "pause", "resume");
 		Assert.Equal(new[] { "onResume", "onResume", "onPause", "onResume" }, Umeng.Analytics.Records);
 	}
+
+	[Fact]
+	public void TheSkylineBuildingsTakeTurnsWrappingAtTheLeftEdge()
+	{
+		using var g = new GameSession();
+		g.Do("load Shop");
+		var city = new GameObject("City").AddComponent<SlowBuildingMoving>();
+		city.buiding1 = new GameObject("Building1");
+		city.buiding2 = new GameObject("Building2");
+		city.Speed = -1000f;
+		city.left = -1502f;
+		city.positionx = 1502f;
+		g.Do("wait 6");
+		Assert.InRange(city.buiding1.transform.localPosition.x, -1540f, 3004f);
+		Assert.InRange(city.buiding2.transform.localPosition.x, -1540f, 3004f);
+	}
 }
