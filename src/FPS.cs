@@ -25,6 +25,7 @@ public class FPS : MonoBehaviour {
         enabledd= false;
         // Sampling waits 2 seconds, so startup frames do not skew the first reading.
         yield return new WaitForSeconds(2);
+        lastSample = Time.realtimeSinceStartup;
         enabledd= true;
 	}
   

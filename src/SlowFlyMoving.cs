@@ -18,8 +18,8 @@ public class SlowFlyMoving : MonoBehaviour {
 	{
 		if(transform.localPosition.y<top||transform.localPosition.y>bottom)
 		{
-			// Reversing every frame while still out of range can make it jitter at the edge.
-			Speed = -Speed;
+			// The speed points back into the range, so it does not flip again while still outside.
+			Speed = transform.localPosition.y<top ? Mathf.Abs(Speed) : -Mathf.Abs(Speed);
 		}
 
 			transform.Translate (0, Speed * Time.deltaTime,0);//缩置运动

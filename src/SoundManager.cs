@@ -157,14 +157,15 @@ public class SoundManager : MonoBehaviour {
 						
 			_bgmSource.Play();
 						
-			// Starting at one frame's delta avoids a silent first frame; volume climbs to just
-			// under the full bgm volume.
+			// Starting at one frame's delta avoids a silent first frame; volume climbs to the
+			// full bgm volume.
 			time = Time.deltaTime;
 			while(time < fadeTime){
 				_bgmSource.volume = (time / fadeTime) * _bgmVolume;
 				time += Time.deltaTime;
 				yield return null;
 			}
+			_bgmSource.volume = _bgmVolume;
 		}
 	}
 	
@@ -198,10 +199,9 @@ public class SoundManager : MonoBehaviour {
 					_sfxChannel[freeChannel].Stop();
 				}
 			}
-			// freeChannel already equals the channel count here, so this reuse search does not run
-			// as written.
-			for(;freeChannel < _sfxChannelsNumber; ++freeChannel){
-				if(_sfxChannel[freeChannel].clip.Equals(clip)){
+			// A channel already holding this clip is reused.
+			for(freeChannel = 0;freeChannel < _sfxChannelsNumber; ++freeChannel){
+				if(_sfxChannel[freeChannel].clip == clip){
 					if(!_sfxChannel[freeChannel].isPlaying){
 						_sfxChannel[freeChannel].Play();
 					}					
