@@ -45,7 +45,7 @@ public class PlayMovie : MonoBehaviour {
 	/// <summary>
 	/// Copies a file from streaming assets to persistent storage only when it is not already there.
 	/// </summary>
-	public void CheckDocument(string fname)
+	public IEnumerator CheckDocument(string fname)
 	{
 		string path11 = Application.persistentDataPath + "/" + fname;
 		if(!File.Exists(path11))
@@ -54,7 +54,7 @@ public class PlayMovie : MonoBehaviour {
 			byte[] resBytes = null;
 			string path = Application.streamingAssetsPath + "/" + name;
 			WWW www = new WWW(path);
-			Download(www);
+			yield return StartCoroutine(Download(www));
 			resBytes = www.bytes;
 			if (resBytes != null)
 			{

@@ -1954,11 +1954,11 @@ public class ShopData : MonoBehaviour
         // GetCurrentMapInfo and the monster queries all read these keys.
         PlayerPrefs.SetInt("Scene", 1);
         PlayerPrefs.SetInt("Gate", 1);
-        CheckDatabase("SpaceHunter.db");
-        CheckDatabase("SpaceHunterNew.db");
+        StartCoroutine(CheckDatabase("SpaceHunter.db"));
+        StartCoroutine(CheckDatabase("SpaceHunterNew.db"));
     }
 
-    public void CheckDatabase(string fname)
+    public IEnumerator CheckDatabase(string fname)
     {
         // The bundled file is copied into persistent storage only when no copy exists there yet,
         // so a save that is already there is never overwritten.
@@ -1969,10 +1969,9 @@ public class ShopData : MonoBehaviour
             byte[] binary = null;
             string filepath1 = Application.streamingAssetsPath + "/" + fileName;
             var loader = new WWW(filepath1);
-            // Calling an iterator method does not run its body, so nothing waits for the download
-            // here. loader.bytes is read at once and may be incomplete on platforms where
-            // streaming assets load asynchronously.
-            Download(loader);
+            // loader.bytes is read only once the download has finished, as streaming assets load
+            // asynchronously on some platforms.
+            yield return StartCoroutine(Download(loader));
             binary = loader.bytes;
             if (binary != null)
             {
