@@ -51,6 +51,33 @@ public class DataTests
 	}
 
 	[Fact]
+	public void AMissingTableIsStoredAgainWhileEarlierOnesExist()
+	{
+		using var g = new GameSession();
+		Assert.NotNull(ShopData.Instance);
+		int rows = ShopData.TJO.TutorialDictionary.Count, powerups = ShopData.TJO.PlayerPowerupDictionary.Count;
+		File.Delete(Path.Combine(g.DataPath, "Tutorial"));
+		g.Restart();
+		Assert.NotNull(ShopData.Instance);
+		Assert.True(File.Exists(Path.Combine(g.DataPath, "Tutorial")));
+		Assert.Equal(new[] { rows, powerups }, new[] { ShopData.TJO.TutorialDictionary.Count, ShopData.TJO.PlayerPowerupDictionary.Count });
+	}
+
+	[Fact]
+	public void TheFirstKillEarnsFirstBloodAndExpIsStillSavedAfterASceneLoad()
+	{
+		using var g = new GameSession();
+		ShopData s = ShopData.Instance;
+		s.SaveKilledEmeny(1);
+		Assert.Equal(1, s.GetAchievementList().Single(a => a.ID == 3).IsGotIt);
+		g.Do("load Loading", "wait 25");
+		s.SetExp(5);
+		g.Do("load Loading", "wait 21");
+		s.SetExp(20);
+		Assert.Equal(20, s.GetPlayerInfo().EXP);
+	}
+
+	[Fact]
 	public void MoneyAboveTheBalanceIsRefusedAndPacksCreditTheirBankPrice()
 	{
 		using var g = new GameSession();
