@@ -179,7 +179,9 @@ public class SoundEffect : MonoBehaviour {
 			break;
 		}
 		if(clip != null && SceneManager.Instance()._enableSFX){
-			// Each clip plays once, on a pooled channel.
+			// Each clip plays twice: once as a one-shot at the camera and once on a pooled
+			// channel.
+			AudioSource.PlayClipAtPoint(clip, Camera.main.transform.position);
 			if(clip == audioClipSkill1_03){
 				// SoundManager keeps other looping channels running only when the new clip is
 				// named "xunhuan", so renaming this clip changes that behaviour.
@@ -193,12 +195,14 @@ public class SoundEffect : MonoBehaviour {
 	
 	public void OnDamage(){
 		if(_damegeClip != null && SceneManager.Instance()._enableSFX){
+			AudioSource.PlayClipAtPoint(_damegeClip, Camera.main.transform.position);
 			SoundManager.Instance.PlaySoundEffect(_damegeClip);
 		}
 	}
 	
 	public void Dieing(){
 		if(dieing != null && SceneManager.Instance()._enableSFX){
+			AudioSource.PlayClipAtPoint(dieing, Camera.main.transform.position);
 			// Looped, so it keeps playing until StopDieing stops the channel holding this clip.
 			SoundManager.Instance.PlaySoundEffect(dieing, true);
 		}
