@@ -56,6 +56,7 @@ public class PlayMovie : MonoBehaviour {
 			WWW www = new WWW(path);
 			yield return StartCoroutine(Download(www));
 			resBytes = www.bytes;
+			www.Dispose();
 			if (resBytes != null)
 			{
 				try

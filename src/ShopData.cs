@@ -1972,6 +1972,7 @@ public class ShopData : MonoBehaviour
             // asynchronously on some platforms.
             yield return StartCoroutine(Download(loader));
             binary = loader.bytes;
+            loader.Dispose();
             if (binary != null)
             {
                 try

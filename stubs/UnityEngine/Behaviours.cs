@@ -109,7 +109,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WWW : YieldInstruction
+	public sealed class WWW : YieldInstruction, IDisposable
 	{
 		public byte[] bytes { get; private set; }
 		public WWW(string url)
@@ -117,5 +117,6 @@ namespace UnityEngine
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
 		}
+		public void Dispose() { bytes = null; }
 	}
 }
