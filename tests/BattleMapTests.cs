@@ -196,7 +196,7 @@ public class BattleMapTests
 
 	static int Handlers(UIButton b)
 	{
-		Delegate d = (Delegate)typeof(UIButton).GetField("inputDelegate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b);
+		Delegate d = Field<Delegate>(b, "inputDelegate");
 		return d == null ? 0 : d.GetInvocationList().Length;
 	}
 

@@ -11,11 +11,6 @@ public class BattleTests
 {
 	static PlayerLogicManager P { get { return PlayerLogicManager.Instance(); } }
 
-	static T Field<T>(object o, string name)
-	{
-		return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-	}
-
 	static void Shoot(GameSession g, Func<bool> done) { g.Until("hold skillpad31(Clone) 2", done); }
 
 	static bool Won() { return GameObject.Find("Victory(Clone)") != null; }

@@ -60,6 +60,12 @@ public class GameSession : IDisposable
 		return Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyController>()).Where(e => e && e.HitPoint > 0).ToArray();
 	}
 
+	// Reads a private field of an object.
+	public static T Field<T>(object o, string name)
+	{
+		return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+	}
+
 	// Repeats a command until done, first closing any tutorial window that pauses play.
 	public void Until(string command, Func<bool> done)
 	{
