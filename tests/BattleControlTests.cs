@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: the hunter's controls in the fight (jobs 24-27, 29, 31, 33), driven as the example does; the
+// The hunter's controls in the fight, driven as the example does; the
 // floor is picked in the shop's gate list after buying the blade or the glove where a test needs them.
 public class BattleControlTests
 {
@@ -25,7 +25,7 @@ public class BattleControlTests
 	static void Walk(GameSession g) { g.Do("touch 200 150 240 250 1.3"); }
 
 	[Fact]
-	public void Job24_TheStickMovesTurnsAndStopsTheHunterAndTheCameraFollows()
+	public void TheStickMovesTurnsAndStopsTheHunterAndTheCameraFollows()
 	{
 		using var g = Fight(3);
 		Transform p = P.transform;
@@ -41,7 +41,7 @@ public class BattleControlTests
 	}
 
 	[Fact]
-	public void Job25_EachFamilysComboHitsTheSpiderWithCounterHpBarAndArrow()
+	public void EachFamilysComboHitsTheSpiderWithCounterHpBarAndArrow()
 	{
 		foreach (var (shop, pad) in new[] { (Sword, "rightPad11"), (Blade, "rightPad12"), (Glove, "rightPad13") })
 		{
@@ -62,7 +62,7 @@ public class BattleControlTests
 	}
 
 	[Fact]
-	public void Job26_HoldingTheGunPadFiresReusedBulletsThatHurt()
+	public void HoldingTheGunPadFiresReusedBulletsThatHurt()
 	{
 		using var g = Fight(3, "tap Guns", "tap 2/Item/BtnBuy", "tap 2/Item/BtnBuy");
 		EnemyController s = Spider;
@@ -84,7 +84,7 @@ public class BattleControlTests
 	// glove's shield hit nothing, the blade's Bolt's Kiss opens with an ordinary swing), the pad back after
 	// the cooldown. The charge pads 1 of the sword and the blade: ChargeSkillsStartOnAPressAndEndOnTheNext.
 	[Fact]
-	public void Job27_SkillsCostEnergyCoolDownAndHit()
+	public void SkillsCostEnergyCoolDownAndHit()
 	{
 		foreach (var (shop, pad, hit) in new (string[], string, Func<float>)[] { (Sword, "21", null), (Sword, "41", () => Hit(P.Skill4)),
 			(Sword, "51", () => Hit(P.Skill5)), (Blade, "22", () => Hit(P.Skill2)), (Blade, "42", () => P.PlayerDamage), (Blade, "52", () => Hit(P.Skill5)),
@@ -106,10 +106,10 @@ public class BattleControlTests
 		}
 	}
 
-	// Job 29: the boss's poison and slams (RegDamage) on floor 1 once the spiders before it are shot: the
+	// The boss's poison and slams (RegDamage) on floor 1 once the spiders before it are shot: the
 	// HP blocks, the low-HP warning (its tutorial window), then death and the Losing screen.
 	[Fact]
-	public void Job29_TheHunterTakesHitsIsWarnedDiesAndLoses()
+	public void TheHunterTakesHitsIsWarnedDiesAndLoses()
 	{
 		using var g = Fight(1, Blade);
 		g.Until("hold skillpad31(Clone) 2", () => Spider != null && Spider._myType == EnemyStatic.EnemyType.BOSS);
@@ -128,7 +128,7 @@ public class BattleControlTests
 	}
 
 	[Fact]
-	public void Job31_PotionsAreUsedOrBoughtInTheFight()
+	public void PotionsAreUsedOrBoughtInTheFight()
 	{
 		using var g = Fight(3);
 		g.Do("tap HealthBar", "tap PowerBar", "tap PowerBar");
@@ -153,7 +153,7 @@ public class BattleControlTests
 	}
 
 	[Fact]
-	public void Job33_ThePauseMenuResumesTogglesZoomsAndLeaves()
+	public void ThePauseMenuResumesTogglesZoomsAndLeaves()
 	{
 		using var g = Fight(3);
 		SceneManager sm = SceneManager.Instance();

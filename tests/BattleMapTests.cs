@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static GameSession;
 
-// Issue 11: the fight's tutorials (job 34) and Map2's props (job 35), driven as the example does.
+// The fight's tutorials and Map2's props, driven as the example does.
 public class BattleMapTests
 {
 	static PlayerLogicManager P { get { return PlayerLogicManager.Instance(); } }
@@ -32,7 +32,7 @@ public class BattleMapTests
 	// the sword pad (pressing it ends the step); level 2 adds pads 1, 2 and 4 with their window, the boss
 	// pad 5 with its own.
 	[Fact]
-	public void Job34_TheFirstFightRevealsThePadsStepByStep()
+	public void TheFirstFightRevealsThePadsStepByStep()
 	{
 		using var g = new GameSession();
 		g.Fight(1, 1);
@@ -158,7 +158,7 @@ public class BattleMapTests
 	// the way; seven strikes charge the tower; then the music changes, the swamp slows and drains until
 	// its cure, the fence wakes the spider and the camera zone turns the view.
 	[Fact]
-	public void Job35_ThePropsOnMap2()
+	public void ThePropsOnMap2()
 	{
 		using var g = new GameSession();
 		g.Fight(2, 1);

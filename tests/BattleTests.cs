@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static GameSession;
 
-// Issue 9: the fight scene (jobs 22, 23, 28, 30, 32), driven as the example does: the floor is picked in
+// The fight scene, driven as the example does: the floor is picked in
 // the shop's gate list, the gun pad is held to fire.
 public class BattleTests
 {
@@ -16,7 +16,7 @@ public class BattleTests
 	static bool Won() { return GameObject.Find("Victory(Clone)") != null; }
 
 	[Fact]
-	public void Job22_TheFloorIsBuiltForTheEquippedGear()
+	public void TheFloorIsBuiltForTheEquippedGear()
 	{
 		using var g = new GameSession();
 		g.Fight(1, 2, "tap 2/Item/BtnBuy", "tap 1/Item/BtnBuy");
@@ -40,7 +40,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job23_WavesFollowOneAnotherWithPooledSpidersAndTheDoor()
+	public void WavesFollowOneAnotherWithPooledSpidersAndTheDoor()
 	{
 		using var g = new GameSession();
 		g.Fight(1, 3);
@@ -68,7 +68,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job28_SpidersChaseAndExplodeTheBossCastsAndSummons()
+	public void SpidersChaseAndExplodeTheBossCastsAndSummons()
 	{
 		using var g = new GameSession();
 		g.Fight(1, 1, "tap 2/Item/BtnBuy", "tap 1/Item/BtnBuy");
@@ -109,7 +109,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job30_KillsPayExpCoinsAndTheLevelUp()
+	public void KillsPayExpCoinsAndTheLevelUp()
 	{
 		using var g = new GameSession();
 		g.Fight(1, 3);
@@ -133,7 +133,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void Job32_VictoryGradesPaysAndNextOpensTheUnlockedFloor()
+	public void VictoryGradesPaysAndNextOpensTheUnlockedFloor()
 	{
 		using var g = new GameSession();
 		g.Fight(1, 3);

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The Shop hub's jobs (6-16, 19-21), driven as the example drives them.
+// The Shop hub, driven as the example drives them.
 public class ShopTests
 {
 	const string Row = "Container/BtnContainer/";

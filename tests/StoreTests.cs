@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-// Store, ads and the game service (jobs 5, 17, 18), driven as the example drives them.
+// Store, ads and the game service, driven as the example drives them.
 public class StoreTests
 {
 	const string BankRow = "tap MoneyItem(Clone)/Item/BtnBuy";

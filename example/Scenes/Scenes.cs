@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The engine's assets: each scene and prefab the jobs dereference, registered with the engine stand-in.
+// The engine's assets: each scene and prefab the game dereferences, registered with the engine stand-in.
 public static partial class Scenes
 {
 	public static void Register()
