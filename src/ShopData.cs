@@ -1585,7 +1585,6 @@ public class ShopData : MonoBehaviour
     {
         int st = PlayerPrefs.GetInt("Scene");
         int gt = PlayerPrefs.GetInt("Gate");
-        string name = string.Empty;
         List<string> li = new List<string>();
         Dictionary<string, UnityEngine.Object> r = new Dictionary<string, UnityEngine.Object>();
         if (st == 1)
@@ -1598,9 +1597,8 @@ public class ShopData : MonoBehaviour
                 if (item.Value.GetField("Gate").n == gt
                     && !li.Contains(lowered))
                 {
-                    name = lowered;
-                    li.Add(name);
-                    r.Add(name, Resources.Load("Enemy/" + name));
+                    li.Add(lowered);
+                    r.Add(lowered, Resources.Load("Enemy/" + lowered));
                 }
             }
         }
@@ -1612,9 +1610,8 @@ public class ShopData : MonoBehaviour
                 if (item.Value.GetField("Gate").n == gt
                     && !li.Contains(lowered))
                 {
-                    name = lowered;
-                    li.Add(name);
-                    r.Add(name, Resources.Load("Enemy/" + name));
+                    li.Add(lowered);
+                    r.Add(lowered, Resources.Load("Enemy/" + lowered));
                 }
             }
         }
