@@ -502,16 +502,16 @@ public class ShopData : MonoBehaviour
 
     public void AddOnceHealthBar()
     {
-        int num = (int)TJO.PlayerDictionary["1"].GetField("HealthBarNum").n;
-        num++;
-        TJO.PlayerDictionary["1"].SetField("HealthBarNum", new JSONObject(num));
+        int count = (int)TJO.PlayerDictionary["1"].GetField("HealthBarNum").n;
+        count++;
+        TJO.PlayerDictionary["1"].SetField("HealthBarNum", new JSONObject(count));
         QueryUpdateDoc("Player", TJO.PlayerDictionary);
     }
 
     public void ConsumeOnceHealthBar()
     {
-        int num = GetHealthBarNum() - 1;
-        TJO.PlayerDictionary["1"].SetField("HealthBarNum", new JSONObject(num));
+        int count = GetHealthBarNum() - 1;
+        TJO.PlayerDictionary["1"].SetField("HealthBarNum", new JSONObject(count));
         QueryUpdateDoc("Player", TJO.PlayerDictionary);
     }
 
@@ -522,16 +522,16 @@ public class ShopData : MonoBehaviour
 
     public void AddOnceEnergyBar()
     {
-        int num = (int)TJO.PlayerDictionary["1"].GetField("EnergyBarNum").n;
-        num++;
-        TJO.PlayerDictionary["1"].SetField("EnergyBarNum", new JSONObject(num));
+        int count = (int)TJO.PlayerDictionary["1"].GetField("EnergyBarNum").n;
+        count++;
+        TJO.PlayerDictionary["1"].SetField("EnergyBarNum", new JSONObject(count));
         QueryUpdateDoc("Player", TJO.PlayerDictionary);
     }
 
     public void ConsumeOnceEnergyBar()
     {
-        int num = GetEnergyBarNum() - 1;
-        TJO.PlayerDictionary["1"].SetField("EnergyBarNum", new JSONObject(num));
+        int count = GetEnergyBarNum() - 1;
+        TJO.PlayerDictionary["1"].SetField("EnergyBarNum", new JSONObject(count));
         QueryUpdateDoc("Player", TJO.PlayerDictionary);
     }
 
@@ -542,16 +542,16 @@ public class ShopData : MonoBehaviour
 
     public void AddOncePowerBar()
     {
-        int num = (int)TJO.PlayerDictionary["1"].GetField("PowerBarNum").n;
-        num++;
-        TJO.PlayerDictionary["1"].SetField("PowerBarNum", new JSONObject(num));
+        int count = (int)TJO.PlayerDictionary["1"].GetField("PowerBarNum").n;
+        count++;
+        TJO.PlayerDictionary["1"].SetField("PowerBarNum", new JSONObject(count));
         QueryUpdateDoc("Player", TJO.PlayerDictionary);
     }
 
     public void ConsumeOncePowerBar()
     {
-        int num = GetPowerBarNum() - 1;
-        TJO.PlayerDictionary["1"].SetField("PowerBarNum", new JSONObject(num));
+        int count = GetPowerBarNum() - 1;
+        TJO.PlayerDictionary["1"].SetField("PowerBarNum", new JSONObject(count));
         QueryUpdateDoc("Player", TJO.PlayerDictionary);
     }
 
@@ -570,10 +570,10 @@ public class ShopData : MonoBehaviour
             // Skill rows are laid out in blocks of SkillPartCount per level, so the row for the
             // owned level is SkillID + (SkillLevel - 1) * SkillPartCount. Example: SkillID 4,
             // level 3, part count 3 gives row 4 + 2 * 3 = 10.
-            int d = (int)item.Value.GetField("SkillID").n + ((int)item.Value.GetField("SkillLevel").n - 1) * (int)item.Value.GetField("SkillPartCount").n;
-            if (TJO.SkillDictionary[d.ToString()].GetField("WeaponType").n == wt)
+            int row = (int)item.Value.GetField("SkillID").n + ((int)item.Value.GetField("SkillLevel").n - 1) * (int)item.Value.GetField("SkillPartCount").n;
+            if (TJO.SkillDictionary[row.ToString()].GetField("WeaponType").n == wt)
             {
-                JSONObject jo = TJO.SkillDictionary[d.ToString()];
+                JSONObject jo = TJO.SkillDictionary[row.ToString()];
 
                 SkillData sd = new SkillData();
                 sd.ID = (int)jo.GetField("ID").n;
@@ -593,10 +593,10 @@ public class ShopData : MonoBehaviour
                 // The next rows are looked up by name: a second and third part only count when
                 // their Name is the first part's Name with "2" or "3" appended, so a skill with
                 // fewer parts just adds fewer entries.
-                d++;
-                if (TJO.SkillDictionary[d.ToString()].GetField("Name").str == sd.Name + "2")
+                row++;
+                if (TJO.SkillDictionary[row.ToString()].GetField("Name").str == sd.Name + "2")
                 {
-                    JSONObject jo1 = TJO.SkillDictionary[d.ToString()];
+                    JSONObject jo1 = TJO.SkillDictionary[row.ToString()];
                     SkillData sd1 = new SkillData();
                     sd1.ID = (int)jo1.GetField("ID").n;
                     sd1.Name = jo1.GetField("Name").str;
@@ -611,12 +611,12 @@ public class ShopData : MonoBehaviour
                     li.Add(sd1);
                 }
 
-                d++;
+                row++;
                 // Row 91 is never read for a third part, so a third part whose row number is 91 or
                 // higher is skipped even when it exists.
-                if (d < 91 && TJO.SkillDictionary[d.ToString()].GetField("Name").str == sd.Name + "3")
+                if (row < 91 && TJO.SkillDictionary[row.ToString()].GetField("Name").str == sd.Name + "3")
                 {
-                    JSONObject jo2 = TJO.SkillDictionary[d.ToString()];
+                    JSONObject jo2 = TJO.SkillDictionary[row.ToString()];
                     SkillData sd2 = new SkillData();
                     sd2.ID = (int)jo2.GetField("ID").n;
                     sd2.Name = jo2.GetField("Name").str;
@@ -642,14 +642,14 @@ public class ShopData : MonoBehaviour
 
     public int GetWeaponBaseDamage()
     {
-        int a = GetRealInHand(EqItemType.Weapon);
-        return (int)TJO.WeaponDictionary[a.ToString()].GetField("BaseDamage").n;
+        int rowId = GetRealInHand(EqItemType.Weapon);
+        return (int)TJO.WeaponDictionary[rowId.ToString()].GetField("BaseDamage").n;
     }
 
     public int GetGunBaseDamage()
     {
-        int a = GetRealInHand(EqItemType.Gun);
-        return (int)TJO.GunDictionary[a.ToString()].GetField("BaseDamage").n;
+        int rowId = GetRealInHand(EqItemType.Gun);
+        return (int)TJO.GunDictionary[rowId.ToString()].GetField("BaseDamage").n;
     }
 
     public int GetRealInHand(string what)
@@ -706,8 +706,8 @@ public class ShopData : MonoBehaviour
         // The stored level is added to the base id and one is taken off, so the result is a row
         // key in the weapon, gun or skin table. Example: base 7 at level 3 gives 7 + 3 - 1 = 9. A
         // result of 0 or less becomes 1, so with nothing equipped this gives 1 instead of 0.
-        int num = baseid + realid - 1;
-        return num > 0 ? num : 1;
+        int rowId = baseid + realid - 1;
+        return rowId > 0 ? rowId : 1;
     }
 
     public int GetGunInHand()
@@ -1385,12 +1385,12 @@ public class ShopData : MonoBehaviour
         // Only names with exactly two words count as stat boosts. The first word picks the player
         // field to raise, so a name whose first word is "Health" raises "AddHealthValue". That
         // field must exist on the player row.
-        string[] str = name.Split(' ');
-        if (value > 0 && str != null && str.Length == 2)
+        string[] words = name.Split(' ');
+        if (value > 0 && words != null && words.Length == 2)
         {
-            string fv = "Add" + str[0] + "Value";
-            int num = (int)TJO.PlayerDictionary["1"].GetField(fv).n;
-            num += value;
+            string fv = "Add" + words[0] + "Value";
+            int statValue = (int)TJO.PlayerDictionary["1"].GetField(fv).n;
+            statValue += value;
             foreach (var item1 in TJO.PlayerPowerupDictionary)
             {
                 if ((int)item1.Value.GetField("PowerupID").n == int.Parse(pw))
@@ -1401,7 +1401,7 @@ public class ShopData : MonoBehaviour
                     QueryUpdateDoc("PlayerPowerup", TJO.PlayerPowerupDictionary);
                 }
             }
-            TJO.PlayerDictionary["1"].SetField(fv, new JSONObject(num));
+            TJO.PlayerDictionary["1"].SetField(fv, new JSONObject(statValue));
             QueryUpdateDoc("Player", TJO.PlayerDictionary);
         }
     }
@@ -1490,15 +1490,15 @@ public class ShopData : MonoBehaviour
         int gt = PlayerPrefs.GetInt("Gate");
         int st = PlayerPrefs.GetInt("Scene");
 
-        int tm = 0;
+        int maxWave = 0;
         if (st == 1)
         {
             foreach (var item in TJO.Scene1MonsterDictionary)
             {
                 if (item.Value.GetField("Gate").n == gt
-                    && item.Value.GetField("Wave").n > tm)
+                    && item.Value.GetField("Wave").n > maxWave)
                 {
-                    tm = (int)item.Value.GetField("Wave").n;
+                    maxWave = (int)item.Value.GetField("Wave").n;
                 }
             }
         }
@@ -1507,13 +1507,13 @@ public class ShopData : MonoBehaviour
             foreach (var item in TJO.Scene2MonsterDictionary)
             {
                 if (item.Value.GetField("Gate").n == gt
-                    && item.Value.GetField("Wave").n > tm)
+                    && item.Value.GetField("Wave").n > maxWave)
                 {
-                    tm = (int)item.Value.GetField("Wave").n;
+                    maxWave = (int)item.Value.GetField("Wave").n;
                 }
             }
         }
-        return tm;
+        return maxWave;
     }
 
     public List<Monster> GetMonsterListInWave(int wave)
@@ -1586,7 +1586,7 @@ public class ShopData : MonoBehaviour
         int st = PlayerPrefs.GetInt("Scene");
         int gt = PlayerPrefs.GetInt("Gate");
         List<string> li = new List<string>();
-        Dictionary<string, UnityEngine.Object> r = new Dictionary<string, UnityEngine.Object>();
+        Dictionary<string, UnityEngine.Object> prefabs = new Dictionary<string, UnityEngine.Object>();
         if (st == 1)
         {
             foreach (var item in TJO.Scene1MonsterDictionary)
@@ -1598,7 +1598,7 @@ public class ShopData : MonoBehaviour
                     && !li.Contains(lowered))
                 {
                     li.Add(lowered);
-                    r.Add(lowered, Resources.Load("Enemy/" + lowered));
+                    prefabs.Add(lowered, Resources.Load("Enemy/" + lowered));
                 }
             }
         }
@@ -1611,11 +1611,11 @@ public class ShopData : MonoBehaviour
                     && !li.Contains(lowered))
                 {
                     li.Add(lowered);
-                    r.Add(lowered, Resources.Load("Enemy/" + lowered));
+                    prefabs.Add(lowered, Resources.Load("Enemy/" + lowered));
                 }
             }
         }
-        return r;
+        return prefabs;
     }
 
     internal void OpenFirstFloor(int gate)
@@ -1655,50 +1655,50 @@ public class ShopData : MonoBehaviour
             AchievementFightToTheEnd();
             return;
         }
-        int tmp = 0;
+        int floor = 0;
         foreach (var item in TJO.FloorDictionary)
         {
             if (item.Value.GetField("Unlock").n == 1
                 && item.Value.GetField("GateID").n == sence
-                && item.Value.GetField("ID").n > tmp)
+                && item.Value.GetField("ID").n > floor)
             {
-                tmp = (int)item.Value.GetField("ID").n;
+                floor = (int)item.Value.GetField("ID").n;
             }
         }
 
         // Progress moves only when the cleared floor is the highest unlocked one in its scene, so
         // replaying an older floor unlocks nothing. Floor 10 of scene 1 leads to floor 1 of scene
         // 2.
-        if (tmp == gate && tmp < 20)
+        if (floor == gate && floor < 20)
         {
-            if (tmp == 10 && sence == 1)
+            if (floor == 10 && sence == 1)
             {
-                tmp = 0;
+                floor = 0;
                 sence = 2;
             }
-            tmp++;
-            bool isd = false;
+            floor++;
+            bool rowFound = false;
             foreach (var item in TJO.FloorDictionary)
             {
                 // If a row for the target floor already exists, it is unlocked in place; a new row
                 // is added only when none is found.
                 if (item.Value.GetField("GateID").n == sence
-                    && item.Value.GetField("ID").n == tmp)
+                    && item.Value.GetField("ID").n == floor)
                 {
-                    isd = true;
-                    item.Value.SetField("ID", new JSONObject(tmp));
+                    rowFound = true;
+                    item.Value.SetField("ID", new JSONObject(floor));
                     item.Value.SetField("Unlock", new JSONObject(1));
                     item.Value.SetField("GateID", new JSONObject(sence));
                     QueryUpdateDoc("Floor", TJO.FloorDictionary);
                 }
             }
-            if (!isd)
+            if (!rowFound)
             {
                 int count = TJO.FloorDictionary.Count;
                 count++;
                 JSONObject jo = new JSONObject();
                 jo.AddField("REALID", new JSONObject(count));
-                jo.AddField("ID", new JSONObject(tmp));
+                jo.AddField("ID", new JSONObject(floor));
                 jo.AddField("Unlock", new JSONObject(1));
                 jo.AddField("GateID", new JSONObject(sence));
 
