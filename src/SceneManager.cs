@@ -148,10 +148,10 @@ public class SceneManager : MonoBehaviour
         cameraInScene = GameObject.FindGameObjectWithTag("CameraInScene").GetComponent<FollowTransform>();
         //按照 跳转过来的 传递的scene 与 gate 的值, 确定出要读取那个 地图, 以及 地图的 合理的摆放位置
         mapinfo = ShopData.Instance.GetCurrentMapInfo();
-        // The map prefab is loaded by name from Resources; mmaappee holds the instance, and
+        // The map prefab is loaded by name from Resources; mapInstance holds the instance, and
         // resetNumbers looks up doors among its children.
         MAP = Resources.Load(mapinfo.Name) as GameObject;
-        mmaappee = Instantiate(MAP, mapinfo.MapPos, MAP.transform.rotation) as GameObject;
+        mapInstance = Instantiate(MAP, mapinfo.MapPos, MAP.transform.rotation) as GameObject;
         IsMoneyTip = false;
         sound.Text = "Sound  ON";
         music.Text = "Music  ON";
@@ -292,7 +292,7 @@ public class SceneManager : MonoBehaviour
         _nowWave++;
         int sceneNow = PlayerPrefs.GetInt("Scene");
         int gateNow = PlayerPrefs.GetInt("Gate");
-        if (mmaappee != null)
+        if (mapInstance != null)
         {
             switch (sceneNow)
             {
@@ -328,7 +328,7 @@ public class SceneManager : MonoBehaviour
                                 // Opening a door moves the camera target onto the door and raises
                                 // the tint alpha to 1 so it shows, then the longer 4 s wait gives
                                 // time for the camera move before enemies spawn.
-                                GameObject door = mmaappee.transform.FindChild("S1G3W56").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G3W56").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -349,7 +349,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 3)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G4W34").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G4W34").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -368,7 +368,7 @@ public class SceneManager : MonoBehaviour
                                     // This door is opened inside the 1 s branch but then sets
                                     // waitTime to 2 s, so the shorter value above does not apply
                                     // to this wave.
-                                    GameObject door = mmaappee.transform.FindChild("S1G5W67").gameObject;
+                                    GameObject door = mapInstance.transform.FindChild("S1G5W67").gameObject;
                                     cameraInScene.targetTransform = door.transform;
                                     DoorInScene dis = door.GetComponent<DoorInScene>();
                                     Color c = dis.men.GetColor("_TintColor");
@@ -380,7 +380,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 2)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G5W23").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G5W23").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -401,7 +401,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 2)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G6W23").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G6W23").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -419,7 +419,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 2)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G7W23").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G7W23").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -430,7 +430,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 7)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G7W78").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G7W78").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -448,7 +448,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 2)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G8W23").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G8W23").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -459,7 +459,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 6)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G8W67").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G8W67").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -470,7 +470,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 7)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G8W78").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G8W78").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -492,7 +492,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 6)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G9W67").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G9W67").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -509,7 +509,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 4)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S1G10W45").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S1G10W45").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -544,7 +544,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 3)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S2G2W34").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S2G2W34").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -560,7 +560,7 @@ public class SceneManager : MonoBehaviour
                                 waitTime = 1f;
                                 if (_nowWave == 3)
                                 {
-                                    GameObject door = mmaappee.transform.FindChild("S2G3W34").gameObject;
+                                    GameObject door = mapInstance.transform.FindChild("S2G3W34").gameObject;
                                     cameraInScene.targetTransform = door.transform;
                                     DoorInScene dis = door.GetComponent<DoorInScene>();
                                     Color c = dis.men.GetColor("_TintColor");
@@ -577,7 +577,7 @@ public class SceneManager : MonoBehaviour
                                 waitTime = 1f;
                                 if (_nowWave == 5)
                                 {
-                                    GameObject door = mmaappee.transform.FindChild("S2G4W56").gameObject;
+                                    GameObject door = mapInstance.transform.FindChild("S2G4W56").gameObject;
                                     cameraInScene.targetTransform = door.transform;
                                     DoorInScene dis = door.GetComponent<DoorInScene>();
                                     Color c = dis.men.GetColor("_TintColor");
@@ -589,7 +589,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 3)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S2G4W34").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S2G4W34").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -605,7 +605,7 @@ public class SceneManager : MonoBehaviour
                                 waitTime = 1f;
                                 if (_nowWave == 4)
                                 {
-                                    GameObject door = mmaappee.transform.FindChild("S2G5W45").gameObject;
+                                    GameObject door = mapInstance.transform.FindChild("S2G5W45").gameObject;
                                     cameraInScene.targetTransform = door.transform;
                                     DoorInScene dis = door.GetComponent<DoorInScene>();
                                     Color c = dis.men.GetColor("_TintColor");
@@ -617,7 +617,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 3)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S2G5W34").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S2G5W34").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -633,7 +633,7 @@ public class SceneManager : MonoBehaviour
                                 waitTime = 1f;
                                 if (_nowWave == 1)
                                 {
-                                    GameObject door = mmaappee.transform.FindChild("S2G6W12").gameObject;
+                                    GameObject door = mapInstance.transform.FindChild("S2G6W12").gameObject;
                                     cameraInScene.targetTransform = door.transform;
                                     DoorInScene dis = door.GetComponent<DoorInScene>();
                                     Color c = dis.men.GetColor("_TintColor");
@@ -645,7 +645,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 2)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S2G6W23").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S2G6W23").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -666,7 +666,7 @@ public class SceneManager : MonoBehaviour
                             }
                             else if (_nowWave == 4)
                             {
-                                GameObject door = mmaappee.transform.FindChild("S2G7W45").gameObject;
+                                GameObject door = mapInstance.transform.FindChild("S2G7W45").gameObject;
                                 cameraInScene.targetTransform = door.transform;
                                 DoorInScene dis = door.GetComponent<DoorInScene>();
                                 Color c = dis.men.GetColor("_TintColor");
@@ -688,7 +688,7 @@ public class SceneManager : MonoBehaviour
                                 waitTime = 1f;
                                 if (_nowWave == 3)
                                 {
-                                    GameObject door = mmaappee.transform.FindChild("S2G9W34").gameObject;
+                                    GameObject door = mapInstance.transform.FindChild("S2G9W34").gameObject;
                                     cameraInScene.targetTransform = door.transform;
                                     DoorInScene dis = door.GetComponent<DoorInScene>();
                                     Color c = dis.men.GetColor("_TintColor");
@@ -1334,9 +1334,9 @@ public class SceneManager : MonoBehaviour
     /// Counts below 10 are shifted right to 20.3 so a single digit lines up; counts of 10 or more
     /// use 8.9. The first assignment in the blood case is overwritten by the second.
     /// </summary>
-    void AssignSingleNum(string ss)
+    void AssignSingleNum(string counter)
     {
-        switch (ss)
+        switch (counter)
         {
             case "blood":
                 bloodNum.transform.localPosition = new Vector3(8.9f, 0, 0);
@@ -1409,7 +1409,7 @@ public class SceneManager : MonoBehaviour
     private List<Monster>[] monsters;
     private GameObject MAP;
     private MapInfo mapinfo;
-    private GameObject mmaappee;
+    private GameObject mapInstance;
     public AudioSource MoneySuccessAudio;
     public Transform SceneManagerTransform;
     public static int EnemyKillCount = 0;
