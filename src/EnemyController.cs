@@ -1028,9 +1028,9 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
         _flashTime = flashTime;
         // Read the current colour before overwriting it, so the swap on the last line keeps the
         // original colour.
-        Color temp = _onHurtMaterial.GetColor("_Color");
+        Color previousColor = _onHurtMaterial.GetColor("_Color");
         _onHurtMaterial.SetColor("_Color", _flashColor);
-        _flashColor = temp;
+        _flashColor = previousColor;
     }
 
     public void SetShader(Shader shader, Color color)
