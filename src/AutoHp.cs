@@ -17,7 +17,7 @@ public class AutoHp : MonoBehaviour
 
 	private void Start()
 	{
-		base.GetComponent<SpriteText>().Text = "+" + this.Max;
+		GetComponent<SpriteText>().Text = "+" + this.Max;
 		this.mcount = 0;
 		// Bar text must read "label:number". Without a colon, nothing counts up.
 		if (this.Bar.text.Split(new char[]
@@ -33,7 +33,7 @@ public class AutoHp : MonoBehaviour
 			{
 				':'
 			})[1]);
-			base.Invoke("UpdateAddOne", 0f);
+			Invoke("UpdateAddOne", 0f);
 		}
 	}
 
@@ -45,8 +45,8 @@ public class AutoHp : MonoBehaviour
 		// Runs Max steps 0.05 s apart, so a Max of 20 takes one second.
 		if (this.mcount >= this.Max)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
-		base.Invoke("UpdateAddOne", 0.05f);
+		Invoke("UpdateAddOne", 0.05f);
 	}
 }
