@@ -9,7 +9,7 @@ public class Bingdongshouhujushouzadi : MonoBehaviour
 		this.waittime -= Time.deltaTime;
 		if (this.waittime < 0f)
 		{
-			Vector3 toPlayer = PlayerLogicManager.Instance().ThisTransform.position - base.transform.position;
+			Vector3 toPlayer = PlayerLogicManager.Instance().ThisTransform.position - transform.position;
 			// Only flat distance counts, so a player within 4 units takes 80 damage.
 			toPlayer.y = 0f;
 			if (toPlayer.magnitude < 4f)
