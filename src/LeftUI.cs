@@ -7,11 +7,11 @@ public class LeftUI : MonoBehaviour {
 		if (Screen.height==1536) {
 			this.transform.position=new Vector3(Screen.width/2-48,Screen.height/2-46,180);
 		}else if(Screen.height<720){
-			float height=(float)Screen.height;
+			float height=Screen.height;
 			this.transform.localScale=new Vector3(height/768,height/768,this.transform.localScale.z);
 			this.transform.position=new Vector3(Screen.width/2-24*height/768,Screen.height/2-23*height/768,180);
 		}else if(Screen.height>=960){
-			float height=(float)Screen.height;
+			float height=Screen.height;
 			this.transform.localScale=new Vector3(height/768,height/768,this.transform.localScale.z);
 			this.transform.position=new Vector3(Screen.width/2-24*height/768,Screen.height/2-23*height/768,180);
 		}else{
