@@ -57,7 +57,7 @@ public class WhenFirstBossShield : MonoBehaviour {
 	/// Each close there can queue another repeat.
 	/// </summary>
 	IEnumerator ShowAgain(){		//when boss beated, boss shiels may evtents may appear again
-		yield return new WaitForSeconds ((float)20);
+		yield return new WaitForSeconds (20f);
 		if (GameObject.Find ("Victory(Clone)") == null) {
 			Show ();		
 		}
