@@ -74,16 +74,16 @@ public class ScreenFix : MonoBehaviour {
 	public int GetScreenRatioIndex ()
 	{
 		// Ratio times 100, rounded up, so each bucket tolerates small size differences.
-		int val = Mathf.CeilToInt ((float)Screen.height / (float)Screen.width * 100);
-		if (val >= 66 && val <= 68)
+		int ratioPercent = Mathf.CeilToInt ((float)Screen.height / Screen.width * 100);
+		if (ratioPercent >= 66 && ratioPercent <= 68)
 			return 0;
 		
-		if (val >= 56 && val <= 58)
+		if (ratioPercent >= 56 && ratioPercent <= 58)
 			return 3;
-		if (val >= 74 && val <= 76)
+		if (ratioPercent >= 74 && ratioPercent <= 76)
 			return 1;
 		
-		if (val >= 59 && val <= 61)
+		if (ratioPercent >= 59 && ratioPercent <= 61)
 			return 2;
 		
 		return -1;
