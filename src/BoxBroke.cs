@@ -15,7 +15,7 @@ public class BoxBroke : MonoBehaviour
 	public void OnTriggerEnter (Collider other) {
 		Sword at = other.GetComponent<Sword>();
         // Only a Sword whose owner has ObjectType 0 breaks the crate.
-        if (at != null && (int)at.Owner.ObjectType == 0) {
+        if (at != null && at.Owner.ObjectType == IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER) {
 			ttarggt.Play ("Take 001");
 			
 			if (transform.parent.name=="CXxiangzione"||transform.parent.name=="CXxiangzitwo")
@@ -36,10 +36,10 @@ public class BoxBroke : MonoBehaviour
 			// The integer Range excludes the max: 29 of the values 1 to 99 pass, about 29%. Coins
 			// are 1 to 10.
 			if (Random.Range (1, 100) < 30) {
-				int knum = Random.Range(1,11);
+				int coinCount = Random.Range(1,11);
 				GameObject item = (GameObject)Instantiate (jinbi, transform.position, Quaternion.identity);//生成金币	
 				DropObject dropobject = item.GetComponentInChildren<DropObject> ();
-				dropobject.CoinNum = knum;
+				dropobject.CoinNum = coinCount;
 			}
 			
 			
