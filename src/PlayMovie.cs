@@ -47,12 +47,11 @@ public class PlayMovie : MonoBehaviour {
 	/// </summary>
 	public IEnumerator CheckDocument(string fname)
 	{
-		string path11 = Application.persistentDataPath + "/" + fname;
-		if(!File.Exists(path11))
+		string persistentPath = Application.persistentDataPath + "/" + fname;
+		if(!File.Exists(persistentPath))
 		{
-			string name = fname;
 			byte[] resBytes = null;
-			string path = Application.streamingAssetsPath + "/" + name;
+			string path = Application.streamingAssetsPath + "/" + fname;
 			WWW www = new WWW(path);
 			yield return StartCoroutine(Download(www));
 			resBytes = www.bytes;
@@ -61,7 +60,7 @@ public class PlayMovie : MonoBehaviour {
 			{
 				try
 				{
-					using (FileStream fs = new FileStream(path11, FileMode.Create, FileAccess.Write))
+					using (FileStream fs = new FileStream(persistentPath, FileMode.Create, FileAccess.Write))
 					{
 						fs.Write(resBytes, 0, resBytes.Length);
 					}
