@@ -33,8 +33,8 @@ public class DoorInScene : MonoBehaviour {
                 // left faded for later use.
                 c.a = 1;
                 men.SetColor("_TintColor", c);
-                GameObject can = GameObject.FindWithTag("CameraInScene");
-                can.GetComponent<FollowTransform>().targetTransform = PlayerLogicManager.Instance().ThisTransform;
+                GameObject sceneCamera = GameObject.FindWithTag("CameraInScene");
+                sceneCamera.GetComponent<FollowTransform>().targetTransform = PlayerLogicManager.Instance().ThisTransform;
                 Destroy(this.gameObject);
                 return;
             }
