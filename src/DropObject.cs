@@ -28,9 +28,9 @@ public class DropObject : MonoBehaviour {
 		
 		if(_particlePrefab!=null)
 		{
-		GameObject ob=GameObject.Instantiate(_particlePrefab) as GameObject;
-		ob.transform.parent=thisTransform;
-		ob.transform.localPosition=Vector3.zero;
+		GameObject particle=GameObject.Instantiate(_particlePrefab) as GameObject;
+		particle.transform.parent=thisTransform;
+		particle.transform.localPosition=Vector3.zero;
 		}
 	}
 	
@@ -44,13 +44,13 @@ public class DropObject : MonoBehaviour {
 	}
 	public void OnTriggerEnter(Collider other)
 	{
-		PlayerLogicManager pplmm=other.gameObject.GetComponent<PlayerLogicManager>();
-		if(pplmm!=null)
+		PlayerLogicManager player=other.gameObject.GetComponent<PlayerLogicManager>();
+		if(player!=null)
 		{
 			// A zero or negative CoinNum grants nothing, but the drop is still removed.
 			if(CoinNum>0)
 			{
-				pplmm.UsePropertyMoney(CoinNum);
+				player.UsePropertyMoney(CoinNum);
 			}
 			if(_parent!=null)
 			{
