@@ -22,8 +22,8 @@ public class FenceManager : MonoBehaviour {
 
 		if (pm != null) 
 		{
-			GameObject[] obj=GameObject.FindGameObjectsWithTag("Enemy");
-			foreach(GameObject g in obj)
+			GameObject[] enemies=GameObject.FindGameObjectsWithTag("Enemy");
+			foreach(GameObject g in enemies)
 			{
 				// 1000 range makes every tagged enemy start chasing.
 				g.GetComponent<EnemyController>()._idleDistance=1000F;
