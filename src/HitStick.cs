@@ -17,11 +17,11 @@ public class HitStick : MonoBehaviour {
     { 
         gui = (GUITexture)GetComponent(typeof(GUITexture));
 
-		Rect tt=gui.pixelInset;
+		Rect inset=gui.pixelInset;
 		// Shifts the button right by the screen width beyond 960, keeping its gap from the right
 		// edge. A 1280-pixel-wide screen moves it 320 pixels.
-		tt.x+=Screen.width-960;
-		gui.pixelInset=tt;
+		inset.x+=Screen.width-960;
+		gui.pixelInset=inset;
 		
         defaultRect = gui.pixelInset; 
         guiTouchOffset.x = defaultRect.width  * 0.5f;
