@@ -26,13 +26,13 @@ public class ApplicationMgr : MonoBehaviour {
 
 	void Update () {
 		if(Input.GetKeyDown(KeyCode.Escape) && !isTooltipShow){
-			GameObject Go=Instantiate(Resources.Load("ExitGame"),Vector3.zero,Quaternion.identity) as GameObject;
+			GameObject exitDialog=Instantiate(Resources.Load("ExitGame"),Vector3.zero,Quaternion.identity) as GameObject;
 			if(GameGlobal.GetLoadName()=="Shop"){
-				Go.transform.position=new Vector3(0,0,-500);
-				Go.transform.localScale=Vector3.one;
+				exitDialog.transform.position=new Vector3(0,0,-500);
+				exitDialog.transform.localScale=Vector3.one;
 			}else if(GameGlobal.GetLoadName()=="HunterSpace"){
-				Go.transform.position=new Vector3(0,0,50);
-				Go.transform.localScale=new Vector3(0.7f,0.7f,1);
+				exitDialog.transform.position=new Vector3(0,0,50);
+				exitDialog.transform.localScale=new Vector3(0.7f,0.7f,1);
 			}
 			// Freezes time-scaled motion while the exit dialog is open.
 			Time.timeScale=0;
