@@ -23,7 +23,7 @@ public class ControllerDayList : MonoBehaviour
 
 	    list.ClearList(true);		
 
-        int get = 1;
+        int markedDay = 1;
 	    for (int i = 1; i <= 8; i++)
 	    {
 			GameObject newitem=new GameObject("BtnContainer");
@@ -35,7 +35,7 @@ public class ControllerDayList : MonoBehaviour
             if (today == i || (today > 8 && i == 8))
 	        {
 	            go.transform.GetChild(0).gameObject.SetActive(true);
-		        get = i;
+		        markedDay = i;
 	        }
 
 	        go.transform.parent = newitem.transform;
@@ -43,7 +43,7 @@ public class ControllerDayList : MonoBehaviour
 	    }
 
 	    // Later days sit past the visible area, so the list scrolls to its end.
-	    if (get > 5)
+	    if (markedDay > 5)
 	    {
             list.ScrollListTo(1f);
 	    }
