@@ -230,12 +230,12 @@ public class TxtToJsonObject : MonoBehaviour {
         {
             string fileFullPath = path + "/" + FileName[i];
             string dataString;
-            StreamReader r = new StreamReader(fileFullPath);
-            dataString = r.ReadToEnd();
+            StreamReader reader = new StreamReader(fileFullPath);
+            dataString = reader.ReadToEnd();
             // ParseUserProperties clears the target first, so a reload replaces the rows rather
             // than adding to them.
             ParseUserProperties(dataString, JsonDics[i]);           
-            r.Close();
+            reader.Close();
         }
     }
 
@@ -306,12 +306,12 @@ public class TxtToJsonObject : MonoBehaviour {
             StreamWriter file;
             // The file is named after the TextAsset's name, which must equal the FileName entry so
             // the reader finds it.
-            FileInfo t = new FileInfo(path + "/" + TxtFileAsset[i].name);
+            FileInfo fileInfo = new FileInfo(path + "/" + TxtFileAsset[i].name);
             // A file that already exists is skipped, so only missing tables are created and
             // existing files are never overwritten.
-            if (!t.Exists)
+            if (!fileInfo.Exists)
             {
-                file = t.CreateText();           
+                file = fileInfo.CreateText();           
                 file.Write(CodeString(strEncode));
                 file.Close();
                 file.Dispose();
@@ -333,46 +333,45 @@ public class TxtToJsonObject : MonoBehaviour {
         // holding the column names.
         result.Clear();
         //字节高低四位交换解码
-        string temp = DecodeString(props);
+        string text = DecodeString(props);
         //Base64解码
-        temp = StringToBase32String(temp);
+        text = StringToBase32String(text);
         char[] delimiterRow = new char[] { '\r', '\n' };
         // Both '\r' and '\n' split rows and empty entries are dropped, so CRLF and LF files give
         // the same rows and blank lines are skipped.
-        string[] str = temp.Split(delimiterRow, System.StringSplitOptions.RemoveEmptyEntries);
+        string[] rows = text.Split(delimiterRow, System.StringSplitOptions.RemoveEmptyEntries);
         char[] delimiterColumn = new char[] { '*' };
-        for (int i = 0; i < str.Length; i++)
+        for (int i = 0; i < rows.Length; i++)
         {
-            JSONObject obj = new JSONObject();
-            string str2 = str[i];
+            JSONObject record = new JSONObject();
             // Fields are split on '*' only, so a field value cannot contain '*'.
-            String[] str3 = str2.Split(delimiterColumn);
+            String[] fields = rows[i].Split(delimiterColumn);
             //数据表中字段Json化
             if (i == 0)
             {
                 //映射为数组
-                rowList = new string[str3.Length];
-                for (int j = 0; j < str3.Length; j++)
-                    rowList[j] = str3[j];
+                rowList = new string[fields.Length];
+                for (int j = 0; j < fields.Length; j++)
+                    rowList[j] = fields[j];
             }
             else
             {
-                for (int j = 0; j < str3.Length; j++)
+                for (int j = 0; j < fields.Length; j++)
                 {
                     // A data row with more fields than the header row indexes past rowList and
                     // throws.
-                    string temp_Key = rowList[j];
+                    string key = rowList[j];
                     //针对不同数据类型添加
-                    if (temp_Key == "Name" || temp_Key == "PositionX" || temp_Key == "PositionY" || temp_Key == "Code" || temp_Key == "PositionZ" ||
-                        temp_Key == "MapPositionX" || temp_Key == "MapPositionY" || temp_Key == "MapPositionZ" || temp_Key == "Map" || temp_Key == "CoinDropPL" ||
-                        temp_Key == "DesRow1" || temp_Key == "DesRow2" || temp_Key == "NickName" || temp_Key == "Description"
-                        || temp_Key == "Target" || temp_Key == "USD")
-                        obj.AddField(rowList[j], (string)str3[j]);
+                    if (key == "Name" || key == "PositionX" || key == "PositionY" || key == "Code" || key == "PositionZ" ||
+                        key == "MapPositionX" || key == "MapPositionY" || key == "MapPositionZ" || key == "Map" || key == "CoinDropPL" ||
+                        key == "DesRow1" || key == "DesRow2" || key == "NickName" || key == "Description"
+                        || key == "Target" || key == "USD")
+                        record.AddField(rowList[j], fields[j]);
                     else
-                        obj.AddField(rowList[j], int.Parse(str3[j]));
+                        record.AddField(rowList[j], int.Parse(fields[j]));
                 }
                 //首列作为键
-                result.Add(str3[0], obj);
+                result.Add(fields[0], record);
             }
         }
     }
@@ -392,82 +391,82 @@ public class TxtToJsonObject : MonoBehaviour {
     {
         // Rebuilds the stored table text: a fixed header row for the named table, then one
         // '*'-joined line per record.
-        string temp = null;
+        string table = null;
         //提取首行
         switch (Name)
         {
             // Each header must list the same columns, in the same order, as the fields of the
             // JSONObjects, because the rows below are written by field position, not by name.
             case "Accessory":
-                temp = "REALID*ID*Name*Description*Value1*Value2*Value3*UnlockLevel*CoinPrice*StonePrice*DesRow1*DesRow2*AccessoryType*Sort\r\n";
+                table = "REALID*ID*Name*Description*Value1*Value2*Value3*UnlockLevel*CoinPrice*StonePrice*DesRow1*DesRow2*AccessoryType*Sort\r\n";
                 break;
             case "Achievement":
-                temp = "REALID*ID*Name*Target*Points*IsGotIt*NowCount*TargetCount*Reported\r\n";
+                table = "REALID*ID*Name*Target*Points*IsGotIt*NowCount*TargetCount*Reported\r\n";
                 break;                
             case "Bank":
-                temp = "REALID*ID*Name*Price*Code*PriceType*Description*CNY*USD\r\n";
+                table = "REALID*ID*Name*Price*Code*PriceType*Description*CNY*USD\r\n";
                 break;
             case "Floor":
-                temp = "REALID*ID*Unlock*GateID\r\n";
+                table = "REALID*ID*Unlock*GateID\r\n";
                 break;
             case "Gun":
-                temp = "REALID*ID*Name*GunType*Level*CoinPrice*StonePrice*BaseDamage*UnlockLevel*Sort\r\n";
+                table = "REALID*ID*Name*GunType*Level*CoinPrice*StonePrice*BaseDamage*UnlockLevel*Sort\r\n";
                 break;
             case "Player":
-                temp = "REALID*ID*NickName*Exp*Level*Coin*Stone*EquippedWeapon*EquippedSkin*EquippedGun*HealthBarNum*EnergyBarNum*PowerBarNum*AddHealthValue*AddEnergyValue*AddPowerValue*Music*Sound*KillCount\r\n";
+                table = "REALID*ID*NickName*Exp*Level*Coin*Stone*EquippedWeapon*EquippedSkin*EquippedGun*HealthBarNum*EnergyBarNum*PowerBarNum*AddHealthValue*AddEnergyValue*AddPowerValue*Music*Sound*KillCount\r\n";
                 break;
             case "PlayerCrystal":
-                temp = "REALID*CrystalID*PlayerID*Equipped\r\n";
+                table = "REALID*CrystalID*PlayerID*Equipped\r\n";
                 break;
             case "PlayerGun":
-                temp = "REALID*GunID*PlayerID*GunLevel\r\n";
+                table = "REALID*GunID*PlayerID*GunLevel\r\n";
                 break;
             case "PlayerPowerup":
-                temp = "REALID*PowerupID*PlayerID*Num*Count\r\n";
+                table = "REALID*PowerupID*PlayerID*Num*Count\r\n";
                 break;
             case "PlayerSkill":
-                temp = "REALID*SkillID*PlayerID*SkillLevel*SkillPartCount\r\n";
+                table = "REALID*SkillID*PlayerID*SkillLevel*SkillPartCount\r\n";
                 break;
             case "PlayerSkin":
-                temp = "REALID*SkinID*PlayerID\r\n";
+                table = "REALID*SkinID*PlayerID\r\n";
                 break;
             case "PlayerSpawnPosition":
-                temp = "REALID*Scene*Gate*PositionX*PositionY*PositionZ*Map*MapPositionX*MapPositionY*MapPositionZ\r\n";
+                table = "REALID*Scene*Gate*PositionX*PositionY*PositionZ*Map*MapPositionX*MapPositionY*MapPositionZ\r\n";
                 break;
             case "PlayerUpgrade":
-                temp = "REALID*ID*BloodValue*EnergyValue*PowerValue*MoveSpeed*UpgradeExp\r\n";
+                table = "REALID*ID*BloodValue*EnergyValue*PowerValue*MoveSpeed*UpgradeExp\r\n";
                 break;
             case "PlayerWeapon":
-                temp = "REALID*WeaponID*PlayerID*WeaponLevel\r\n";
+                table = "REALID*WeaponID*PlayerID*WeaponLevel\r\n";
                 break;
             case "PowerUp":
-                temp = "REALID*ID*Name*Value*BuyLimit*UnlockLevel*CoinPrice*StonePrice*DesRow1*DesRow2*PowerupType\r\n";
+                table = "REALID*ID*Name*Value*BuyLimit*UnlockLevel*CoinPrice*StonePrice*DesRow1*DesRow2*PowerupType\r\n";
                 break;
             case "RecommCrystal":
-                temp = "REALID*Gate*CrystalID\r\n";
+                table = "REALID*Gate*CrystalID\r\n";
                 break;
             case "RecommGun":
-                temp = "REALID*Gate*GunID\r\n";
+                table = "REALID*Gate*GunID\r\n";
                 break;
             case "RecommWeapon":
-                temp = "REALID*Gate*WeaponID\r\n";
+                table = "REALID*Gate*WeaponID\r\n";
                 break;
             case "Scene1Monster":
-                temp = "REALID*PositionX*PositionY*PositionZ*Wave*Gate*Name*BloodValue*PowerValue*ExpValue*CoinDropPL*CoinDropNum1*CoinDropNum2*EnemyType*SkillType*AttackType*WeaponType*OthersID\r\n";
+                table = "REALID*PositionX*PositionY*PositionZ*Wave*Gate*Name*BloodValue*PowerValue*ExpValue*CoinDropPL*CoinDropNum1*CoinDropNum2*EnemyType*SkillType*AttackType*WeaponType*OthersID\r\n";
                 break;
             case "Scene2Monster":
-                temp = "REALID*PositionX*PositionY*PositionZ*Wave*Gate*Name*BloodValue*PowerValue*ExpValue*CoinDropPL*CoinDropNum1*CoinDropNum2*EnemyType*SkillType*AttackType*WeaponType*OthersID\r\n";
+                table = "REALID*PositionX*PositionY*PositionZ*Wave*Gate*Name*BloodValue*PowerValue*ExpValue*CoinDropPL*CoinDropNum1*CoinDropNum2*EnemyType*SkillType*AttackType*WeaponType*OthersID\r\n";
                 break;
             case "Skill":
-                temp = "REALID*ID*Name*Level*SkillCost*CD*SkillDamage*SkillDamageAdd*DuringTime*CoinPrice*StonePrice*WeaponType*PartID\r\n";
+                table = "REALID*ID*Name*Level*SkillCost*CD*SkillDamage*SkillDamageAdd*DuringTime*CoinPrice*StonePrice*WeaponType*PartID\r\n";
                 break;
             case "Tutorial":
-                temp = "REALID*Name*IsFirst\r\n";
+                table = "REALID*Name*IsFirst\r\n";
                 break;
             case "Weapon":
-                temp = "REALID*ID*Name*Level*WeaponType*BaseDamage*CoinPrice*StonePrice*UnlockLevel*Sort\r\n";
+                table = "REALID*ID*Name*Level*WeaponType*BaseDamage*CoinPrice*StonePrice*UnlockLevel*Sort\r\n";
                 break;
-            // An unknown name leaves temp null, and the text starts with the first data row with
+            // An unknown name leaves table null, and the text starts with the first data row with
             // no header, so a later parse would treat that row as the header.
             default:
                 break;
@@ -476,18 +475,18 @@ public class TxtToJsonObject : MonoBehaviour {
         // unbroken run; a gap or any other key throws KeyNotFoundException.
         for (int j = 1; j <= dic.Count; j++)
         {
-            JSONObject obj = dic[j.ToString()];
-            for (int i = 0; i < obj.list.Count; i++)
+            JSONObject record = dic[j.ToString()];
+            for (int i = 0; i < record.list.Count; i++)
             {
                 // The last field ends the line with "\r\n" and the rest with '*'; for example
                 // fields 1, 5, 0 give "1*5*0\r\n".
-                if (i == obj.list.Count - 1)
-                    temp += (obj[i].str ?? obj[i].ToString()) + "\r\n";//行末  
+                if (i == record.list.Count - 1)
+                    table += (record[i].str ?? record[i].ToString()) + "\r\n";//行末  
                 else
-                    temp += (obj[i].str ?? obj[i].ToString()) + "*";
+                    table += (record[i].str ?? record[i].ToString()) + "*";
             }
         }       
-        return temp;
+        return table;
     }
 
 
@@ -517,8 +516,8 @@ public class TxtToJsonObject : MonoBehaviour {
     {
         // Encoding.Default depends on the platform; writing and reading both use it, so they match
         // only on the same platform.
-        byte[] vs = System.Text.Encoding.Default.GetBytes(value);
-        return System.Convert.ToBase64String(vs);
+        byte[] bytes = System.Text.Encoding.Default.GetBytes(value);
+        return System.Convert.ToBase64String(bytes);
     }
 
 
@@ -529,8 +528,8 @@ public class TxtToJsonObject : MonoBehaviour {
     /// <returns>解码后的字符串</returns>
     private string StringToBase32String(string value)
     {
-        byte[] vs = System.Convert.FromBase64String(value);
-        return System.Text.Encoding.Default.GetString(vs);
+        byte[] bytes = System.Convert.FromBase64String(value);
+        return System.Text.Encoding.Default.GetString(bytes);
     }
 
 
@@ -542,20 +541,20 @@ public class TxtToJsonObject : MonoBehaviour {
     private string CodeString(string value)
     {
         //1111 0000
-        byte v1 = 0xF0;
+        byte highMask = 0xF0;
         //0000 1111
-        byte v2 = 0x0F;
-        var a = value.ToCharArray();
-        for (int i = 0; i < a.Length; i++)
+        byte lowMask = 0x0F;
+        var chars = value.ToCharArray();
+        for (int i = 0; i < chars.Length; i++)
         {
             // The cast keeps only the low byte of each char; this holds losslessly here because
             // Base64 text is all ASCII.
-            var c = (byte)a[i];
+            var charByte = (byte)chars[i];
             // For example 'A' (0x41) becomes 0x14 and 0x14 becomes 0x41 again.
-            var v = (byte)((byte)(c & v1) >> 4 | (byte)((c & v2) << 4));
-            a[i] = (char)v;
+            var swapped = (byte)((charByte & highMask) >> 4 | ((charByte & lowMask) << 4));
+            chars[i] = (char)swapped;
         }
-        return new String(a);
+        return new String(chars);
     }
 
 
