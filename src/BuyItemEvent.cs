@@ -83,18 +83,18 @@ public class BuyItemEvent : MonoBehaviour
 		// Tab 0 is weapons, 1 guns, 2 crystals, 3 skins and boosts; the branches below depend on
 		// this stored value.
 		int selectedTab = PlayerPrefs.GetInt("SelectedTab");
-		SpriteText component = btnBuy.transform.FindChild("LblBuy").GetComponent<SpriteText>();
+		SpriteText buyLabel = btnBuy.transform.FindChild("LblBuy").GetComponent<SpriteText>();
 		switch (state)
 		{
 		case 0:
 			eq.gameObject.SetActive(false);
 			own.gameObject.SetActive(false);
-			component.Text = "Buy";
+			buyLabel.Text = "Buy";
 			break;
 		case 1:
 			eq.gameObject.SetActive(false);
 			own.gameObject.SetActive(true);
-			component.Text = "Equip";
+			buyLabel.Text = "Equip";
 			break;
 		case 2:
 		{
@@ -102,26 +102,26 @@ public class BuyItemEvent : MonoBehaviour
 			own.gameObject.SetActive(false);
 			if (selectedTab == 2)
 			{
-				UIListItem[] componentsInChildren = base.transform.parent.transform.parent.GetComponentsInChildren<UIListItem>(true);
-				int myid = StringToInt(base.name);
-				if (accessoryType == 0)
+				UIListItem[] listItems = transform.parent.transform.parent.GetComponentsInChildren<UIListItem>(true);
+				int myid = StringToInt(name);
+				if (accessoryType == (int)AccessoryType.Crystal)
 				{
 					ShopInit.Instance.SoundWeapnOn.Play();
-					ShopInit.Instance.SetCrystalInHand(base.name);
+					ShopInit.Instance.SetCrystalInHand(name);
 					List<CrystalData> myCrystalList = ShopData.Instance.GetMyCrystalList();
-					for (int i = 0; i < componentsInChildren.Length; i++)
+					for (int i = 0; i < listItems.Length; i++)
 					{
-						Transform transform = componentsInChildren[i].gameObject.transform;
-						GameObject gameObject = transform.FindChild("BtnBuy").gameObject;
-						int myid2 = StringToInt(gameObject.transform.parent.parent.gameObject.name);
+						Transform row = listItems[i].gameObject.transform;
+						GameObject rowButton = row.FindChild("BtnBuy").gameObject;
+						int rowId = StringToInt(rowButton.transform.parent.parent.gameObject.name);
 						// Only crystal ids up to 10 that are owned but not equipped get their
 						// "Equip" button back.
-						if (myid2 <= 10 && myCrystalList.Where((CrystalData e) => e.CrystalID == myid2 && e.Equipped == 0).Count() == 1)
+						if (rowId <= 10 && myCrystalList.Where((CrystalData e) => e.CrystalID == rowId && e.Equipped == 0).Count() == 1)
 						{
-							gameObject.SetActive(true);
-							transform.FindChild("ImgEqu").gameObject.SetActive(false);
-							transform.FindChild("ImgOwned").gameObject.SetActive(true);
-							gameObject.transform.FindChild("LblBuy").GetComponent<SpriteText>().Text = "Equip";
+							rowButton.SetActive(true);
+							row.FindChild("ImgEqu").gameObject.SetActive(false);
+							row.FindChild("ImgOwned").gameObject.SetActive(true);
+							rowButton.transform.FindChild("LblBuy").GetComponent<SpriteText>().Text = "Equip";
 						}
 					}
 				}
@@ -129,28 +129,28 @@ public class BuyItemEvent : MonoBehaviour
 			}
 			else if (selectedTab == 3)
 			{
-				if (powerupType == 2)
+				if (powerupType == (int)PowerupType.Skin)
 				{
 					ShopInit.Instance.SoundWeapnOn.Play();
-					UIListItem[] componentsInChildren2 = base.transform.parent.transform.parent.GetComponentsInChildren<UIListItem>(true);
-					ShopInit.Instance.SetSkin(base.name);
+					UIListItem[] listItems = transform.parent.transform.parent.GetComponentsInChildren<UIListItem>(true);
+					ShopInit.Instance.SetSkin(name);
 					List<SkinData> mySkinList = ShopData.Instance.GetMySkinList();
 					// Skin rows are assumed to sit at list indices 6 to 10; fewer list items would
 					// throw here.
 					for (int j = 6; j < 11; j++)
 					{
-						Transform transform2 = componentsInChildren2[j].gameObject.transform;
-						BuyItemEvent component2 = transform2.parent.GetComponent<BuyItemEvent>();
-						string sid = component2.gameObject.name;
-						if (sid != base.name && mySkinList.Where((SkinData e) => e.SkinID == StringToInt(sid)).Count() == 1)
+						Transform row = listItems[j].gameObject.transform;
+						BuyItemEvent rowItem = row.parent.GetComponent<BuyItemEvent>();
+						string sid = rowItem.gameObject.name;
+						if (sid != name && mySkinList.Where((SkinData e) => e.SkinID == StringToInt(sid)).Count() == 1)
 						{
-							component2.btnBuy.gameObject.SetActive(true);
-							component2.ImgMoney.gameObject.SetActive(false);
-							component2.ItemPrice.gameObject.SetActive(false);
-							component2.ImgStone.gameObject.SetActive(false);
-							component2.eq.gameObject.SetActive(false);
-							component2.own.gameObject.SetActive(true);
-							component2.LblBuy.Text = "Equip";
+							rowItem.btnBuy.gameObject.SetActive(true);
+							rowItem.ImgMoney.gameObject.SetActive(false);
+							rowItem.ItemPrice.gameObject.SetActive(false);
+							rowItem.ImgStone.gameObject.SetActive(false);
+							rowItem.eq.gameObject.SetActive(false);
+							rowItem.own.gameObject.SetActive(true);
+							rowItem.LblBuy.Text = "Equip";
 						}
 					}
 					btnBuy.gameObject.SetActive(false);
@@ -168,26 +168,26 @@ public class BuyItemEvent : MonoBehaviour
 					{
 						ShopInit.Instance.SoundWeapnOn.Play();
 					}
-					UIListItem[] componentsInChildren3 = base.transform.parent.transform.parent.GetComponentsInChildren<UIListItem>(true);
-					for (int k = 0; k < componentsInChildren3.Length; k++)
+					UIListItem[] listItems = transform.parent.transform.parent.GetComponentsInChildren<UIListItem>(true);
+					for (int k = 0; k < listItems.Length; k++)
 					{
-						Transform transform3 = componentsInChildren3[k].gameObject.transform;
-						GameObject gameObject2 = transform3.FindChild("BtnBuy").gameObject;
-						SpriteText component3 = gameObject2.transform.FindChild("LblBuy").GetComponent<SpriteText>();
+						Transform row = listItems[k].gameObject.transform;
+						GameObject rowButton = row.FindChild("BtnBuy").gameObject;
+						SpriteText rowLabel = rowButton.transform.FindChild("LblBuy").GetComponent<SpriteText>();
 						// A row labelled "Upgrade" was the previous equipped item, so it is turned
 						// back into an owned, equippable row.
-						if (component3.text == "Upgrade")
+						if (rowLabel.text == "Upgrade")
 						{
-							if (!transform3.parent.gameObject.activeSelf)
+							if (!row.parent.gameObject.activeSelf)
 							{
-								transform3.parent.gameObject.SetActive(true);
+								row.parent.gameObject.SetActive(true);
 							}
-							transform3.FindChild("ImgEqu").gameObject.SetActive(false);
-							transform3.FindChild("ImgOwned").gameObject.SetActive(true);
-							component3.Text = "Equip";
-							if (!component3.transform.parent.gameObject.activeSelf)
+							row.FindChild("ImgEqu").gameObject.SetActive(false);
+							row.FindChild("ImgOwned").gameObject.SetActive(true);
+							rowLabel.Text = "Equip";
+							if (!rowLabel.transform.parent.gameObject.activeSelf)
 							{
-								component3.transform.parent.gameObject.SetActive(true);
+								rowLabel.transform.parent.gameObject.SetActive(true);
 							}
 						}
 					}
@@ -206,14 +206,14 @@ public class BuyItemEvent : MonoBehaviour
 					}
 				}
 				// Weapons and guns keep "Upgrade" on their own button once equipped.
-				component.Text = "Upgrade";
+				buyLabel.Text = "Upgrade";
 				switch (selectedTab)
 				{
 				case 0:
-					ShopInit.Instance.SetWeaponInHand(base.name, ItemName.text, (int)btnBuy.data);
+					ShopInit.Instance.SetWeaponInHand(name, ItemName.text, (int)btnBuy.data);
 					break;
 				case 1:
-					ShopInit.Instance.SetGunInHand(base.name, ItemName.text, (int)btnBuy.data);
+					ShopInit.Instance.SetGunInHand(name, ItemName.text, (int)btnBuy.data);
 					break;
 				}
 			}
@@ -254,12 +254,11 @@ public class BuyItemEvent : MonoBehaviour
 			ClickConsumeBUY();
 			return;
 		}
-		SpriteText component = btnBuy.transform.FindChild("LblBuy").GetComponent<SpriteText>();
-		string text = component.text;
-		string text2 = text;
-		if (text2 != null)
+		SpriteText buyLabel = btnBuy.transform.FindChild("LblBuy").GetComponent<SpriteText>();
+		string text = buyLabel.text;
+		if (text != null)
 		{
-			if (text2 == "Buy")
+			if (text == "Buy")
 			{
 				BuyProcess();
 				// Buied stays false when the price could not be paid or the item is level-locked,
@@ -270,12 +269,12 @@ public class BuyItemEvent : MonoBehaviour
 				}
 				return;
 			}
-			if (text2 == "Equip")
+			if (text == "Equip")
 			{
 				Switch(2);
 				return;
 			}
-			if (text2 == "Upgrade")
+			if (text == "Upgrade")
 			{
 				// The count label has to be visible before AddCount rewrites it.
 				LblCount.gameObject.SetActive(true);
@@ -286,7 +285,7 @@ public class BuyItemEvent : MonoBehaviour
 				}
 				return;
 			}
-			if (text2 == "Buy & Equip")
+			if (text == "Buy & Equip")
 			{
 				ShopInit.Instance.SoundBuy.Play();
 				BuyRecommonWeaponProcess();
@@ -298,19 +297,19 @@ public class BuyItemEvent : MonoBehaviour
 	{
 		// Names "4", "5" and "6" map to the health, energy and power boost effects; toggling off
 		// then on restarts their animation.
-		if (base.name == "5")
+		if (name == "5")
 		{
 			GameObject powerboost = ClickOnMe.Instance.powerboost;
 			powerboost.SetActive(false);
 			powerboost.SetActive(true);
 		}
-		if (base.name == "6")
+		if (name == "6")
 		{
 			GameObject energyboost = ClickOnMe.Instance.energyboost;
 			energyboost.SetActive(false);
 			energyboost.SetActive(true);
 		}
-		if (base.name == "4")
+		if (name == "4")
 		{
 			GameObject healthboost = ClickOnMe.Instance.healthboost;
 			healthboost.SetActive(false);
@@ -318,9 +317,9 @@ public class BuyItemEvent : MonoBehaviour
 		}
 		LblBuy.Text = "Buy";
 		own.gameObject.SetActive(false);
-		ShopInit.Instance.UpPower(base.name);
+		ShopInit.Instance.UpPower(name);
 		// A false result from BuyPowerup marks the boost as no longer purchasable.
-		if (ShopInit.Instance.BuyPowerup(base.name))
+		if (ShopInit.Instance.BuyPowerup(name))
 		{
 			LblBuy.Text = "Buy";
 		}
@@ -379,15 +378,15 @@ public class BuyItemEvent : MonoBehaviour
 		}
 		else
 		{
-			int num = StringToInt(LblCount.text);
-			if (num == 0)
+			int count = StringToInt(LblCount.text);
+			if (count == 0)
 			{
-				num = 1;
+				count = 1;
 			}
-			LblCount.Text = (num + 1).ToString();
+			LblCount.Text = (count + 1).ToString();
 		}
-		string text = LblCount.text.Replace("Own:", string.Empty);
-		if (LblMaxCount != null && LblMaxCount.text != "0" && text == LblMaxCount.text)
+		string countText = LblCount.text.Replace("Own:", string.Empty);
+		if (LblMaxCount != null && LblMaxCount.text != "0" && countText == LblMaxCount.text)
 		{
 			btnBuy.gameObject.SetActive(false);
 			LblCount.Text = "Max";
