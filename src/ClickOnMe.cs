@@ -548,7 +548,7 @@ public class ClickOnMe : MonoBehaviour
 						                                new Vector3(0, LorR, 0), Quaternion.identity);
 					
 				}
-				else if(((int)itemtype == 0) || (itemtype == ShopItem.Guns)) 
+				else if((itemtype == ShopItem.Weapons) || (itemtype == ShopItem.Guns)) 
 					item = (GameObject) Instantiate(BuyWeaponItemPrefab,
 					                                new Vector3(0, LorR, 0), Quaternion.identity);
 				else 
@@ -561,7 +561,7 @@ public class ClickOnMe : MonoBehaviour
 				//if tab weapon etc
 				if(itemtype != ShopItem.Bank) 
 				{
-					if((int)itemtype == 0)
+					if(itemtype == ShopItem.Weapons)
 						ItemEvent.ItemPic.renderer.material.mainTexture = Resources.Load("Others/Texture/Weapons/" + namelist[i_name]) as Texture;
 					else if(itemtype == ShopItem.Guns)
 						ItemEvent.ItemPic.renderer.material.mainTexture = Resources.Load("Others/Texture/Guns/" + namelist[i_name]) as Texture;
@@ -583,8 +583,8 @@ public class ClickOnMe : MonoBehaviour
 				if(desclist.Length > 0)		
 					ItemEvent.ItemDes.Text =desclist[i_name];
 				
-				if(((int)itemtype == 0) || (itemtype == ShopItem.Guns)) {
-					ItemEvent.LblMaxCount.Text = ((int)itemtype == 0) ? "1" : "1";
+				if((itemtype == ShopItem.Weapons) || (itemtype == ShopItem.Guns)) {
+					ItemEvent.LblMaxCount.Text = (itemtype == ShopItem.Weapons) ? "1" : "1";
 					ItemEvent.LblDamage.Text = "Damage";
 					
 					// int.Parse throws on empty or non-numeric lock levels, and that stops the
@@ -619,7 +619,7 @@ public class ClickOnMe : MonoBehaviour
 					
 						//初始化時，判斷當前武器是否為已購買
 						if(ItemInHand == buyIDs[i_name]) {
-							if((int)itemtype == 0)
+							if(itemtype == ShopItem.Weapons)
 								ShopInit.Instance.ShowWeaponInHand();
 							if(itemtype == ShopItem.Guns)
 								ShopInit.Instance.ShowGunInHand();
@@ -695,7 +695,7 @@ public class ClickOnMe : MonoBehaviour
 
 	void SetPowerupList(UIScrollList Buylist, int itemtype) {
 		List<PowerupData> powerupList = ShopData.Instance.PowerupList();		
-		LoadedCart[((int)itemtype)] = 1;
+		LoadedCart[itemtype] = 1;
 		Buylist.ClearList(true);
 
 		float LorR = 107;
@@ -723,15 +723,15 @@ public class ClickOnMe : MonoBehaviour
 				BuyItemEvent ItemEvent;
 
 				switch(itemdata.PowerupType) {
-				case 0:
+				case (int)PowerupType.Bar:
 					item = (GameObject) Instantiate(BuyConsumableItemPrefab,
 					                                new Vector3(0, LorR, 0), Quaternion.identity);
 					break;
-				case 1:
+				case (int)PowerupType.Boost:
 					item = (GameObject) Instantiate(BuyOnceConsumableItemPrefab,
 					                                new Vector3(0, LorR, 0), Quaternion.identity);
 					break;
-				case 2:
+				case (int)PowerupType.Skin:
 					item = (GameObject) Instantiate(BuyItemPrefab,
 					                                new Vector3(0, LorR, 0), Quaternion.identity);
 					break;
@@ -753,7 +753,7 @@ public class ClickOnMe : MonoBehaviour
 				ItemEvent.ItemName.Text = itemdata.Name;
 				ItemEvent.btnBuy.Data = itemdata.PowerupType;
 
-				if(itemdata.PowerupType == 0) {
+				if(itemdata.PowerupType == (int)PowerupType.Bar) {
 					countBar = 0;
 					switch(itemdata.ID) {
 					case 1:
@@ -777,7 +777,7 @@ public class ClickOnMe : MonoBehaviour
 					ItemEvent.LblDamage.Text = itemdata.DesRow1;
 					ItemEvent.LblDamageNum.Text = itemdata.DesRow2;
 				}
-				else if(itemdata.PowerupType == 1) {
+				else if(itemdata.PowerupType == (int)PowerupType.Boost) {
 					BoostData myboos = myBoostList.Where(m=>m.ID == itemdata.ID).FirstOrDefault();
 
 					if(myboos != null) {
@@ -796,7 +796,7 @@ public class ClickOnMe : MonoBehaviour
 					ItemEvent.LblDamage.Text = itemdata.DesRow1;
 					ItemEvent.LblDamageNum.Text = itemdata.DesRow2;
 				}
-				else if(itemdata.PowerupType == 2) {
+				else if(itemdata.PowerupType == (int)PowerupType.Skin) {
 					ItemEvent.LblDamage.Text = itemdata.DesRow1;
 					ItemEvent.LblDamageNum.Text = itemdata.DesRow2;
 					ItemEvent.unlockLevel = itemdata.UnlockLevel;
@@ -859,7 +859,7 @@ public class ClickOnMe : MonoBehaviour
 		List<AccessoryData> accessoryList = ShopData.Instance.AccessoryList();	
 		List<CrystalData> MyCrystalList = ShopData.Instance.GetMyCrystalList();
 
-		LoadedCart[((int)itemtype)] = 1;
+		LoadedCart[itemtype] = 1;
 		Buylist.ClearList(true);
 		float LorR = 107;
 		int i_name = 0;
@@ -886,12 +886,12 @@ public class ClickOnMe : MonoBehaviour
 				BuyItemEvent ItemEvent = item.GetComponent<BuyItemEvent>();
 				
 				switch(itemdata.AccessoryType) {
-				case 0:
+				case (int)AccessoryType.Crystal:
 					break;
-				case 1:
+				case (int)AccessoryType.Slot:
 					ItemEvent.btnBuy.methodToInvoke = "ClickConsumeBUY";
 					break;
-				case 2:
+				case (int)AccessoryType.Skin:
 					break;
 				}
 
@@ -902,7 +902,7 @@ public class ClickOnMe : MonoBehaviour
 				ItemEvent.ItemName.Text = itemdata.Name;
 				ItemEvent.ItemDes.Text = itemdata.Description;
 
-				if(itemdata.AccessoryType == 1) {
+				if(itemdata.AccessoryType == (int)AccessoryType.Slot) {
 					ItemEvent.LblCount.Text = "Own:" + mySkinAmount;
 					
 					// The slot item sells out once ten slots are owned.
@@ -913,7 +913,7 @@ public class ClickOnMe : MonoBehaviour
 
 					ItemEvent.LblCount.gameObject.SetActive(true);
 				}
-				else if(itemdata.AccessoryType == 0) { 
+				else if(itemdata.AccessoryType == (int)AccessoryType.Crystal) { 
 					//水晶
 					CrystalData crystal = MyCrystalList.Where(c=>c.CrystalID == itemdata.ID).FirstOrDefault();
 					if(crystal != null) {
@@ -934,7 +934,7 @@ public class ClickOnMe : MonoBehaviour
 						}
 					}
 				}
-				else if(itemdata.AccessoryType == 2) {
+				else if(itemdata.AccessoryType == (int)AccessoryType.Skin) {
 					if(equippedSkinID == itemdata.ID) {
 						ItemEvent.btnBuy.gameObject.SetActive(false);
 						ItemEvent.eq.gameObject.SetActive(true);
