@@ -101,26 +101,26 @@ public class ControlManager : MonoBehaviour
         // Height over width, times 100, rounded up, so a landscape 960x640 screen gives 66.67 ->
         // 67 -> 0, 1024x768 gives 75 -> 1, 1024x600 gives 58.59 -> 59 -> 2 and 1136x640 gives
         // 56.34 -> 57 -> 3. Any value outside these four bands returns -1.
-        int m = Mathf.CeilToInt((float)Screen.height / (float)Screen.width * 100);
+        int ratio = Mathf.CeilToInt((float)Screen.height / Screen.width * 100);
 
         // The bands are checked out of index order, but they do not overlap, so the order does not
         // change the result.
-        if (m >= 66 && m <= 68)
+        if (ratio >= 66 && ratio <= 68)
         {
             return 0;
         }
 
-        if (m >= 56 && m <= 58)
+        if (ratio >= 56 && ratio <= 58)
         {
             return 3;
         }
 
-        if (m >= 74 && m <= 76)
+        if (ratio >= 74 && ratio <= 76)
         {
             return 1;
         }
 
-        if (m >= 59 && m <= 61)
+        if (ratio >= 59 && ratio <= 61)
         {
             return 2;
         }
