@@ -499,33 +499,33 @@ public class ShopInit : MonoBehaviour
     }
     private void GetWeaponInResource(string weaponName, ChangeWeapon neww)
     {
-        // If no prefab exists at "Weapon/<name>", Instantiate receives null and throws, so the wo
+        // If no prefab exists at "Weapon/<name>", Instantiate receives null and throws, so the weapon
         // null check does not cover a missing resource.
-        GameObject w = Resources.Load("Weapon/" + weaponName) as GameObject;
-        GameObject wo = Instantiate(w) as GameObject;
-        if (wo != null)
+        GameObject prefab = Resources.Load("Weapon/" + weaponName) as GameObject;
+        GameObject weapon = Instantiate(prefab) as GameObject;
+        if (weapon != null)
         {
             neww.WeaponShow(false);
-            wo.transform.parent = neww.PlayerHand.transform;
-            wo.transform.localPosition = Vector3.zero;
-            wo.transform.localRotation = Quaternion.identity;
-            wo.transform.localScale = new Vector3(1, 1, 1);
-            wo.name = weaponName;
-            neww.Weapon = wo;
+            weapon.transform.parent = neww.PlayerHand.transform;
+            weapon.transform.localPosition = Vector3.zero;
+            weapon.transform.localRotation = Quaternion.identity;
+            weapon.transform.localScale = new Vector3(1, 1, 1);
+            weapon.name = weaponName;
+            neww.Weapon = weapon;
 
             if (neww.PlayerLeftHand != null)
             {
                 // The left-hand prefab follows the convention "<name>_left". It is loaded for any
                 // model that has a PlayerLeftHand, not only for type 3.
-                GameObject leftw = Resources.Load("Weapon/" + weaponName + "_left") as GameObject;
-                GameObject lefto = Instantiate(leftw) as GameObject;
-                if (lefto != null)
+                GameObject leftPrefab = Resources.Load("Weapon/" + weaponName + "_left") as GameObject;
+                GameObject leftWeapon = Instantiate(leftPrefab) as GameObject;
+                if (leftWeapon != null)
                 {
-                    lefto.transform.parent = neww.PlayerLeftHand.transform;
-                    lefto.transform.localPosition = Vector3.zero;
-                    lefto.transform.localRotation = Quaternion.identity;
-                    lefto.transform.localScale = new Vector3(1, 1, 1);
-                    lefto.name = weaponName;
+                    leftWeapon.transform.parent = neww.PlayerLeftHand.transform;
+                    leftWeapon.transform.localPosition = Vector3.zero;
+                    leftWeapon.transform.localRotation = Quaternion.identity;
+                    leftWeapon.transform.localScale = new Vector3(1, 1, 1);
+                    leftWeapon.name = weaponName;
                     // This records the "Left " prefix, but the instantiated object itself is named
                     // plain weaponName so that FindChild can locate it.
                     _leftHandW = "Left " + weaponName;
@@ -536,30 +536,30 @@ public class ShopInit : MonoBehaviour
 
     private void GetGunInResource(int gunType, string gunName, ChangeWeapon neww)
     {
-        GameObject w = Resources.Load("Gun/" + gunName) as GameObject;
-        GameObject wo = Instantiate(w) as GameObject;
-        if (wo != null)
+        GameObject prefab = Resources.Load("Gun/" + gunName) as GameObject;
+        GameObject gun = Instantiate(prefab) as GameObject;
+        if (gun != null)
         {
             neww.DefaultGun.SetActive(false);
-            wo.transform.parent = neww.PlayerGunHand.transform;
-            wo.transform.localPosition = Vector3.zero;
-            wo.transform.localRotation = Quaternion.identity;
-            wo.transform.localScale = new Vector3(1, 1, 1);
-            ResetModel(gunType, wo);
-            wo.name = gunName;
+            gun.transform.parent = neww.PlayerGunHand.transform;
+            gun.transform.localPosition = Vector3.zero;
+            gun.transform.localRotation = Quaternion.identity;
+            gun.transform.localScale = new Vector3(1, 1, 1);
+            ResetModel(gunType, gun);
+            gun.name = gunName;
             if (gunType == 1)
             {
                 if (neww.PlayerGunLeftHand != null)
                 {
-                    GameObject leftw = Resources.Load("Gun/" + gunName + "_left") as GameObject;
-                    GameObject lefto = Instantiate(leftw) as GameObject;
-                    if (lefto != null)
+                    GameObject leftPrefab = Resources.Load("Gun/" + gunName + "_left") as GameObject;
+                    GameObject leftGun = Instantiate(leftPrefab) as GameObject;
+                    if (leftGun != null)
                     {
-                        lefto.transform.parent = neww.PlayerGunLeftHand.transform;
-                        lefto.transform.localPosition = Vector3.zero;
-                        lefto.transform.localRotation = Quaternion.identity;
-                        lefto.transform.localScale = new Vector3(1, 1, 1);
-                        lefto.name = gunName;
+                        leftGun.transform.parent = neww.PlayerGunLeftHand.transform;
+                        leftGun.transform.localPosition = Vector3.zero;
+                        leftGun.transform.localRotation = Quaternion.identity;
+                        leftGun.transform.localScale = new Vector3(1, 1, 1);
+                        leftGun.name = gunName;
                     }
                 }
             }
@@ -653,7 +653,7 @@ public class ShopInit : MonoBehaviour
         SoundBoost.Play();
         ShopData.Instance.UpPower(pw);
 
-        PlayerInfo p  = GameObject.Find("PlayerInfo").GetComponent<PlayerInfo>();
+        PlayerInfo playerInfo  = GameObject.Find("PlayerInfo").GetComponent<PlayerInfo>();
         // The boost ids are strings. Only "4" (Hp, cap 50), "5" (Damage, cap 50) and "6" (Sp, cap
         // 20) get a floating indicator, and any other id just plays the sound and upgrades.
         switch(pw)
@@ -662,26 +662,26 @@ public class ShopInit : MonoBehaviour
                 // Max and Bar are written onto the UpBoost prefab's own component before it is
                 // cloned, so the clone starts with these values and the prefab keeps them
                 // afterwards.
-                AutoHp h = UpBoost.GetComponent<AutoHp>();
-                h.Max = 50;
-                h.Bar = p.Hp;
+                AutoHp hpBoost = UpBoost.GetComponent<AutoHp>();
+                hpBoost.Max = 50;
+                hpBoost.Bar = playerInfo.Hp;
                 // The y positions -119, -156 and -191 stack the indicators beside the Hp, Damage
                 // and Sp rows.
-                GameObject go = Instantiate(UpBoost, new Vector3(-416, -119, 0), Quaternion.identity) as GameObject;
+                GameObject hpCopy = Instantiate(UpBoost, new Vector3(-416, -119, 0), Quaternion.identity) as GameObject;
 
                 break;
             case "6":
-                AutoHp h6 = UpBoost.GetComponent<AutoHp>();
-                h6.Max = 20;
-                h6.Bar = p.Sp;
-                GameObject go6 = Instantiate(UpBoost, new Vector3(-416, -191, 0), Quaternion.identity) as GameObject;
+                AutoHp spBoost = UpBoost.GetComponent<AutoHp>();
+                spBoost.Max = 20;
+                spBoost.Bar = playerInfo.Sp;
+                GameObject spCopy = Instantiate(UpBoost, new Vector3(-416, -191, 0), Quaternion.identity) as GameObject;
 
                 break;
             case "5":
-                AutoHp h5 = UpBoost.GetComponent<AutoHp>();
-                h5.Max = 50;
-                h5.Bar = p.Damage;
-                GameObject go5 = Instantiate(UpBoost, new Vector3(-416, -156, 0), Quaternion.identity) as GameObject;
+                AutoHp damageBoost = UpBoost.GetComponent<AutoHp>();
+                damageBoost.Max = 50;
+                damageBoost.Bar = playerInfo.Damage;
+                GameObject damageCopy = Instantiate(UpBoost, new Vector3(-416, -156, 0), Quaternion.identity) as GameObject;
 
                 break;
         }
