@@ -2320,9 +2320,8 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 						 this.playerAction == LAction.ACTION_MOVESHOOT_LEFTMOVESHOOT || 
 						 this.playerAction == LAction.ACTION_MOVESHOOT_RIGHTMOVESHOOT)
 				{
-					Vector3 velocity = character.velocity;
 
-					Vector3 horizontalVelocity = velocity;
+					Vector3 horizontalVelocity = character.velocity;
 					horizontalVelocity.y = 0;
 
 					float speed = horizontalVelocity.sqrMagnitude;
