@@ -509,8 +509,8 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 				}
 				hud.setHpValue();
 				hud.setEnergyValue();
-				GameObject newobj = (GameObject)Instantiate(_levelUP, ThisTransform.position, Quaternion.identity);
-				GameObject newobj2 = (GameObject)Instantiate(Resources.Load("Others/level_Up"), new Vector3(-50, 66, 70), Quaternion.identity);
+				GameObject levelUpEffect = (GameObject)Instantiate(_levelUP, ThisTransform.position, Quaternion.identity);
+				GameObject levelUpBanner = (GameObject)Instantiate(Resources.Load("Others/level_Up"), new Vector3(-50, 66, 70), Quaternion.identity);
 				
 				// The old threshold must be subtracted before _expPointMax is replaced; swapping
 				// these two lines would subtract the next level's threshold instead.
@@ -705,8 +705,8 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 	public static PlayerLogicManager Instance(){
 		if(_instance == null)
 		{
-			GameObject obj = GameObject.FindWithTag("Player");
-			_instance = obj.GetComponent<PlayerLogicManager>();
+			GameObject player = GameObject.FindWithTag("Player");
+			_instance = player.GetComponent<PlayerLogicManager>();
 		}
 		return _instance;
 	}
@@ -2708,11 +2708,11 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 			EnemyController ec = go.GetComponent<EnemyController>();
 			if(ec.HitPoint > 0)
 			{
-				Vector3 v3 = ec.transform.position - ThisTransform.position;
-				float lenTemp = v3.magnitude;
-				if(lenTemp < _lenMin)
+				Vector3 toEnemy = ec.transform.position - ThisTransform.position;
+				float enemyDistance = toEnemy.magnitude;
+				if(enemyDistance < _lenMin)
 				{
-					_lenMin = lenTemp;
+					_lenMin = enemyDistance;
 					_minLenObject = ec.transform;
 				}
 			}
@@ -3010,11 +3010,11 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 			break;
 		case "skill21_01":
 			// GetNode returns null when the rig has no node with this name.
-			GameObject skill21Effect2 = GetNode("Bip01 L Hand");
+			GameObject leftHand = GetNode("Bip01 L Hand");
 			if(_skill23Effect != null)
 			{
-				GameObject newGO = Instantiate(_skill23Effect, skill21Effect2.transform.position, Quaternion.identity) as GameObject;
-				newGO.transform.parent = skill21Effect2.transform;
+				GameObject newGO = Instantiate(_skill23Effect, leftHand.transform.position, Quaternion.identity) as GameObject;
+				newGO.transform.parent = leftHand.transform;
 				Destroy(newGO, 26.0f);
 			}	
 			if(_skill22Effect != null)
@@ -3091,16 +3091,16 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 			}
 			break;
 		case "lskill12second":
-			Vector3 vvee = _weapon.GetSkillPoint();
+			Vector3 secondSkillPoint = _weapon.GetSkillPoint();
 			_weapon._effectType = Attacker.EffectType.LONG_ATTACK;
 			_weapon.Damage =  PlayerDamage * Skill1.SkillDamage + Skill1.SkillDamageAdd;
-			AttackRegionSys.FireCapsuleDamage(5, vvee, _weapon, Attacker.HurtType.HURT, _allEnemy);
+			AttackRegionSys.FireCapsuleDamage(5, secondSkillPoint, _weapon, Attacker.HurtType.HURT, _allEnemy);
 			break;
 		case "lskill12third":
-			Vector3 vvtr = _weapon.GetSkillPoint();
+			Vector3 thirdSkillPoint = _weapon.GetSkillPoint();
 			_weapon._effectType = Attacker.EffectType.LONG_ATTACK;
 			_weapon.Damage =  PlayerDamage * Skill1.SkillDamage + Skill1.SkillDamageAdd;
-			AttackRegionSys.FireCapsuleDamage(5, vvtr, _weapon, Attacker.HurtType.KNOCKBACK, _allEnemy);
+			AttackRegionSys.FireCapsuleDamage(5, thirdSkillPoint, _weapon, Attacker.HurtType.KNOCKBACK, _allEnemy);
 			break;
 		case "lskill15":
 			if(_skill15Effect != null && skill1_2PEffect == null)
@@ -3262,9 +3262,9 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 			}
 			else
 			{
-				float Hong = Screen.height;
-				float Kuan = Screen.width;
-				newgo.transform.localScale = new Vector3(Hong / 768, Hong / 768, 1);
+				float screenHeight = Screen.height;
+				float screenWidth = Screen.width;
+				newgo.transform.localScale = new Vector3(screenHeight / 768, screenHeight / 768, 1);
 			}
 			
 			deadCounter++;
@@ -3365,9 +3365,9 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 		// integer.
 		SceneManager.Instance().moneyValue.Text = (money + int.Parse(SceneManager.Instance().moneyValue.text)).ToString();
 		
-		GameObject newobj = Instantiate(EXP, new Vector3(-50, 150, 200), Quaternion.identity) as GameObject;
-		newobj.GetComponent<SpriteText>().Text = "+" + money.ToString();
-		GameObject newobj2 = Instantiate(Coin, new Vector3(-15, 147, 200), Quaternion.identity) as GameObject;
+		GameObject moneyLabel = Instantiate(EXP, new Vector3(-50, 150, 200), Quaternion.identity) as GameObject;
+		moneyLabel.GetComponent<SpriteText>().Text = "+" + money.ToString();
+		GameObject coinIcon = Instantiate(Coin, new Vector3(-15, 147, 200), Quaternion.identity) as GameObject;
 	}
 	
 	public void UsePropertyExp(int exp)
@@ -3377,8 +3377,8 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 		ExpPoint = ExpPoint + exp;
 		
 		ShopData.Instance.SetExp(ExpPoint);
-		GameObject newobj = Instantiate(EXP, new Vector3(-50, 110, 200), Quaternion.identity) as GameObject;
-		newobj.GetComponent<SpriteText>().Text = "+" + exp.ToString() + "Exp";
+		GameObject expLabel = Instantiate(EXP, new Vector3(-50, 110, 200), Quaternion.identity) as GameObject;
+		expLabel.GetComponent<SpriteText>().Text = "+" + exp.ToString() + "Exp";
 	}
 	/***可用***/
 	
@@ -3458,10 +3458,10 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 	
 	/// <summary>
 	/// Ignored once dead or while immune. A shield absorbs first, and overflow reaches HP: a 500
-	/// pool hit for 650 leaves -150, which is added to HitPoint. A non-null aa suppresses the hurt
+	/// pool hit for 650 leaves -150, which is added to HitPoint. A non-null noHurtEffect suppresses the hurt
 	/// effect.
 	/// </summary>
-	public void RegDamage(int bombdamage, string aa)
+	public void RegDamage(int bombdamage, string noHurtEffect)
 	{
 		if (_hitPoint > 0 && _canHurt)
 		{
@@ -3481,7 +3481,7 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 			}
 			
 			beHitCounter ++;
-			if(aa == null)
+			if(noHurtEffect == null)
 			{
 				GameObject newGO = Instantiate(_hurt, ThisTransform.position + ThisTransform.up, Quaternion.identity) as GameObject;
 				Destroy(newGO, 0.5f);
