@@ -180,20 +180,20 @@ public class TxtToJsonObject : MonoBehaviour {
                                         "PlayerCrystal"};
 
     /// <summary>
-    /// Order matters: the persistent files must exist before ReadFliesToJsonData opens them, or
+    /// Order matters: the persistent files must exist before ReadFilesToJsonData opens them, or
     /// StreamReader throws for a missing file.
     /// </summary>
     void Awake()
     {
         CreateFilesFromTextAssetTxt();
-        ReadFliesToJsonData();
+        ReadFilesToJsonData();
     }
 
     
     /// <summary>
     /// 读取所有文件到Json数据表集合中
     /// </summary>
-    private void ReadFliesToJsonData() 
+    private void ReadFilesToJsonData() 
     {
         //Json数组按照FileName数组顺序进行位置序列存储
         JsonDics[0] = WeaponDictionary;
@@ -335,7 +335,7 @@ public class TxtToJsonObject : MonoBehaviour {
         //字节高低四位交换解码
         string text = DecodeString(props);
         //Base64解码
-        text = StringToBase32String(text);
+        text = Base64StringToString(text);
         char[] delimiterRow = new char[] { '\r', '\n' };
         // Both '\r' and '\n' split rows and empty entries are dropped, so CRLF and LF files give
         // the same rows and blank lines are skipped.
@@ -526,7 +526,7 @@ public class TxtToJsonObject : MonoBehaviour {
     /// </summary>
     /// <param name="value">Base64编码字符串</param>
     /// <returns>解码后的字符串</returns>
-    private string StringToBase32String(string value)
+    private string Base64StringToString(string value)
     {
         byte[] bytes = System.Convert.FromBase64String(value);
         return System.Text.Encoding.Default.GetString(bytes);
