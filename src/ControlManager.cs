@@ -40,10 +40,10 @@ public class ControlManager : MonoBehaviour
     /// Components on the loaded CD prefabs. Their particle settings are written before each
     /// Instantiate so that the new copy starts with the values for that skill.
     /// </summary>
-    private CD ccdd;
-    private CD ccdd2;
-    private GameObject publicGameObject;
-    private GameObject publicGameObject2;
+    private CD cdParticles;
+    private CD cd2Particles;
+    private GameObject cdPrefab;
+    private GameObject cd2Prefab;
 
 
     public GameObject line01;
@@ -163,10 +163,10 @@ public class ControlManager : MonoBehaviour
         }
         playerController = PlayerLogicManager.Instance();
         // Two cooldown prefabs are used: CD for pads 1, 2 and 4, and CD2 for the larger pad 5.
-        publicGameObject = Resources.Load("Others/CD") as GameObject;
-        ccdd = publicGameObject.GetComponent<CD>();
-        publicGameObject2 = Resources.Load("Others/CD2") as GameObject;
-        ccdd2 = publicGameObject2.GetComponent<CD>();
+        cdPrefab = Resources.Load("Others/CD") as GameObject;
+        cdParticles = cdPrefab.GetComponent<CD>();
+        cd2Prefab = Resources.Load("Others/CD2") as GameObject;
+        cd2Particles = cd2Prefab.GetComponent<CD>();
         // Loaded again so the flags are current when the scene starts, even if Instance() filled
         // them earlier.
         tutorial = ShopData.Instance.GetTutorialList();
@@ -230,10 +230,10 @@ public class ControlManager : MonoBehaviour
                     // ps1 lives exactly as long as the cooldown and ps2 waits that same time
                     // before starting, so the second system begins when the first ends. The size
                     // follows the screen scale, for example 125 * 1.5 = 187.5.
-                    ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill1CDtime;
-                    ccdd.ps1.startSize = 125 * heightX;
-                    ccdd.ps2.startSize = 125 * heightX;
-                    skill1cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                    cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill1CDtime;
+                    cdParticles.ps1.startSize = 125 * heightX;
+                    cdParticles.ps2.startSize = 125 * heightX;
+                    skill1cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                     // Parented to the pad and zeroed locally, so the effect sits centred on the
                     // button and takes on its scale.
                     skill1cd.transform.parent = skill1.transform;
@@ -244,10 +244,10 @@ public class ControlManager : MonoBehaviour
                     // The old effect is removed first, so each pad carries at most one cooldown
                     // effect.
                     Destroy(skill1cd);
-                    ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill1CDtime;
-                    ccdd.ps1.startSize = 125 * heightX;
-                    ccdd.ps2.startSize = 125 * heightX;
-                    skill1cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                    cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill1CDtime;
+                    cdParticles.ps1.startSize = 125 * heightX;
+                    cdParticles.ps2.startSize = 125 * heightX;
+                    skill1cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                     skill1cd.transform.parent = skill1.transform;
                     skill1cd.transform.localPosition = Vector3.zero;
                 }
@@ -281,20 +281,20 @@ public class ControlManager : MonoBehaviour
 
             if (skill2cd == null)
             {
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill2CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
-                skill2cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill2CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
+                skill2cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill2cd.transform.parent = skill2.transform;
                 skill2cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill2cd);
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill2CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
-                skill2cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill2CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
+                skill2cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill2cd.transform.parent = skill2.transform;
                 skill2cd.transform.localPosition = Vector3.zero;
             }
@@ -316,22 +316,22 @@ public class ControlManager : MonoBehaviour
 
             if (skill4cd == null)
             {
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill4CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill4CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
 
-                skill4cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                skill4cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill4cd.transform.parent = skill4.transform;
                 skill4cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill4cd);
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill4CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill4CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
 
-                skill4cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                skill4cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill4cd.transform.parent = skill4.transform;
                 skill4cd.transform.localPosition = Vector3.zero;
             }
@@ -352,24 +352,24 @@ public class ControlManager : MonoBehaviour
 
             if (skill5cd == null)
             {
-                ccdd2.ps1.startLifetime = ccdd2.ps2.startDelay = playerController.Skill5CDtime;
+                cd2Particles.ps1.startLifetime = cd2Particles.ps2.startDelay = playerController.Skill5CDtime;
                 // Pad 5 uses the CD2 prefab and a base size of 160 instead of 125, to match its
                 // larger button.
-                ccdd2.ps1.startSize = 160 * heightX;
-                ccdd2.ps2.startSize = 160 * heightX;
+                cd2Particles.ps1.startSize = 160 * heightX;
+                cd2Particles.ps2.startSize = 160 * heightX;
 
-                skill5cd = Instantiate(publicGameObject2, Vector3.zero, Quaternion.identity) as GameObject;
+                skill5cd = Instantiate(cd2Prefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill5cd.transform.parent = skill5.transform;
                 skill5cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill5cd);
-                ccdd2.ps1.startLifetime = ccdd2.ps2.startDelay = playerController.Skill5CDtime;
-                ccdd2.ps1.startSize = 160 * heightX;
-                ccdd2.ps2.startSize = 160 * heightX;
+                cd2Particles.ps1.startLifetime = cd2Particles.ps2.startDelay = playerController.Skill5CDtime;
+                cd2Particles.ps1.startSize = 160 * heightX;
+                cd2Particles.ps2.startSize = 160 * heightX;
 
-                skill5cd = Instantiate(publicGameObject2, Vector3.zero, Quaternion.identity) as GameObject;
+                skill5cd = Instantiate(cd2Prefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill5cd.transform.parent = skill5.transform;
                 skill5cd.transform.localPosition = Vector3.zero;
             }
@@ -391,20 +391,20 @@ public class ControlManager : MonoBehaviour
                 playerController.Skill1CDtime = Skill1CD;
                 if (skill1cd == null)
                 {
-                    ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill1CDtime;
-                    ccdd.ps1.startSize = 125 * heightX;
-                    ccdd.ps2.startSize = 125 * heightX;
-                    skill1cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                    cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill1CDtime;
+                    cdParticles.ps1.startSize = 125 * heightX;
+                    cdParticles.ps2.startSize = 125 * heightX;
+                    skill1cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                     skill1cd.transform.parent = skill1.transform;
                     skill1cd.transform.localPosition = Vector3.zero;
                 }
                 else
                 {
                     Destroy(skill1cd);
-                    ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill1CDtime;
-                    ccdd.ps1.startSize = 125 * heightX;
-                    ccdd.ps2.startSize = 125 * heightX;
-                    skill1cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                    cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill1CDtime;
+                    cdParticles.ps1.startSize = 125 * heightX;
+                    cdParticles.ps2.startSize = 125 * heightX;
+                    skill1cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                     skill1cd.transform.parent = skill1.transform;
                     skill1cd.transform.localPosition = Vector3.zero;
                 }
@@ -434,20 +434,20 @@ public class ControlManager : MonoBehaviour
 
             if (skill2cd == null)
             {
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill2CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
-                skill2cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill2CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
+                skill2cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill2cd.transform.parent = skill2.transform;
                 skill2cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill2cd);
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill2CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
-                skill2cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill2CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
+                skill2cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill2cd.transform.parent = skill2.transform;
                 skill2cd.transform.localPosition = Vector3.zero;
             }
@@ -469,22 +469,22 @@ public class ControlManager : MonoBehaviour
 
             if (skill4cd == null)
             {
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill4CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill4CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
 
-                skill4cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                skill4cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill4cd.transform.parent = skill4.transform;
                 skill4cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill4cd);
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill4CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill4CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
 
-                skill4cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                skill4cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill4cd.transform.parent = skill4.transform;
                 skill4cd.transform.localPosition = Vector3.zero;
             }
@@ -504,22 +504,22 @@ public class ControlManager : MonoBehaviour
             playerController.Skill5CDtime = Skill5CD;
             if (skill5cd == null)
             {
-                ccdd2.ps1.startLifetime = ccdd2.ps2.startDelay = playerController.Skill5CDtime;
-                ccdd2.ps1.startSize = 160 * heightX;
-                ccdd2.ps2.startSize = 160 * heightX;
+                cd2Particles.ps1.startLifetime = cd2Particles.ps2.startDelay = playerController.Skill5CDtime;
+                cd2Particles.ps1.startSize = 160 * heightX;
+                cd2Particles.ps2.startSize = 160 * heightX;
 
-                skill5cd = Instantiate(publicGameObject2, Vector3.zero, Quaternion.identity) as GameObject;
+                skill5cd = Instantiate(cd2Prefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill5cd.transform.parent = skill5.transform;
                 skill5cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill5cd);
-                ccdd2.ps1.startLifetime = ccdd2.ps2.startDelay = playerController.Skill5CDtime;
-                ccdd2.ps1.startSize = 160 * heightX;
-                ccdd2.ps2.startSize = 160 * heightX;
+                cd2Particles.ps1.startLifetime = cd2Particles.ps2.startDelay = playerController.Skill5CDtime;
+                cd2Particles.ps1.startSize = 160 * heightX;
+                cd2Particles.ps2.startSize = 160 * heightX;
 
-                skill5cd = Instantiate(publicGameObject2, Vector3.zero, Quaternion.identity) as GameObject;
+                skill5cd = Instantiate(cd2Prefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill5cd.transform.parent = skill5.transform;
                 skill5cd.transform.localPosition = Vector3.zero;
             }
@@ -543,20 +543,20 @@ public class ControlManager : MonoBehaviour
             playerController.Skill1CDtime = Skill1CD;
             if (skill1cd == null)
             {
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill1CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
-                skill1cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill1CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
+                skill1cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill1cd.transform.parent = skill1.transform;
                 skill1cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill1cd);
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill1CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
-                skill1cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill1CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
+                skill1cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill1cd.transform.parent = skill1.transform;
                 skill1cd.transform.localPosition = Vector3.zero;
             }
@@ -576,20 +576,20 @@ public class ControlManager : MonoBehaviour
             playerController.Skill2CDtime = Skill2CD;
             if (skill2cd == null)
             {
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill2CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
-                skill2cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill2CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
+                skill2cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill2cd.transform.parent = skill2.transform;
                 skill2cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill2cd);
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill2CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;;
-                skill2cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill2CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;;
+                skill2cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill2cd.transform.parent = skill2.transform;
                 skill2cd.transform.localPosition = Vector3.zero;
             }
@@ -611,22 +611,22 @@ public class ControlManager : MonoBehaviour
 
             if (skill4cd == null)
             {
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill4CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill4CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
 
-                skill4cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                skill4cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill4cd.transform.parent = skill4.transform;
                 skill4cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill4cd);
-                ccdd.ps1.startLifetime = ccdd.ps2.startDelay = playerController.Skill4CDtime;
-                ccdd.ps1.startSize = 125 * heightX;
-                ccdd.ps2.startSize = 125 * heightX;
+                cdParticles.ps1.startLifetime = cdParticles.ps2.startDelay = playerController.Skill4CDtime;
+                cdParticles.ps1.startSize = 125 * heightX;
+                cdParticles.ps2.startSize = 125 * heightX;
 
-                skill4cd = Instantiate(publicGameObject, Vector3.zero, Quaternion.identity) as GameObject;
+                skill4cd = Instantiate(cdPrefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill4cd.transform.parent = skill4.transform;
                 skill4cd.transform.localPosition = Vector3.zero;
             }
@@ -646,22 +646,22 @@ public class ControlManager : MonoBehaviour
             playerController.Skill5CDtime = Skill5CD;
             if (skill5cd == null)
             {
-                ccdd2.ps1.startLifetime = ccdd2.ps2.startDelay = playerController.Skill5CDtime;
-                ccdd2.ps1.startSize = 160 * heightX;
-                ccdd2.ps2.startSize = 160 * heightX;
+                cd2Particles.ps1.startLifetime = cd2Particles.ps2.startDelay = playerController.Skill5CDtime;
+                cd2Particles.ps1.startSize = 160 * heightX;
+                cd2Particles.ps2.startSize = 160 * heightX;
 
-                skill5cd = Instantiate(publicGameObject2, Vector3.zero, Quaternion.identity) as GameObject;
+                skill5cd = Instantiate(cd2Prefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill5cd.transform.parent = skill5.transform;
                 skill5cd.transform.localPosition = Vector3.zero;
             }
             else
             {
                 Destroy(skill5cd);
-                ccdd2.ps1.startLifetime = ccdd2.ps2.startDelay = playerController.Skill5CDtime;
-                ccdd2.ps1.startSize = 160 * heightX;
-                ccdd2.ps2.startSize = 160 * heightX;
+                cd2Particles.ps1.startLifetime = cd2Particles.ps2.startDelay = playerController.Skill5CDtime;
+                cd2Particles.ps1.startSize = 160 * heightX;
+                cd2Particles.ps2.startSize = 160 * heightX;
 
-                skill5cd = Instantiate(publicGameObject2, Vector3.zero, Quaternion.identity) as GameObject;
+                skill5cd = Instantiate(cd2Prefab, Vector3.zero, Quaternion.identity) as GameObject;
                 skill5cd.transform.parent = skill5.transform;
                 skill5cd.transform.localPosition = Vector3.zero;
             }
