@@ -41,7 +41,7 @@ public class AnimationEventSetting : MonoBehaviour {
             if (eventList.Count > index + 3) {
                 string animClipName = (string)eventList[index];
                 // int.Parse throws if the frame token is not a whole number.
-                int curFrame = (int)int.Parse((string)eventList[index+1]);
+                int curFrame = int.Parse((string)eventList[index+1]);
                 string funcName = (string)eventList[index+2];
                 string funcParam = (string)eventList[index+3];
 
