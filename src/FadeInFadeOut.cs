@@ -36,7 +36,7 @@ public class FadeInFadeOut : MonoBehaviour {
 		// this object.
 		if(childMaterials == null)
 		{
-			Renderer[] rs = GetComponentsInChildren<Renderer>() as Renderer[];
+			Renderer[] rs = GetComponentsInChildren<Renderer>();
 			childMaterials = new Material[rs.Length];
 			for(int i=0; i<rs.Length;++i)
 			{
@@ -51,7 +51,7 @@ public class FadeInFadeOut : MonoBehaviour {
 		alpha = Mathf.Clamp(alpha ,0.0f, 1.0f );
 		if(childMaterials == null)
 		{
-			Renderer[] rs = GetComponentsInChildren<Renderer>() as Renderer[];
+			Renderer[] rs = GetComponentsInChildren<Renderer>();
 			childMaterials = new Material[rs.Length];
 			for(int i=0; i<rs.Length;++i)
 			{
@@ -61,7 +61,7 @@ public class FadeInFadeOut : MonoBehaviour {
 		}
 		for(int i=0; i<childMaterials.Length; ++i)
 		{
-			Material m = childMaterials[i] as Material;
+			Material m = childMaterials[i];
 			// Materials without the colour property are skipped silently.
 			if(m.HasProperty(colorName))
 			{
@@ -76,7 +76,7 @@ public class FadeInFadeOut : MonoBehaviour {
 	{
 		if(childMaterials == null)
 		{
-			Renderer[] rs = GetComponentsInChildren<Renderer>() as Renderer[];
+			Renderer[] rs = GetComponentsInChildren<Renderer>();
 			childMaterials = new Material[rs.Length];
 			for(int i=0; i<rs.Length;++i)
 			{
@@ -86,7 +86,7 @@ public class FadeInFadeOut : MonoBehaviour {
 		}
 		for(int i=0; i<childMaterials.Length; ++i)
 		{
-			Material m = childMaterials[i] as Material;
+			Material m = childMaterials[i];
 			if(m.HasProperty(colorName))
 			{
 				m.SetColor(colorName,color);
@@ -129,7 +129,7 @@ public class FadeInFadeOut : MonoBehaviour {
 		currentAlpha = Mathf.Clamp(currentAlpha, 0.0f , _MaxAlpha );
 				
 		for(int i=0; i<childMaterials.Length; ++i){
-			Material m = childMaterials[i] as Material;
+			Material m = childMaterials[i];
 			
 			if(m.HasProperty(colorName))
 			{
