@@ -21,7 +21,7 @@ public class Baoxiangopen : MonoBehaviour
 
 	private void Start()
 	{
-		base.gameObject.AddComponent<CharacterController>();
+		gameObject.AddComponent<CharacterController>();
 		this.cm = ControlManager.Instance();
 	}
 
@@ -36,7 +36,7 @@ public class Baoxiangopen : MonoBehaviour
 				return;
 			}
 			this.ttarggt.Play("Take 001");
-			this.screenPos = GameObject.Find("CameraPivot").GetComponentInChildren<Camera>().WorldToViewportPoint(base.transform.position);
+			this.screenPos = GameObject.Find("CameraPivot").GetComponentInChildren<Camera>().WorldToViewportPoint(transform.position);
 			// A roll of 0-99 gives coins 60%, each potion 10%, and two stones 10%.
 			int num = UnityEngine.Random.Range(0, 100);
 			if (num < 60)
@@ -66,9 +66,9 @@ public class Baoxiangopen : MonoBehaviour
 				ShopData.Instance.BuyStone(2);
 			}
 			// A solid collider stops later sword hits from rolling another reward.
-			base.transform.GetComponent<BoxCollider>().isTrigger = false;
+			transform.GetComponent<BoxCollider>().isTrigger = false;
 			// The parent lives 1.88 s, which outlasts the 0.6 s reward delay.
-			UnityEngine.Object.Destroy(base.transform.parent.gameObject, 1.88f);
+			UnityEngine.Object.Destroy(transform.parent.gameObject, 1.88f);
 			this.tttt = 0.6f;
 		}
 	}
@@ -85,7 +85,7 @@ public class Baoxiangopen : MonoBehaviour
 			this.tttt = 0f;
 			if (this.jiangli.name == "DropMoney")
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.jiangli, base.transform.position, Quaternion.identity) as GameObject;
+				GameObject gameObject = UnityEngine.Object.Instantiate(this.jiangli, transform.position, Quaternion.identity) as GameObject;
 				DropObject componentInChildren = gameObject.GetComponentInChildren<DropObject>();
 				componentInChildren.CoinNum = this.aa;
 			}
