@@ -27,35 +27,35 @@ public class Baoxiangopen : MonoBehaviour
 
 	public void OnTriggerEnter(Collider other)
 	{
-		Sword component = other.GetComponent<Sword>();
-		if (component != null)
+		Sword sword = other.GetComponent<Sword>();
+		if (sword != null)
 		{
 			// Only a sword owned by the player opens the chest.
-			if (component.Owner.ObjectType != IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER)
+			if (sword.Owner.ObjectType != IObjectEW.OBJECT_TYPE_EW.OBJ_PLAYER)
 			{
 				return;
 			}
 			this.ttarggt.Play("Take 001");
 			this.screenPos = GameObject.Find("CameraPivot").GetComponentInChildren<Camera>().WorldToViewportPoint(transform.position);
 			// A roll of 0-99 gives coins 60%, each potion 10%, and two stones 10%.
-			int num = UnityEngine.Random.Range(0, 100);
-			if (num < 60)
+			int roll = UnityEngine.Random.Range(0, 100);
+			if (roll < 60)
 			{
 				// Coins scale with Gate, so gate 3 gives 90.
 				this.aa = 30 * PlayerPrefs.GetInt("Gate");
 				this.jiangli = (UnityEngine.Resources.Load("DropMoney") as GameObject);
 			}
-			else if (num >= 60 && num < 70)
+			else if (roll >= 60 && roll < 70)
 			{
 				this.jiangli = (UnityEngine.Resources.Load("huixueyaoUI") as GameObject);
 				ShopData.Instance.AddOnceHealthBar();
 			}
-			else if (num >= 70 && num < 80)
+			else if (roll >= 70 && roll < 80)
 			{
 				this.jiangli = (UnityEngine.Resources.Load("huilanyaoUI") as GameObject);
 				ShopData.Instance.AddOnceEnergyBar();
 			}
-			else if (num >= 80 && num < 90)
+			else if (roll >= 80 && roll < 90)
 			{
 				this.jiangli = (UnityEngine.Resources.Load("gongjiyaoUI") as GameObject);
 				ShopData.Instance.AddOncePowerBar();
@@ -85,16 +85,16 @@ public class Baoxiangopen : MonoBehaviour
 			this.tttt = 0f;
 			if (this.jiangli.name == "DropMoney")
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(this.jiangli, transform.position, Quaternion.identity) as GameObject;
-				DropObject componentInChildren = gameObject.GetComponentInChildren<DropObject>();
-				componentInChildren.CoinNum = this.aa;
+				GameObject money = UnityEngine.Object.Instantiate(this.jiangli, transform.position, Quaternion.identity) as GameObject;
+				DropObject drop = money.GetComponentInChildren<DropObject>();
+				drop.CoinNum = this.aa;
 			}
 			else
 			{
 				// Non-coin icons appear at the viewport point taken at hit time and vanish after 2
 				// s.
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(this.jiangli, this.screenPos, Quaternion.identity) as GameObject;
-				UnityEngine.Object.Destroy(gameObject2, 2f);
+				GameObject icon = UnityEngine.Object.Instantiate(this.jiangli, this.screenPos, Quaternion.identity) as GameObject;
+				UnityEngine.Object.Destroy(icon, 2f);
 				SceneManager.Instance().LoadIconInScene();
 			}
 		}
