@@ -11,11 +11,11 @@ public class Baoxiangopen : MonoBehaviour
 
 	private Vector3 screenPos = Vector3.zero;
 
-	private float tttt;
+	private float rewardDelay;
 
 	private GameObject jiangli;
 
-	private int aa;
+	private int coinReward;
 
 	private bool isFirstTimeBrokeBaoxiang = true;
 
@@ -42,7 +42,7 @@ public class Baoxiangopen : MonoBehaviour
 			if (roll < 60)
 			{
 				// Coins scale with Gate, so gate 3 gives 90.
-				this.aa = 30 * PlayerPrefs.GetInt("Gate");
+				this.coinReward = 30 * PlayerPrefs.GetInt("Gate");
 				this.jiangli = (UnityEngine.Resources.Load("DropMoney") as GameObject);
 			}
 			else if (roll >= 60 && roll < 70)
@@ -69,25 +69,25 @@ public class Baoxiangopen : MonoBehaviour
 			transform.GetComponent<BoxCollider>().isTrigger = false;
 			// The parent lives 1.88 s, which outlasts the 0.6 s reward delay.
 			UnityEngine.Object.Destroy(transform.parent.gameObject, 1.88f);
-			this.tttt = 0.6f;
+			this.rewardDelay = 0.6f;
 		}
 	}
 
 	private void Update()
 	{
 		// Zero means idle. Dropping below zero marks the moment the delay ran out.
-		if (this.tttt > 0f)
+		if (this.rewardDelay > 0f)
 		{
-			this.tttt -= Time.deltaTime;
+			this.rewardDelay -= Time.deltaTime;
 		}
-		else if (this.tttt < 0f)
+		else if (this.rewardDelay < 0f)
 		{
-			this.tttt = 0f;
+			this.rewardDelay = 0f;
 			if (this.jiangli.name == "DropMoney")
 			{
 				GameObject money = UnityEngine.Object.Instantiate(this.jiangli, transform.position, Quaternion.identity) as GameObject;
 				DropObject drop = money.GetComponentInChildren<DropObject>();
-				drop.CoinNum = this.aa;
+				drop.CoinNum = this.coinReward;
 			}
 			else
 			{
