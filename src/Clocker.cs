@@ -64,8 +64,8 @@ public class Clocker : MonoBehaviour {
 		long timeN=(long)new TimeSpan (now.Ticks- baseTime.Ticks).TotalSeconds;
 		
 		// E.g. 120 saved and 50 s away leaves 70; a backward clock change adds time.
-		int hasdis = (int)(timeN - pasttime);
-		timeLeft = PlayerPrefs.GetInt (TIME_LEFT) - hasdis;
+		int secondsAway = (int)(timeN - pasttime);
+		timeLeft = PlayerPrefs.GetInt (TIME_LEFT) - secondsAway;
 		if (timeLeft <= 0) 
 		{
 			TimeOverHandler();
