@@ -172,11 +172,11 @@ public class Combos : MonoBehaviour {
 			{
 			if(attackEEfect)
 			{
-			GameObject ob2 =GameObject.Instantiate (attackEEfect, pplmm.ThisTransform.position, Quaternion.identity) as GameObject;
-			ob2.transform.parent = pplmm.ThisTransform;
+			GameObject buffEffect =GameObject.Instantiate (attackEEfect, pplmm.ThisTransform.position, Quaternion.identity) as GameObject;
+			buffEffect.transform.parent = pplmm.ThisTransform;
 			pplmm.increaseBuffTime=8;
 			pplmm._hasAttackBuff = true;
-			Destroy (ob2, 8);
+			Destroy (buffEffect, 8);
 			}
 			}
 			
