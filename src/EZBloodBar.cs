@@ -111,11 +111,11 @@ public class EZBloodBar : MonoBehaviour
 			
 			// Projects the anchor to the viewport, then into the UI camera at a fixed _depth, so
 			// the bar tracks the unit on screen.
-			Vector3 v1 = _mainCamera.WorldToViewportPoint( _anchor.position );
+			Vector3 viewportPos = _mainCamera.WorldToViewportPoint( _anchor.position );
 			
-			v1.z = _depth;
+			viewportPos.z = _depth;
 			
-			_transform.position = _uiCamera.ViewportToWorldPoint( v1 );
+			_transform.position = _uiCamera.ViewportToWorldPoint( viewportPos );
 		}
 	}
 	
