@@ -19,12 +19,12 @@ public class OpenFire : MonoBehaviour {
 	private GameObject[] bullet3 = new GameObject[7];
 	private GameObject[] bullet4 = new GameObject[7];
 	private GameObject[] bullet5 = new GameObject[7];
-	private Bullt[] jake = new Bullt[7];
-	private Bullt[] jake1 = new Bullt[7];
-	private Bullt[] jake2 = new Bullt[7];
-	private Bullt[] jake3 = new Bullt[7];
-	private Bullt[] jake4 = new Bullt[7];
-	private Bullt[] jake5 = new Bullt[7];
+	private Bullt[] bulletScript = new Bullt[7];
+	private Bullt[] bulletScript1 = new Bullt[7];
+	private Bullt[] bulletScript2 = new Bullt[7];
+	private Bullt[] bulletScript3 = new Bullt[7];
+	private Bullt[] bulletScript4 = new Bullt[7];
+	private Bullt[] bulletScript5 = new Bullt[7];
 
 	private int bulletDamage;
 	private Attacker.EffectType _bulletEffect;
@@ -88,11 +88,11 @@ public class OpenFire : MonoBehaviour {
 				// tier.
 				if (bullet[n-1] == null) {
 					bullet[n-1] = (GameObject)Instantiate (BulletObject, go.transform.position, go.transform.rotation);
-					jake[n-1] = bullet[n-1].GetComponent<Bullt>();
+					bulletScript[n-1] = bullet[n-1].GetComponent<Bullt>();
 					// Freshly made bullets get speed 12 and a 1.5 s life; reactivated ones only
 					// reset the life.
-					jake[n-1].BULLTSPEED = 12f;
-					jake[n-1].spawnTime = 1.5f;
+					bulletScript[n-1].BULLTSPEED = 12f;
+					bulletScript[n-1].spawnTime = 1.5f;
 					Sword sword = bullet[n-1].transform.GetComponentInChildren<Sword>();
 					// Damage and effect come from the gun's base damage read in Start, so they
 					// don't track later changes.
@@ -103,9 +103,9 @@ public class OpenFire : MonoBehaviour {
 				else if(bullet[n-1].transform.active == true) {
 					if (bullet1[n-1] == null) {
 						bullet1[n-1] = (GameObject)Instantiate (BulletObject, go.transform.position, go.transform.rotation);
-						jake1[n-1] = bullet1[n-1].GetComponent<Bullt>();
-						jake1[n-1].BULLTSPEED = 12f;
-						jake1[n-1].spawnTime = 1.5f;
+						bulletScript1[n-1] = bullet1[n-1].GetComponent<Bullt>();
+						bulletScript1[n-1].BULLTSPEED = 12f;
+						bulletScript1[n-1].spawnTime = 1.5f;
 						Sword sword = bullet1[n-1].transform.GetComponentInChildren<Sword>();
 						sword.Damage = bulletDamage;
 						sword._effectType = _bulletEffect;
@@ -114,9 +114,9 @@ public class OpenFire : MonoBehaviour {
 					else if(bullet1[n-1].transform.active == true) {
 						if (bullet2[n-1] == null) {
 							bullet2[n-1] = (GameObject)Instantiate (BulletObject, go.transform.position, go.transform.rotation);
-							jake2[n-1] = bullet2[n-1].GetComponent<Bullt>();
-							jake2[n-1].BULLTSPEED = 12f;
-							jake2[n-1].spawnTime = 1.5f;
+							bulletScript2[n-1] = bullet2[n-1].GetComponent<Bullt>();
+							bulletScript2[n-1].BULLTSPEED = 12f;
+							bulletScript2[n-1].spawnTime = 1.5f;
 							Sword sword = bullet2[n-1].transform.GetComponentInChildren<Sword>();
 							sword.Damage = bulletDamage;
 							sword._effectType = _bulletEffect;
@@ -125,9 +125,9 @@ public class OpenFire : MonoBehaviour {
 						else if(bullet2[n-1].transform.active == true) {
 							if (bullet3[n-1] == null) {
 								bullet3[n-1] = (GameObject)Instantiate (BulletObject, go.transform.position, go.transform.rotation);
-								jake3[n-1] = bullet3[n-1].GetComponent<Bullt>();
-								jake3[n-1].BULLTSPEED = 12f;
-								jake3[n-1].spawnTime = 1.5f;
+								bulletScript3[n-1] = bullet3[n-1].GetComponent<Bullt>();
+								bulletScript3[n-1].BULLTSPEED = 12f;
+								bulletScript3[n-1].spawnTime = 1.5f;
 								Sword sword = bullet3[n-1].transform.GetComponentInChildren<Sword>();
 								sword.Damage = bulletDamage;
 								sword._effectType = _bulletEffect;
@@ -136,9 +136,9 @@ public class OpenFire : MonoBehaviour {
 							else if(bullet3[n-1].transform.active == true) {
 								if (bullet4[n-1] == null) {
 									bullet4[n-1] = (GameObject)Instantiate (BulletObject, go.transform.position, go.transform.rotation);
-									jake4[n-1] = bullet4[n-1].GetComponent<Bullt>();
-									jake4[n-1].BULLTSPEED = 12f;
-									jake4[n-1].spawnTime = 1.5f;
+									bulletScript4[n-1] = bullet4[n-1].GetComponent<Bullt>();
+									bulletScript4[n-1].BULLTSPEED = 12f;
+									bulletScript4[n-1].spawnTime = 1.5f;
 									Sword sword = bullet4[n-1].transform.GetComponentInChildren<Sword>();
 									sword.Damage = bulletDamage;
 									sword._effectType = _bulletEffect;
@@ -147,9 +147,9 @@ public class OpenFire : MonoBehaviour {
 								else if(bullet4[n-1].transform.active == true) {
 									if (bullet5[n-1] == null) {
 										bullet5[n-1] = (GameObject)Instantiate (BulletObject, go.transform.position, go.transform.rotation);
-										jake5[n-1] = bullet5[n-1].GetComponent<Bullt>();
-										jake5[n-1].BULLTSPEED = 12f;
-										jake5[n-1].spawnTime = 1.5f;
+										bulletScript5[n-1] = bullet5[n-1].GetComponent<Bullt>();
+										bulletScript5[n-1].BULLTSPEED = 12f;
+										bulletScript5[n-1].spawnTime = 1.5f;
 										Sword sword = bullet5[n-1].transform.GetComponentInChildren<Sword>();
 										sword.Damage = bulletDamage;
 										sword._effectType = _bulletEffect;
@@ -159,42 +159,42 @@ public class OpenFire : MonoBehaviour {
 										bullet5[n-1].transform.active = true;
 										bullet5[n-1].transform.position = go.transform.position;
 										bullet5[n-1].transform.rotation = go.transform.rotation;
-										jake5[n-1].spawnTime = 1.5f;
+										bulletScript5[n-1].spawnTime = 1.5f;
 									}
 								}
 								else {
 									bullet4[n-1].transform.active = true;
 									bullet4[n-1].transform.position = go.transform.position;
 									bullet4[n-1].transform.rotation = go.transform.rotation;
-									jake4[n-1].spawnTime = 1.5f;
+									bulletScript4[n-1].spawnTime = 1.5f;
 								}
 							}
 							else {
 								bullet3[n-1].transform.active = true;
 								bullet3[n-1].transform.position = go.transform.position;
 								bullet3[n-1].transform.rotation = go.transform.rotation;
-								jake3[n-1].spawnTime = 1.5f;
+								bulletScript3[n-1].spawnTime = 1.5f;
 							}
 						}
 						else {
 							bullet2[n-1].transform.active = true;
 							bullet2[n-1].transform.position = go.transform.position;
 							bullet2[n-1].transform.rotation = go.transform.rotation;
-							jake2[n-1].spawnTime = 1.5f;
+							bulletScript2[n-1].spawnTime = 1.5f;
 						}
 					}
 					else {
 						bullet1[n-1].transform.active = true;
 						bullet1[n-1].transform.position = go.transform.position;
 						bullet1[n-1].transform.rotation = go.transform.rotation;
-						jake1[n-1].spawnTime = 1.5f;
+						bulletScript1[n-1].spawnTime = 1.5f;
 					}
 				}
 				else {
 					bullet[n-1].transform.active = true;
 					bullet[n-1].transform.position = go.transform.position;
 					bullet[n-1].transform.rotation = go.transform.rotation;
-					jake[n-1].spawnTime = 1.5f;
+					bulletScript[n-1].spawnTime = 1.5f;
 				}
 		}
 	}
