@@ -87,28 +87,28 @@ public class RotateMan : MonoBehaviour
                 touchDir = 0;
             }
         }
-        float p2 = 0;
+        float turnInput = 0;
         if (IsTouch)
         {
             // touchCount is nonzero here because of the early return above; with speed 60, a
             // deltaPosition.x of 5 gives amt 300, which turns -3 degrees.
-            p2 = Input.GetTouch(0).deltaPosition.x;
+            turnInput = Input.GetTouch(0).deltaPosition.x;
             speed = 60;
         }
         else
         {
             // Mouse input turns at a fixed rate by side of x 210: left gives +2 degrees per frame
             // at speed 1, right gives -2.
-            p2 = Input.mousePosition.x;
-            if (p2 < 210f ) {
-                p2 = -200;
+            turnInput = Input.mousePosition.x;
+            if (turnInput < 210f ) {
+                turnInput = -200;
             } else {
-                p2 = 200;
+                turnInput = 200;
             }
         }
 
 		if (touchDir != 0) {;
-            float amt = p2 * speed;
+            float amt = turnInput * speed;
 			
 			// Pre-multiplying turns about the parent's Y axis rather than the object's own.
 			this.mTrans.localRotation = Quaternion.Euler (0, -0.01f * amt, 0) * this.mTrans.localRotation;
