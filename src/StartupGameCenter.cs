@@ -35,9 +35,9 @@ public class StartupGameCenter : MonoBehaviour {
 	private void HandleAchievementsLoaded(IAchievement[] achievements)
 	{
 		// IDs already known to the service, used to skip re-reporting.
-		List<string> brefList = new List<string> ();
+		List<string> knownIds = new List<string> ();
 		foreach (IAchievement ach in achievements) {
-			brefList.Add(ach.id);
+			knownIds.Add(ach.id);
 		}
 
 		// Local achievement state is refreshed before the report list is read.
@@ -47,7 +47,7 @@ public class StartupGameCenter : MonoBehaviour {
 		if (Social.localUser.authenticated) {
 			foreach (AchievementData ad in locallist) {
 				// Local IDs map to service IDs by the "achiv_" prefix.
-				if (brefList.Contains("achiv_" + ad.ID)) {
+				if (knownIds.Contains("achiv_" + ad.ID)) {
 						continue;
 				}
 				// Achievements and scores are only sent on iPhone builds.
