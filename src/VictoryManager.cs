@@ -34,19 +34,19 @@ public class VictoryManager : MonoBehaviour
 		
 		pll = PlayerLogicManager.Instance();
 		
-		int i = PlayerPrefs.GetInt("Gate");
-		int j = PlayerPrefs.GetInt("Scene");
-		// Level index, e.g. Scene 2, Gate 3 gives k = 13.
-		int k = (j-1)*10 + i;
+		int gate = PlayerPrefs.GetInt("Gate");
+		int scene = PlayerPrefs.GetInt("Scene");
+		// Level index, e.g. Scene 2, Gate 3 gives level = 13.
+		int level = (scene-1)*10 + gate;
 		
 		// Grades: 0–1 hits S (x10), 2–3 A (x8), 4–6 B (x6), 7–10 C (x5), over 10 D (x4). Coins =
-		// multiplier * (50 + k), so S at k = 13 pays 630.
+		// multiplier * (50 + level), so S at level = 13 pays 630.
 		if(pll.beHitCounter <= 1)
 		{
 			Flevel = (GameObject)Instantiate(Resources.Load("Others/S"));
 			Flevel.transform.parent = transform;
 			Flevel.transform.localPosition = new Vector3(6.0f,76.0f,-1);
-			int costValue = 10*(50+k);
+			int costValue = 10*(50+level);
 			CoinValue.Text = costValue.ToString();
 			ShopData.Instance.BuyCoin(costValue);
 
@@ -56,7 +56,7 @@ public class VictoryManager : MonoBehaviour
 			Flevel = (GameObject)Instantiate(Resources.Load("Others/A"));
 			Flevel.transform.parent = transform;
 			Flevel.transform.localPosition = new Vector3(6.0f,76.0f,-1);
-			int costValue = 8*(50 + k);
+			int costValue = 8*(50 + level);
 			CoinValue.Text = costValue.ToString();
 			ShopData.Instance.BuyCoin(costValue);
 		}
@@ -65,7 +65,7 @@ public class VictoryManager : MonoBehaviour
 			Flevel = (GameObject)Instantiate(Resources.Load("Others/B"));
 			Flevel.transform.parent = transform;
 			Flevel.transform.localPosition = new Vector3(6.0f,76.0f,-1);
-			int costValue = 6*(50 + k);
+			int costValue = 6*(50 + level);
 			CoinValue.Text = costValue.ToString();
 			ShopData.Instance.BuyCoin(costValue);
 		}
@@ -74,7 +74,7 @@ public class VictoryManager : MonoBehaviour
 			Flevel = (GameObject)Instantiate(Resources.Load("Others/C"));
 			Flevel.transform.parent = transform;
 			Flevel.transform.localPosition = new Vector3(6.0f,76.0f,-1);
-			int costValue = 5*(50 + k);
+			int costValue = 5*(50 + level);
 			CoinValue.Text = costValue.ToString();
 			ShopData.Instance.BuyCoin(costValue);
 		}
@@ -83,7 +83,7 @@ public class VictoryManager : MonoBehaviour
 			Flevel = (GameObject)Instantiate(Resources.Load("Others/D"));
 			Flevel.transform.parent = transform;
 			Flevel.transform.localPosition = new Vector3(6.0f,76.0f,-1);
-			int costValue = 4*(50 + k);
+			int costValue = 4*(50 + level);
 			CoinValue.Text = costValue.ToString();
 			ShopData.Instance.BuyCoin(costValue);
 		}
