@@ -76,8 +76,8 @@ public class ZibaozhizuAction : EnemyController {
 		// undone when the death animation ends.
 		if (canZIBAO) {
 			Time.timeScale=0.3f;
-			GameObject targettp=GameObject.Find("CameraPivot");
-			targettp.GetComponent<FollowTransform>().targetTransform=ThisTransform;
+			GameObject cameraPivot=GameObject.Find("CameraPivot");
+			cameraPivot.GetComponent<FollowTransform>().targetTransform=ThisTransform;
 			canZIBAO=false;
 		}
 		if (_skill2Counter>0) {
@@ -97,8 +97,8 @@ public class ZibaozhizuAction : EnemyController {
 			switch (_enemyState) {
 			case EnemyStatic.EState.BIRTH:
 				if (!AniIsPlaying("birth")) {
-					GameObject targetTp=GameObject.Find("CameraPivot");
-					targetTp.GetComponent<FollowTransform>().targetTransform=_player.ThisTransform;
+					GameObject cameraPivot=GameObject.Find("CameraPivot");
+					cameraPivot.GetComponent<FollowTransform>().targetTransform=_player.ThisTransform;
 					ChangeState(EnemyStatic.EState.IDLE,"idle");
 				}
 				break;
@@ -243,7 +243,7 @@ public class ZibaozhizuAction : EnemyController {
 						_enemyAction=ACTION_SKILL3_02;
 					}else if(_enemyAction==ACTION_SKILL2_01){
 						ChangeState(EnemyStatic.EState.SKILL,ACTION_SKILL2_02);
-						GameObject sp=Instantiate(skillEffect11,spwanbomb.position,ThisTransform.rotation) as GameObject;
+						GameObject skillEffect=Instantiate(skillEffect11,spwanbomb.position,ThisTransform.rotation) as GameObject;
 						_enemyAction=ACTION_SKILL2_02;
 					}else{
 						if(_enemyAction==ACTION_SKILL3_02){
@@ -287,8 +287,8 @@ public class ZibaozhizuAction : EnemyController {
 				}
 				if (!AniIsPlaying(ACTION_DIE)) {
 					Time.timeScale=1f;
-					GameObject targettP=GameObject.Find("CameraPivot");
-					targettP.GetComponent<FollowTransform>().targetTransform=_player.ThisTransform;
+					GameObject cameraPivot=GameObject.Find("CameraPivot");
+					cameraPivot.GetComponent<FollowTransform>().targetTransform=_player.ThisTransform;
 					ReturnToPool();
 				}					
 				break;
