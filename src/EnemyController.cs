@@ -146,8 +146,8 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
 	protected float _timeCounter = 0.0f;
     protected float _fadeinTime = 1.0f;
 
-	protected NavMeshAgent man;
-	protected SceneManager emt;
+	protected NavMeshAgent agent;
+	protected SceneManager sceneManager;
 	protected Combos com;
 	protected PlayerLogicManager _player;
 	protected Transform playerTransorm;
@@ -294,16 +294,16 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
 		// Awake is called again here by hand, so any setup in the base Awake runs twice when Unity
 		// has already called it.
 		Awake ();
-		emt = SceneManager.Instance ();
+		sceneManager = SceneManager.Instance ();
 		com = Combos.Instance ();
-		man = gameObject.GetComponent<NavMeshAgent> ();
+		agent = gameObject.GetComponent<NavMeshAgent> ();
         _character = (CharacterController)GetComponent(typeof(CharacterController));
 
         // A grounded agent starts stopped. SetTimerEvent(0.3f) below gives a short delay before
         // the first action.
         if (_character.isGrounded)
         {
-            man.Stop(true);
+            agent.Stop(true);
         }
 
         _player = PlayerLogicManager.Instance();
@@ -453,12 +453,12 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
         {
 			ShopData.Instance.SaveKilledEmeny(++SceneManager.EnemyKillCount);
         }
-		emt._curentEnemyCount--;
+		sceneManager._curentEnemyCount--;
         // resetNumbers runs only when the count is exactly zero. If the count is decremented twice
         // for one enemy, it can skip past zero and this never fires.
-        if (emt._curentEnemyCount == 0)
+        if (sceneManager._curentEnemyCount == 0)
         {
-            emt.resetNumbers();
+            sceneManager.resetNumbers();
         } 
         if (bloodBar != null)
         {
@@ -478,10 +478,10 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
 		// kill. An enemy already back in the pool was counted off there by ReturnToPool.
 		if (gameObject.activeSelf)
 		{
-			emt._curentEnemyCount--;
-			if (emt._curentEnemyCount == 0)
+			sceneManager._curentEnemyCount--;
+			if (sceneManager._curentEnemyCount == 0)
 			{
-				emt.resetNumbers();
+				sceneManager.resetNumbers();
 			}
 		}
 		if (bloodBar != null)
@@ -508,7 +508,7 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
 			SetAni(action, true);
 			break;
 		case EnemyStatic.EState.DIE:
-			man.Stop(true);
+			agent.Stop(true);
 			
 			// Experience and the drop are granted here when DIE is entered. Because
 			// _canChangeState is then cleared, they are paid only once per life.
@@ -526,7 +526,7 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
 			SetAni(action, false);
 			break;
 		case EnemyStatic.EState.SKILL:
-			man.Stop(true);
+			agent.Stop(true);
             // Skill and attack only aim and animate while the player can be hurt. The state is
             // still recorded below even when the player cannot be hurt.
             if (_player.HitPoint > 0 && _player._canHurt)
@@ -546,12 +546,12 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
             }
 			break;
 		case EnemyStatic.EState.HURT:
-			man.Stop(true);
+			agent.Stop(true);
 			SetAni(action, true);
 			StopAttackCollision();
 			break;
 		case EnemyStatic.EState.KNOCK_BACK:
-			man.Stop(true);
+			agent.Stop(true);
 
 			SetAni(action, true);
 			StopAttackCollision(); 
@@ -562,7 +562,7 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
            
 			break;
 		case EnemyStatic.EState.IDLE:
-			man.Stop(true);
+			agent.Stop(true);
             // Recovery delay depends on the previous state: 0.1 s after a hurt, 1.1 s after an
             // attack, or 1.6 s for a boss. The check must run before _enemyState is overwritten at
             // the end.
@@ -584,12 +584,12 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
 
             break;
 		case EnemyStatic.EState.RUN:
-			man.Resume();
+			agent.Resume();
 			StopAttackCollision();
 			SetAni(action, false);
 			break;
 		case EnemyStatic.EState.ATTACK:
-			man.Stop(true);
+			agent.Stop(true);
             if (_player.HitPoint > 0 && _player._canHurt)
             {
                 ThisTransform.forward = (_player.transform.position - ThisTransform.position).normalized;
@@ -600,7 +600,7 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
             
 			break;
 		case EnemyStatic.EState.THROW_BACK:
-			man.Stop(true);
+			agent.Stop(true);
 			SetAni(action, false);
 			StopAttackCollision(); 
 			_offsetDistance = Mathf.Abs(_offset.localPosition.z);
@@ -1074,14 +1074,14 @@ public class EnemyController : IObjectEW, IAnimationEventReceiver
             // many reuse cycles.
             transform.localScale *= 0.769230f;
         }
-        transform.parent = emt.SceneManagerTransform;
+        transform.parent = sceneManager.SceneManagerTransform;
         transform.localPosition = Vector3.zero;
         // Reset so the next reuse can leave DIE. ChangeState sets this to false on death and
         // ignores every later state change until this runs.
         _canChangeState = true;
         _enemyState = EnemyStatic.EState.IDLE;
         transform.gameObject.active = false;
-        emt.AddEnemyInAllEnemys(this);
+        sceneManager.AddEnemyInAllEnemys(this);
     }
 	private IEnumerator HideIt (GameObject target,float Hidetime)
 	{

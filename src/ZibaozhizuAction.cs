@@ -121,7 +121,7 @@ public class ZibaozhizuAction : EnemyController {
 								ec._hitPoint=ec._hitPointMax=1125f;
 								ec.exp=35;
 								ec.damage=34;
-								emt._curentEnemyCount+=1;
+								sceneManager._curentEnemyCount+=1;
 							}
 							_skillCounter=30f;
 							return;
@@ -158,7 +158,7 @@ public class ZibaozhizuAction : EnemyController {
 				}
 				break;
 			case EnemyStatic.EState.RUN:
-				man.SetDestination(playerTransorm.position);
+				agent.SetDestination(playerTransorm.position);
 				Vector3 dis_1=playerTransorm.position-ThisTransform.position;
 				dis_1.y=0;
 
@@ -173,7 +173,7 @@ public class ZibaozhizuAction : EnemyController {
 						ec._hitPoint=ec._hitPointMax=1125f;
 						ec.exp=35;
 						ec.damage=34;
-						emt._curentEnemyCount+=1;
+						sceneManager._curentEnemyCount+=1;
 					}
 					_skillCounter=30f;
 					return;
@@ -309,7 +309,7 @@ public class ZibaozhizuAction : EnemyController {
 				}
 				break;
 			case EnemyStatic.EState.RUN:
-				man.SetDestination(playerTransorm.position);
+				agent.SetDestination(playerTransorm.position);
 				Vector3 dis_1=playerTransorm.position-ThisTransform.position;
 				dis_1.y=0;
 				// A normal spider within 1 unit kills itself with no exp or coins, exploding via
@@ -322,7 +322,7 @@ public class ZibaozhizuAction : EnemyController {
 				// Within 4 units it switches to the warning run at speed 4.
 				if(dis_1.magnitude<=4&&_player.HitPoint>0){
 					_enemyAction=ACTION_SKILL4_01;
-					man.speed=4f;
+					agent.speed=4f;
 					ChangeState(EnemyStatic.EState.RUN,_enemyAction);
 					return;
 				}
