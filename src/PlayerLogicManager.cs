@@ -2324,10 +2324,10 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 					Vector3 horizontalVelocity = character.velocity;
 					horizontalVelocity.y = 0;
 
-					float speed = horizontalVelocity.sqrMagnitude;
+					float sqrSpeed = horizontalVelocity.sqrMagnitude;
 
 					// A move-shoot action with no horizontal velocity falls back to standing fire.
-					if (speed == 0 && this._canShoot)
+					if (sqrSpeed == 0 && this._canShoot)
 					{
 						this._canMove = false;
 						ChangeState(LState.STATE_SHOOT, LAction.ACTION_SHOOT_START);
