@@ -2320,7 +2320,6 @@ public class PlayerLogicManager : IObjectEW, IAnimationEventReceiver {
 						 this.playerAction == LAction.ACTION_MOVESHOOT_LEFTMOVESHOOT || 
 						 this.playerAction == LAction.ACTION_MOVESHOOT_RIGHTMOVESHOOT)
 				{
-
 					Vector3 horizontalVelocity = character.velocity;
 					horizontalVelocity.y = 0;
 
