@@ -2,24 +2,16 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameSession;
 
-// The hunter's controls in the fight, driven as the example does; the
-// floor is picked in the shop's gate list after buying the blade or the glove where a test needs them.
+// The hunter's controls in the fight, driven as the example does; the floor is picked in the shop's
+// gate list after buying the blade or the glove where a test needs them.
 public class BattleControlTests
 {
 	static readonly string[] Sword = { }, Blade = { "tap 2/Item/BtnBuy", "tap 2/Item/BtnBuy" }, Glove = { "tap 3/Item/BtnBuy", "tap 3/Item/BtnBuy" };
 	static PlayerLogicManager P { get { return PlayerLogicManager.Instance(); } }
 	static EnemyController Spider { get { return Host.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<EnemyController>()).FirstOrDefault(e => e != null); } }
 	static float Hit(SkillData k) { return P.PlayerDamage * k.SkillDamage + k.SkillDamageAdd; }
-
-	static GameSession Fight(int floor, params string[] shop)
-	{
-		var g = new GameSession();
-		g.Do("load Shop", "wait 0.5");
-		g.Do(shop);
-		g.Fight(1, floor);
-		return g;
-	}
 
 	// The stick pushed up and a little right: the hunter walks up to the first spider at (5, 0, 8).
 	static void Walk(GameSession g) { g.Do("touch 200 150 240 250 1.3"); }
@@ -184,7 +176,7 @@ public class BattleControlTests
 		Assert.Equal(15, PlayerPrefs.GetInt("fieldOfView"));
 	}
 
-	// Mend: a stun (an attacking spider's "xuanyun" blade on the hit box: Test -> ReceiveAttack ->
+	// A stun (an attacking spider's "xuanyun" blade on the hit box: Test -> ReceiveAttack ->
 	// HandleDamage) stops the held gun until the stun is over.
 	[Fact]
 	public void AStunStopsTheGun()
@@ -211,7 +203,7 @@ public class BattleControlTests
 		Assert.Equal(fired, shots());
 	}
 
-	// Mend: Ghost Dash writes its damage on the blade (out of the spider's reach here); the combo's next
+	// Ghost Dash writes its damage on the blade (out of the spider's reach here); the combo's next
 	// hit deals the hunter's own damage again.
 	[Fact]
 	public void AfterASkillTheComboDealsTheHuntersDamage()
@@ -250,7 +242,7 @@ public class BattleControlTests
 		}
 	}
 
-	// Mend: a button held by one finger stays pressed while a later finger touches elsewhere.
+	// A button held by one finger stays pressed while a later finger touches elsewhere.
 	[Fact]
 	public void AHeldButtonStaysPressedBesideAnotherFinger()
 	{
@@ -264,7 +256,7 @@ public class BattleControlTests
 		Assert.True(stick.isPress);
 	}
 
-	// Mend: the boss's landing ring creeps straight at the hunter whichever way it faces.
+	// The boss's landing ring creeps straight at the hunter whichever way it faces.
 	[Fact]
 	public void TheLandingRingCreepsAtTheHunterWhateverItsFacing()
 	{

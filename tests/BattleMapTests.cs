@@ -200,7 +200,7 @@ public class BattleMapTests
 		return d == null ? 0 : d.GetInvocationList().Length;
 	}
 
-	// Mend: the sword pad made after the first-fight window's Start (which then found none) is found
+	// The sword pad made after the first-fight window's Start (which then found none) is found
 	// when the window closes: play resumes and pressing the pad ends the step.
 	[Fact]
 	public void TheFirstFightWindowClosesWhenTheSwordPadCameLate()
@@ -215,7 +215,7 @@ public class BattleMapTests
 		Assert.False(D.IsFirst(TutorialName.WhenFirstGoFight));
 	}
 
-	// Mends: on floor 1-1 the boss shield window (ControlManager.WhenFirstBossShield) drops its close
+	// On floor 1-1 the boss shield window (ControlManager.WhenFirstBossShield) drops its close
 	// handlers when closed, so it comes back 20 s later with one; once the Victory screen is up (as
 	// SceneManager puts it up) it stays away.
 	[Fact]
@@ -235,7 +235,7 @@ public class BattleMapTests
 		Assert.DoesNotContain("WhenFirstBossShield/pic/close]", g.Screen());
 	}
 
-	// Mend: the hunter walking into the tower's body is no blade of his and is ignored.
+	// The hunter walking into the tower's body is no blade of his and is ignored.
 	[Fact]
 	public void WalkingIntoTheTowerIsIgnored()
 	{
@@ -246,7 +246,7 @@ public class BattleMapTests
 		Assert.DoesNotContain(Host.Log, l => l.Contains("TowerManager"));
 	}
 
-	// Mends: a second swamp far off leaves the slow of the first alone, and a swamp entered before its
+	// A second swamp far off leaves the slow of the first alone, and a swamp entered before its
 	// first frame (one made during play) slows at once.
 	[Fact]
 	public void ASecondSwampKeepsTheSlowAndOneMadeInPlaySlowsAtOnce()

@@ -213,9 +213,7 @@ public class BattleTests
 	[Fact]
 	public void TheGloveTakesNoSkillWhileItsSkillPlays()
 	{
-		using var g = new GameSession();
-		g.Do("load Shop", "wait 0.5", "tap 3/Item/BtnBuy", "tap 3/Item/BtnBuy");
-		g.Fight(1, 3);
+		using var g = Fight(3, "tap 3/Item/BtnBuy", "tap 3/Item/BtnBuy");
 		g.Do("tap skillpad23(Clone)");
 		g.Until("wait 0.03", () => P._canAttack);
 		float energy = P.EnergyPoint;
@@ -227,9 +225,7 @@ public class BattleTests
 	[Fact]
 	public void TheStickWhileShootingKeepsTheLongBladesSwing()
 	{
-		using var g = new GameSession();
-		g.Do("load Shop", "wait 0.5", "tap 2/Item/BtnBuy", "tap 2/Item/BtnBuy");
-		g.Fight(1, 3);
+		using var g = Fight(3, "tap 2/Item/BtnBuy", "tap 2/Item/BtnBuy");
 		g.Do("hold rightPad12(Clone) 0.1");
 		Play.Find("skillpad31(Clone)").HostInput(POINTER_INFO.INPUT_EVENT.PRESS);
 		g.Do("touch 200 150 200 250 0.2");

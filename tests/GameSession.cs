@@ -46,6 +46,16 @@ public class GameSession : IDisposable
 		return Play.Screen();
 	}
 
+	// A new game that buys in the shop first, then fights on map 1's floor.
+	public static GameSession Fight(int floor, params string[] shop)
+	{
+		var g = new GameSession();
+		g.Do("load Shop", "wait 0.5");
+		g.Do(shop);
+		g.Fight(1, floor);
+		return g;
+	}
+
 	// Picks a floor in the shop's gate list; inGateList taps come once the map's floors are shown.
 	public void Fight(int map, int floor, params string[] inGateList)
 	{
